@@ -2449,10 +2449,16 @@ namespace fenroVan
             }
             intWidth = (int)((double)num2 * (double)newSize);
             intHeight = (int)((double)num4 * (double)newSize);
-            // The result is always exactly Width x Height in 24-bit RGB, whatever the source size,
-            // so every effect can treat frames as full-screen images.
-            bmPhoto = new Bitmap(Width, Height, PixelFormat.Format24bppRgb);
-            bmPhoto.SetResolution(imgPhoto.HorizontalResolution, imgPhoto.VerticalResolution);
+            // The result is always exactly Width x Height in 32-bit RGB, whatever the source size,
+            // so every effect can treat frames as full-screen images. Mono draws no 24-bit image
+            // into a double-buffered control, so the frames are not 24-bit.
+            bmPhoto = new Bitmap(Width, Height, PixelFormat.Format32bppRgb);
+            // Mono's libgdiplus reports 0 dpi for a new bitmap and for a JPEG without density
+            // units, where GDI+ reports 96, and SetResolution refuses 0.
+            if (imgPhoto.HorizontalResolution > 0f && imgPhoto.VerticalResolution > 0f)
+                bmPhoto.SetResolution(imgPhoto.HorizontalResolution, imgPhoto.VerticalResolution);
+            else
+                bmPhoto.SetResolution(96f, 96f);
             grPhoto = Graphics.FromImage(bmPhoto);
 
             // Clearing to black fills the bars left beside or above a picture whose aspect ratio

@@ -1,0 +1,164 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Text;
+
+namespace fenroVan
+{
+    /// <summary>
+    /// The native core of the program, written in C#: native memory, the LS string list, the app
+    /// record with its settings file, and the licence check.
+    /// </summary>
+    public static unsafe partial class Module1
+    {
+        /** @brief keys of the eight effect switches in the settings file, in the order of
+            frmScrSafer.GetShowModusActive */
+        public static readonly string[] ShowModusKeys = { "Move", "Rotate", "Wall", "PaintOver", "Zoom", "Expand", "Fade", "Blur" };
+
+        /// <summary>
+        /// Native memory of iSize bytes, zeroed.
+        /// </summary>
+        public static void* LSAlloc(int iSize)
+        {
+            IntPtr p = Marshal.AllocHGlobal(iSize);
+            byte* pByte = (byte*)p.ToPointer();
+            for (int i = 0; i < iSize; ++i)
+                pByte[i] = 0;
+            return pByte;
+        }
+
+        public static void LSFree(void* p)
+        {
+            if (p != null)
+                Marshal.FreeHGlobal((IntPtr)p);
+        }
+
+        /// <summary>
+        /// Copies pText as a zero-terminated ANSI string into pDest, cut to dwMax bytes with the
+        /// zero.
+        /// </summary>
+        public static void LSStrCopy(sbyte* pDest, string pText, int dwMax)
+        {
+            byte[] aBytes = Encoding.Default.GetBytes(pText);
+            int iLen = Math.Min(aBytes.Length, dwMax - 1);
+            Marshal.Copy(aBytes, 0, (IntPtr)pDest, iLen);
+            pDest[iLen] = 0;
+        }
+
+        public static TLSStringList* LSCreateStringList()
+        {
+            return (TLSStringList*)LSAlloc(sizeof(TLSStringList));
+        }
+
+        /// <summary>
+        /// Adds a copy of pText, as an ANSI string, at the end of the list.
+        /// </summary>
+        public static void LSAddString(TLSStringList* pList, string pText)
+        {
+            TLSList* pLSList = (TLSList*)pList;
+            if (pLSList->dwCount == pLSList->dwCapacity)
+            {
+                uint dwCapacity = pLSList->dwCapacity == 0U ? 16U : pLSList->dwCapacity * 2U;
+                void** ppItems = (void**)LSAlloc((int)dwCapacity * sizeof(void*));
+                for (uint i = 0; i < pLSList->dwCount; ++i)
+                    ppItems[i] = pLSList->ppItems[i];
+                LSFree(pLSList->ppItems);
+                pLSList->ppItems = ppItems;
+                pLSList->dwCapacity = dwCapacity;
+            }
+            int iSize = Encoding.Default.GetByteCount(pText) + 1;
+            sbyte* pItem = (sbyte*)LSAlloc(iSize);
+            LSStrCopy(pItem, pText, iSize);
+            pLSList->ppItems[pLSList->dwCount++] = pItem;
+        }
+
+        public static sbyte* LSGetString(TLSStringList* pList, uint dwIndex)
+        {
+            return (sbyte*)((TLSList*)pList)->ppItems[dwIndex];
+        }
+
+        /// <summary>
+        /// Frees a string list with its strings.
+        /// </summary>
+        public static void bic(TLSStringList* pList)
+        {
+            if (pList == null)
+                return;
+            TLSList* pLSList = (TLSList*)pList;
+            for (uint i = 0; i < pLSList->dwCount; ++i)
+                LSFree(pLSList->ppItems[i]);
+            LSFree(pLSList->ppItems);
+            LSFree(pList);
+        }
+
+        /// <summary>
+        /// The app record: update checks allowed, the settings file's path at offset 4348, and the
+        /// settings of that file read in.
+        /// </summary>
+        public static TfenroVan* LSCreateApp()
+        {
+            TfenroVan* pfenroVan = (TfenroVan*)LSAlloc(sizeof(TfenroVan));
+            pfenroVan->bCheckForUpdate = 1;
+            string pIniFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "fenroVan", "fenroVan.ini");
+            LSStrCopy(pfenroVan->szIniFile, pIniFile, 260);
+            LoadSettings(pfenroVan, pfenroVan->szIniFile);
+            return pfenroVan;
+        }
+
+        public static void LSFreeApp(TfenroVan* pfenroVan)
+        {
+            bic(pfenroVan->pFolderList);
+            LSFree(pfenroVan);
+        }
+
+        /// <summary>
+        /// Reads the settings file into the app record, for the saver and the dialog alike. What
+        /// the file does not hold keeps its default: no folder, 10 seconds, 50 percent, random
+        /// order, every effect on.
+        /// </summary>
+        public static bool LoadSettings(TfenroVan* pfenroVan, sbyte* pIniFile)
+        {
+            bic(pfenroVan->pFolderList);
+            pfenroVan->pFolderList = LSCreateStringList();
+            pfenroVan->dwTimeInterval = 10U;
+            pfenroVan->dwQuality = 50U;
+            pfenroVan->bRandomMode = 1;
+            for (int i = 0; i < 8; ++i)
+                pfenroVan->bShowModus[i] = 1;
+            string pPath = new string(pIniFile);
+            if (!File.Exists(pPath))
+                return false;
+            foreach (string pLine in File.ReadAllLines(pPath))
+            {
+                int iPos = pLine.IndexOf('=');
+                if (iPos <= 0)
+                    continue;
+                string pKey = pLine.Substring(0, iPos).Trim();
+                string pValue = pLine.Substring(iPos + 1).Trim();
+                uint dwValue;
+                bool bNumber = uint.TryParse(pValue, out dwValue);
+                int iModus = Array.IndexOf(ShowModusKeys, pKey);
+                if (pKey == "Folder" && pValue.Length > 0)
+                    LSAddString(pfenroVan->pFolderList, pValue);
+                else if (pKey == "Interval" && bNumber && dwValue > 0U)
+                    pfenroVan->dwTimeInterval = dwValue;
+                else if (pKey == "Quality" && bNumber && dwValue > 0U && dwValue <= 100U)
+                    pfenroVan->dwQuality = dwValue;
+                else if (pKey == "RandomMode" && bNumber)
+                    pfenroVan->bRandomMode = (byte)(dwValue != 0U ? 1 : 0);
+                else if (iModus >= 0 && bNumber)
+                    pfenroVan->bShowModus[iModus] = (byte)(dwValue != 0U ? 1 : 0);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Asks the licence server whether the product is registered. No registration is stored
+        /// anywhere, and the server refuses.
+        /// </summary>
+        public static bool XLS_IsRegOK(TLSOwner* pOwner, sbyte* pProductID, bool bSilent)
+        {
+            return LicenceServer.IsRegistered(pProductID == null ? null : new string(pProductID), null, null);
+        }
+    }
+}
