@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Security.Principal;
 using System.Text;
 
 namespace fenroVan
@@ -99,6 +100,7 @@ namespace fenroVan
         {
             TfenroVan* pfenroVan = (TfenroVan*)LSAlloc(sizeof(TfenroVan));
             pfenroVan->bCheckForUpdate = 1;
+            pfenroVan->bIsAdmin = (byte)(new WindowsPrincipal(WindowsIdentity.GetCurrent()).IsInRole(WindowsBuiltInRole.Administrator) ? 1 : 0);
             string pIniFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "fenroVan", "fenroVan.ini");
             LSStrCopy(pfenroVan->szIniFile, pIniFile, 260);
             LoadSettings(pfenroVan, pfenroVan->szIniFile);
@@ -114,7 +116,7 @@ namespace fenroVan
         /// <summary>
         /// Reads the settings file into the app record, for the saver and the dialog alike. What
         /// the file does not hold keeps its default: no folder, 10 seconds, 50 percent, random
-        /// order, every effect on.
+        /// order, every effect on, no place of the dialog.
         /// </summary>
         public static bool LoadSettings(TfenroVan* pfenroVan, sbyte* pIniFile)
         {
@@ -123,6 +125,7 @@ namespace fenroVan
             pfenroVan->dwTimeInterval = 10U;
             pfenroVan->dwQuality = 50U;
             pfenroVan->bRandomMode = 1;
+            pfenroVan->iWndWidth = 0;
             for (int i = 0; i < 8; ++i)
                 pfenroVan->bShowModus[i] = 1;
             string pPath = new string(pIniFile);
@@ -138,6 +141,8 @@ namespace fenroVan
                 uint dwValue;
                 bool bNumber = uint.TryParse(pValue, out dwValue);
                 int iModus = Array.IndexOf(ShowModusKeys, pKey);
+                string[] aRect = pValue.Split(',');
+                int iLeft, iTop, iWidth, iHeight;
                 if (pKey == "Folder" && pValue.Length > 0)
                     LSAddString(pfenroVan->pFolderList, pValue);
                 else if (pKey == "Interval" && bNumber && dwValue > 0U)
@@ -148,6 +153,14 @@ namespace fenroVan
                     pfenroVan->bRandomMode = (byte)(dwValue != 0U ? 1 : 0);
                 else if (iModus >= 0 && bNumber)
                     pfenroVan->bShowModus[iModus] = (byte)(dwValue != 0U ? 1 : 0);
+                else if (pKey == "WindowRect" && aRect.Length == 4 && int.TryParse(aRect[0], out iLeft) && int.TryParse(aRect[1], out iTop)
+                    && int.TryParse(aRect[2], out iWidth) && int.TryParse(aRect[3], out iHeight))
+                {
+                    pfenroVan->iWndLeft = iLeft;
+                    pfenroVan->iWndTop = iTop;
+                    pfenroVan->iWndWidth = iWidth;
+                    pfenroVan->iWndHeight = iHeight;
+                }
             }
             return true;
         }

@@ -8,8 +8,8 @@ namespace fenroVan
     {
         /// <summary>
         /// The start, as Windows calls a screen saver: /s shows the saver on every screen, /p
-        /// &lt;handle&gt; (the preview pane) returns at once, /c and no argument open the settings
-        /// dialog.
+        /// &lt;handle&gt; (the preview pane) returns at once, /c (also /c:&lt;handle&gt;) and no argument
+        /// open the settings dialog.
         /// </summary>
         [STAThread]
         public static unsafe int Main(string[] args)
@@ -21,6 +21,11 @@ namespace fenroVan
                 char cMode = pArg.Length > 1 && (pArg[0] == '/' || pArg[0] == '-') ? pArg[1] : 'c';
                 if (cMode == 's')
                     RunScrSaver(pfenroVan);
+                else if (cMode != 'p')
+                {
+                    using (TfrmScrSafer aDialog = new TfrmScrSafer(pfenroVan))
+                        Application.Run(aDialog);
+                }
                 return 0;
             }
             finally

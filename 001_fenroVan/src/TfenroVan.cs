@@ -20,6 +20,12 @@ namespace fenroVan
         [FieldOffset(16)] public byte bRandomMode;
         /** @brief 1 - effect switched on, in the order of frmScrSafer.GetShowModusActive */
         [FieldOffset(17)] public fixed byte bShowModus[8];
+        /** @brief place and size of the settings dialog (TfrmScrSafer.APMSaveWindowRect), width 0
+            for none */
+        [FieldOffset(28)] public int iWndLeft;
+        [FieldOffset(32)] public int iWndTop;
+        [FieldOffset(36)] public int iWndWidth;
+        [FieldOffset(40)] public int iWndHeight;
         /** @brief 1 - the program runs elevated */
         [FieldOffset(4335)] public byte bIsAdmin;
         /** @brief id of the notify thread */
@@ -67,6 +73,8 @@ namespace fenroVan
         [FieldOffset(36)] public HWND__* hWndAltGauge;
         /** @brief 1 - update checks switched off */
         [FieldOffset(72)] public byte bNoUpdateCheck;
+        /** @brief the owner's main window (Module1.SetMainWindow) */
+        [FieldOffset(80)] public HWND__* hWndMain;
         /** @brief 1 - the window is closing */
         [FieldOffset(109)] public byte bClosing;
     }
