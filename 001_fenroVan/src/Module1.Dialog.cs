@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -41,8 +40,9 @@ namespace fenroVan
             {
                 if (!s_Texts.TryGetValue(pText, out p))
                 {
-                    p = (IntPtr)LSAlloc(Encoding.Default.GetByteCount(pText) + 1);
-                    LSStrCopy((sbyte*)p, pText, Encoding.Default.GetByteCount(pText) + 1);
+                    int iSize = Encoding.Default.GetByteCount(pText) + 1;
+                    p = (IntPtr)LSAlloc(iSize);
+                    LSStrCopy((sbyte*)p, pText, iSize);
                     s_Texts.Add(pText, p);
                 }
             }

@@ -35,13 +35,13 @@ namespace fenroVan
         }
 
         /// <summary>
-        /// Copies pText as a zero-terminated ANSI string into pDest, cut to dwMax bytes with the
+        /// Copies pText as a zero-terminated ANSI string into pDest, cut to iMax bytes with the
         /// zero.
         /// </summary>
-        public static void LSStrCopy(sbyte* pDest, string pText, int dwMax)
+        public static void LSStrCopy(sbyte* pDest, string pText, int iMax)
         {
             byte[] aBytes = Encoding.Default.GetBytes(pText);
-            int iLen = Math.Min(aBytes.Length, dwMax - 1);
+            int iLen = Math.Min(aBytes.Length, iMax - 1);
             Marshal.Copy(aBytes, 0, (IntPtr)pDest, iLen);
             pDest[iLen] = 0;
         }
