@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using ABYLSMARTLIB;
@@ -40,9 +39,7 @@ namespace fenroVan
             {
                 if (!s_Texts.TryGetValue(pText, out p))
                 {
-                    int iSize = Encoding.Default.GetByteCount(pText) + 1;
-                    p = (IntPtr)LSAlloc(iSize);
-                    LSStrCopy((sbyte*)p, pText, iSize);
+                    p = (IntPtr)LSStrDup(pText);
                     s_Texts.Add(pText, p);
                 }
             }

@@ -46,6 +46,17 @@ namespace fenroVan
             pDest[iLen] = 0;
         }
 
+        /// <summary>
+        /// A copy of pText as a zero-terminated ANSI string in native memory.
+        /// </summary>
+        public static sbyte* LSStrDup(string pText)
+        {
+            int iSize = Encoding.Default.GetByteCount(pText) + 1;
+            sbyte* pCopy = (sbyte*)LSAlloc(iSize);
+            LSStrCopy(pCopy, pText, iSize);
+            return pCopy;
+        }
+
         public static TLSStringList* LSCreateStringList()
         {
             return (TLSStringList*)LSAlloc(sizeof(TLSStringList));
@@ -67,10 +78,7 @@ namespace fenroVan
                 pLSList->ppItems = ppItems;
                 pLSList->dwCapacity = dwCapacity;
             }
-            int iSize = Encoding.Default.GetByteCount(pText) + 1;
-            sbyte* pItem = (sbyte*)LSAlloc(iSize);
-            LSStrCopy(pItem, pText, iSize);
-            pLSList->ppItems[pLSList->dwCount++] = pItem;
+            pLSList->ppItems[pLSList->dwCount++] = LSStrDup(pText);
         }
 
         public static sbyte* LSGetString(TLSStringList* pList, uint dwIndex)
@@ -141,7 +149,7 @@ namespace fenroVan
                 uint dwValue;
                 bool bNumber = uint.TryParse(pValue, out dwValue);
                 int iModus = Array.IndexOf(ShowModusKeys, pKey);
-                string[] aRect = pValue.Split(',');
+                string[] aRect = pKey == "WindowRect" ? pValue.Split(',') : null;
                 int iLeft, iTop, iWidth, iHeight;
                 if (pKey == "Folder" && pValue.Length > 0)
                     LSAddString(pfenroVan->pFolderList, pValue);
@@ -153,7 +161,7 @@ namespace fenroVan
                     pfenroVan->bRandomMode = (byte)(dwValue != 0U ? 1 : 0);
                 else if (iModus >= 0 && bNumber)
                     pfenroVan->bShowModus[iModus] = (byte)(dwValue != 0U ? 1 : 0);
-                else if (pKey == "WindowRect" && aRect.Length == 4 && int.TryParse(aRect[0], out iLeft) && int.TryParse(aRect[1], out iTop)
+                else if (aRect != null && aRect.Length == 4 && int.TryParse(aRect[0], out iLeft) && int.TryParse(aRect[1], out iTop)
                     && int.TryParse(aRect[2], out iWidth) && int.TryParse(aRect[3], out iHeight))
                 {
                     pfenroVan->iWndLeft = iLeft;

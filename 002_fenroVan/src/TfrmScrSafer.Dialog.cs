@@ -26,8 +26,7 @@ namespace fenroVan
             this.m_pLSUserConfig = (TLSUserConfig*)Module1.LSAlloc(sizeof(TLSUserConfig));
             this.m_pLSUserConfig->dwFlags = 1;
             this.m_pLSFile = (TLSFile*)Module1.LSAlloc(sizeof(TLSFile));
-            this.m_pProductID = (sbyte*)Module1.LSAlloc(Module1.XLS_PRODUCT_ID.Length + 1);
-            Module1.LSStrCopy(this.m_pProductID, Module1.XLS_PRODUCT_ID, Module1.XLS_PRODUCT_ID.Length + 1);
+            this.m_pProductID = Module1.LSStrDup(Module1.XLS_PRODUCT_ID);
             this.LSInitializeComponent();
         }
 
