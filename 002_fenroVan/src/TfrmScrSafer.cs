@@ -492,9 +492,11 @@ namespace fenroVan
                     pOwner = this.m_pLSOwner;
                     if (pOwner != null)
                     {
-                        // Save the old handle before it is overwritten. OnClosedApp restores it
-                        // from m_hWndOldAltGauge.
+                        // Save the old handles before they are overwritten. OnClosedApp restores
+                        // them from m_hWndOldAltGauge and m_hWndOldAltGauge2.
                         this.m_hWndOldAltGauge = *(HWND__**)((byte*)pOwner + 36);
+                        this.m_hWndOldAltGauge2 = *(HWND__**)((byte*)pOwner + 32);
+                        this.m_bAltGaugeSaved = true;
                         ptrHandle = Handle;
                         *(HWND__**)((byte*)this.m_pLSOwner + 36) = (HWND__*)ptrHandle.ToPointer();
                         pOwner = this.m_pLSOwner;
@@ -507,6 +509,7 @@ namespace fenroVan
                     // Kept in m_hWndParent so OnClosedApp can restore offset 28 when the window
                     // closes.
                     this.m_hWndParent = *(HWND__**)((byte*)pOwner + 28);
+                    this.m_bParentSaved = true;
                     ptrHandle = Handle;
                     *(HWND__**)((byte*)this.m_pLSOwner + 28) = (HWND__*)ptrHandle.ToPointer();
                 }
@@ -537,8 +540,8 @@ namespace fenroVan
 
         /// <summary>
         /// Saves the source picture as a JPEG at the target path. While the file is at or above
-        /// iMaxFileSize, both sides shrink by a tenth (integer division) and the picture is saved
-        /// again from the original image. Example: 1000x800 becomes 900x720, then 810x648. Returns
+        /// iMaxFileSize, both sides shrink by a tenth (integer division), at least by one pixel, and
+        /// the picture is saved again from the original image. Example: 1000x800 becomes 900x720, then 810x648. Returns
         /// true only when the target exists and is smaller than the limit. It returns false on a
         /// null or missing source or an empty target.
         /// </summary>
@@ -556,52 +559,70 @@ namespace fenroVan
             {
                 string srcPath = new string(pSrcFile);
                 objImage = System.Drawing.Image.FromFile(srcPath);
-                System.Drawing.Size imageSize = objImage.Size;
-                Width = imageSize.Width;
-                imageSize = objImage.Size;
-                Height = imageSize.Height;
-                objNewBitmap = new System.Drawing.Bitmap(objImage, Width, Height);
-                // The target is deleted before each save so the size check only ever sees the
-                // newest file.
-                Module1.LSDeleteFile(this.m_pLSFile, pTrgFile, 0u, false);
-                filePath = new string(pTrgFile);
-                objNewBitmap.Save(filePath, System.Drawing.Imaging.ImageFormat.Jpeg);
-                if (objNewBitmap != null)
+                try
                 {
-                    objNewBitmap.Dispose();
-                }
-                if (Width > 0)
-                {
-                    while (Height > 0 && Module1.LSGetFileSize(this.m_pLSFile, pTrgFile, 0) >= (ulong)iMaxFileSize)
+                    System.Drawing.Size imageSize = objImage.Size;
+                    Width = imageSize.Width;
+                    imageSize = objImage.Size;
+                    Height = imageSize.Height;
+                    objNewBitmap = new System.Drawing.Bitmap(objImage, Width, Height);
+                    // The target is deleted before each save so the size check only ever sees the
+                    // newest file.
+                    Module1.LSDeleteFile(this.m_pLSFile, pTrgFile, 0u, false);
+                    filePath = new string(pTrgFile);
+                    try
                     {
-                        // Width / -10 truncates toward zero, so each step removes a tenth of the
-                        // current size, rounded down.
-                        Width = Width / -10 + Width;
-                        Height = Height / -10 + Height;
-                        if (Width <= 0)
+                        objNewBitmap.Save(filePath, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    }
+                    finally
+                    {
+                        if (objNewBitmap != null)
                         {
-                            break;
+                            objNewBitmap.Dispose();
                         }
-                        if (Height > 0)
+                    }
+                    if (Width > 0)
+                    {
+                        while (Height > 0 && Module1.LSGetFileSize(this.m_pLSFile, pTrgFile, 0) >= (ulong)iMaxFileSize)
                         {
-                            // Each pass rescales from the original objImage, not from the last
-                            // shrunk copy, so losses do not stack up.
-                            bitmap = new System.Drawing.Bitmap(objImage, Width, Height);
-                            Module1.LSDeleteFile(this.m_pLSFile, pTrgFile, 0u, false);
-                            filePath = new string(pTrgFile);
-                            bitmap.Save(filePath, System.Drawing.Imaging.ImageFormat.Jpeg);
-                            if (bitmap != null)
+                            // Width / -10 truncates toward zero, so each step removes a tenth of the
+                            // current size, rounded down, and at least one pixel.
+                            Width = Math.Min(Width / -10, -1) + Width;
+                            Height = Math.Min(Height / -10, -1) + Height;
+                            if (Width <= 0)
                             {
-                                bitmap.Dispose();
+                                break;
+                            }
+                            if (Height > 0)
+                            {
+                                // Each pass rescales from the original objImage, not from the last
+                                // shrunk copy, so losses do not stack up.
+                                bitmap = new System.Drawing.Bitmap(objImage, Width, Height);
+                                Module1.LSDeleteFile(this.m_pLSFile, pTrgFile, 0u, false);
+                                filePath = new string(pTrgFile);
+                                try
+                                {
+                                    bitmap.Save(filePath, System.Drawing.Imaging.ImageFormat.Jpeg);
+                                }
+                                finally
+                                {
+                                    if (bitmap != null)
+                                    {
+                                        bitmap.Dispose();
+                                    }
+                                }
                             }
                         }
                     }
                 }
-                // The source image is only released after the loop because every pass reads from
-                // it.
-                if (objImage != null)
+                finally
                 {
-                    objImage.Dispose();
+                    // The source image is only released after the loop because every pass reads
+                    // from it, and also when a save fails, so the source file is not left locked.
+                    if (objImage != null)
+                    {
+                        objImage.Dispose();
+                    }
                 }
                 // The size is checked once more because the loop can also end when a side reaches
                 // zero.
@@ -747,14 +768,20 @@ namespace fenroVan
 				*((sbyte*)pOwner + 13) = 0;
 			}
 			pOwner = this.m_pLSOwner;
-			if (pOwner != null)
+			if (pOwner != null && this.m_bAltGaugeSaved)
 			{
 				*(HWND__**)((byte*)pOwner + 36) = this.m_hWndOldAltGauge;
 			}
 			pOwner = this.m_pLSOwner;
-			if (pOwner != null)
+			if (pOwner != null && this.m_bParentSaved)
 			{
 				*(HWND__**)((byte*)pOwner + 28) = this.m_hWndParent;
+			}
+			// Offset 32 comes last: on 64 bits it overlaps the handles at 28 and 36.
+			pOwner = this.m_pLSOwner;
+			if (pOwner != null && this.m_bAltGaugeSaved)
+			{
+				*(HWND__**)((byte*)pOwner + 32) = this.m_hWndOldAltGauge2;
 			}
             btnClose.Enabled = true;
             System.GC.KeepAlive(this);
@@ -1157,6 +1184,7 @@ namespace fenroVan
         public unsafe sbyte* m_pProductID;
         public unsafe sbyte* m_pUsrNam;
         public unsafe HWND__* m_hWndOldAltGauge;
+        public unsafe HWND__* m_hWndOldAltGauge2;
         public unsafe HWND__* m_hWndParent;
         public unsafe TLSUserConfig* m_pLSUserConfig;
         public unsafe TLSErrHandler* m_pLSErrHandler;
@@ -1166,6 +1194,9 @@ namespace fenroVan
         public unsafe tag_TLSLngFil* m_pSelFiles;
         public  uint m_dwSelFiles;
         public  bool m_bCallAsAdminInt;
+        /** @brief DoShowNormal saved the owner's handles that OnClosedApp writes back */
+        public  bool m_bAltGaugeSaved;
+        public  bool m_bParentSaved;
         public  bool m_bOnMsgUpdate;
         public  bool m_bLocPointValid;
         public  System.Drawing.Point m_LocPoint;

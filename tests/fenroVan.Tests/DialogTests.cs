@@ -356,12 +356,18 @@ namespace fenroVan.Tests
             }
             string pTarget = Path.Combine(this.m_Dir, "small.jpg");
             bool bShrunk = false, bMissing = true;
+            bool? bTooSmall = null;
 
             RunDialog(new[] { "/c" }, Do(d =>
             {
                 IntPtr pSrc = Marshal.StringToHGlobalAnsi(pSource), pTrg = Marshal.StringToHGlobalAnsi(pTarget), pNone = Marshal.StringToHGlobalAnsi(pSource + ".none");
                 bShrunk = d.DoAutoConvert((sbyte*)pSrc, (sbyte*)pTrg, 40000);
                 bMissing = d.DoAutoConvert((sbyte*)pNone, (sbyte*)pTrg, 40000);
+                // A limit below the smallest JPEG: the sides shrink to nothing and the call ends.
+                IntPtr pTiny = Marshal.StringToHGlobalAnsi(Path.Combine(this.m_Dir, "tiny.jpg"));
+                System.Threading.Tasks.Task<bool> aTooSmall = System.Threading.Tasks.Task.Run(() => d.DoAutoConvert((sbyte*)pSrc, (sbyte*)pTiny, 100));
+                if (aTooSmall.Wait(30000))
+                    bTooSmall = aTooSmall.Result;
             }));
 
             Assert.That(bShrunk, Is.True);
@@ -369,6 +375,7 @@ namespace fenroVan.Tests
             using (Image aImage = Image.FromFile(pTarget))
                 Assert.That(aImage.Width, Is.LessThan(600));
             Assert.That(bMissing, Is.False);
+            Assert.That(bTooSmall, Is.False, "a limit that no JPEG meets ends in false, not in a hang");
         }
     }
 }
