@@ -111,7 +111,8 @@ namespace fenroVan
                 sbyte* pFile = Module1.LSGetString(this.m_pLSImagePictureList, this.m_dwThisPicNumber);
                 if (this.m_bFirstPic)
                 {
-                    this.pictureBox.Image = this.FixedSize(Image.FromFile(new string(pFile)), this.Width, this.Height);
+                    using (Image aImage = Image.FromFile(new string(pFile)))
+                        this.pictureBox.Image = this.FixedSize(aImage, this.Width, this.Height);
                     this.m_bFirstPic = false;
                 }
                 else

@@ -219,8 +219,6 @@ namespace fenroVan
                     NativeMethods.SelectObject(hdcDest, (void*)aTestHBITMAP2);
                     Point aTestPoint = this.lblInfo.Location;
                     int y2 = aTestPoint.Y;
-                    aTestPoint = this.lblInfo.Location;
-                    int y3 = aTestPoint.Y;
                     Point location1 = this.lblInfo.Location;
                     int x2 = location1.X;
                     Size size2 = this.lblInfo.Size;
@@ -229,7 +227,7 @@ namespace fenroVan
                     int height3 = size2.Height;
                     // Copies the screen area under lblInfo from the window DC into the label DC;
                     // 13369376 is SRCCOPY.
-                    NativeMethods.BitBlt(hdcDest, 0, 0, width3, height3, aTestHDC1, x2 + aTestInt3, y2 + (aTestInt4 + y3), 13369376U);
+                    NativeMethods.BitBlt(hdcDest, 0, 0, width3, height3, aTestHDC1, x2 + aTestInt3, y2 + aTestInt4, 13369376U);
                     // Samples the pixel at (10,10) and turns it into a contrasting colour with
                     // LSGetRGBINV at threshold 186.
                     uint aTestuint1 = NativeMethods.GetPixel(hdcDest, 10, 10);
@@ -238,10 +236,10 @@ namespace fenroVan
                     if ((void*)aTestHBITMAP2 != null)
                         NativeMethods.DeleteObject((void*)aTestHBITMAP2);
                     if ((void*)hdcDest != null)
-                        NativeMethods.DeleteDC(hdcDest);
+                        NativeMethods.ReleaseDC((HWND__*)handle.ToPointer(), hdcDest);
                     this.lblInfo.ForeColor = aTestColor2;
                     NativeMethods.DeleteObject((void*)aTestHBITMAP1);
-                    NativeMethods.ReleaseDC((HWND__*)null, aTestHDC1);
+                    NativeMethods.ReleaseDC(hwnd, aTestHDC1);
                     GC.KeepAlive(this);
                     return;
                 }
@@ -250,8 +248,8 @@ namespace fenroVan
         }
 
         /// <summary>
-        /// Samples point (10,10) of a fresh bitmap selected into a memory DC and derives the
-        /// info-text colour from it with LSGetRGBINV at threshold 186.
+        /// Copies the picture box into a bitmap selected into a memory DC, samples point (10,10)
+        /// of it and derives the info-text colour from it with LSGetRGBINV at threshold 186.
         /// </summary>
         public unsafe void SetInfoTextContrastColor()
         {
@@ -268,13 +266,15 @@ namespace fenroVan
                     int width = size1.Width;
                     HBITMAP__* aTestHBITMAP = NativeMethods.CreateCompatibleBitmap(aTestHDC2, width, height);
                     NativeMethods.SelectObject(aTestHDC1, (void*)aTestHBITMAP);
-                    // The bitmap is new and holds no copy of the picture box contents.
+                    // The new bitmap gets a copy of the picture box contents; 13369376 is SRCCOPY.
+                    NativeMethods.BitBlt(aTestHDC1, 0, 0, width, height, aTestHDC2, 0, 0, 13369376U);
                     uint aTestuint1 = NativeMethods.GetPixel(aTestHDC1, 10, 10);
                     uint aRGBREV = NativeMethods.LSGetRGBINV(aTestuint1, 186);
                     Color aTestColor2 = ColorTranslator.FromWin32((int)aRGBREV);
                     NativeMethods.DeleteDC(aTestHDC1);
+                    NativeMethods.DeleteObject((void*)aTestHBITMAP);
                     this.lblInfo.ForeColor = aTestColor2;
-                    NativeMethods.ReleaseDC((HWND__*)null, aTestHDC2);
+                    NativeMethods.ReleaseDC((HWND__*)handle.ToPointer(), aTestHDC2);
                     GC.KeepAlive(this);
                     return;
                 }
@@ -606,10 +606,11 @@ namespace fenroVan
                                 aTestGraphics.DrawImage(image2, 0.0f, pos - height1, width, height1);
                             break;
                     }
-                    // The pen is disposed here; the Graphics and the returned bitmap stay owned by
+                    // The pen and the Graphics are disposed here; the returned bitmap is owned by
                     // the caller.
                     if (aTestPen != null)
                         aTestPen.Dispose();
+                    aTestGraphics.Dispose();
                 }
                 Application.DoEvents();
                 IntPtr aTestIntPtr = this.Handle;
@@ -629,17 +630,24 @@ namespace fenroVan
             int aTestint2 = (int)((uint)(this.Height * (int)this.m_dwMovingQuality) / 100U);
             uint moveMode = this.m_dwMoveMode;
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
-            this.FixedSize(imageOrg1, this.Width, this.Height);
+            this.FixedSize(imageOrg1, this.Width, this.Height).Dispose();
+            imageOrg1.Dispose();
             Image imageOrg2 = Image.FromFile(new string(pJpgFileName2));
             Image aTestImage2 = this.FixedSize(imageOrg2, this.Width, this.Height);
+            imageOrg2.Dispose();
             Image aTestImage3 = Image.FromFile(new string(pJpgFileName1));
             Image aTestImage4 = this.FixedSize(aTestImage3, aTestint1, aTestint2);
+            aTestImage3.Dispose();
             Image aTestImage5 = Image.FromFile(new string(pJpgFileName2));
             Image aTestImage6 = this.FixedSize(aTestImage5, aTestint1, aTestint2);
+            aTestImage5.Dispose();
             // If a picture is already shown it becomes the outgoing image instead of the freshly
             // loaded first file.
             if (this.pictureBox.Image != null)
+            {
+                aTestImage4.Dispose();
                 aTestImage4 = this.pictureBox.Image;
+            }
             Image aTestImage7 = this.FixedSize(aTestImage4, aTestint1, aTestint2);
             bool aTestbool1 = false;
             Rectangle aTestRectangle = this.ClientRectangle;
@@ -798,6 +806,12 @@ namespace fenroVan
             NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
             if (aTestBufferedGraphicsContext != null)
                 aTestBufferedGraphicsContext.Dispose();
+            // The frame, the reduced copies and the outgoing picture are no longer shown.
+            aTestGraphics1.Dispose();
+            aTestBitmap1.Dispose();
+            aTestImage4.Dispose();
+            aTestImage6.Dispose();
+            aTestImage7.Dispose();
             GC.KeepAlive(this);
             return true;
         }
@@ -876,8 +890,10 @@ namespace fenroVan
             Rectangle clientRectangle = this.ClientRectangle;
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
             Image aTestImage1 = this.FixedSize(imageOrg1, this.Width, this.Height);
+            imageOrg1.Dispose();
             Image imageOrg2 = Image.FromFile(new string(pJpgFileName2));
             Image aTestImage2 = this.FixedSize(imageOrg2, this.Width, this.Height);
+            imageOrg2.Dispose();
             if (this.pictureBox.Image == null)
                 this.pictureBox.Image = aTestImage1;
             Image image = this.pictureBox.Image;
@@ -905,9 +921,9 @@ namespace fenroVan
             {
                 if (!this.m_bCancelAction)
                 {
-                    // The current picture-box image is passed as the moving one, so the old
+                    // The picture shown before the wipe is passed as the moving one, so the old
                     // picture wipes away over the new one.
-                    Image aTestImage3 = this.WallBackgroundImage(bgIn, aTestImage2, this.pictureBox.Image, aTestfloat2, true);
+                    Image aTestImage3 = this.WallBackgroundImage(bgIn, aTestImage2, image, aTestfloat2, true);
                     if (bgIn != null)
                     {
                         bgIn.Render(aTestGraphics);
@@ -936,6 +952,11 @@ namespace fenroVan
                 this.m_dwWallBackgroundMode = 1U;
             if (aTestBufferedGraphicsContext != null)
                 aTestBufferedGraphicsContext.Dispose();
+            // The frame, the first file's copy and the outgoing picture are no longer shown.
+            aTestGraphics.Dispose();
+            aTestBitmap1.Dispose();
+            aTestImage1.Dispose();
+            image.Dispose();
             GC.KeepAlive(this);
             return true;
         }
@@ -1021,6 +1042,10 @@ namespace fenroVan
                 aTestbgOut2.Graphics.DrawImage(image1, (float)((double)X - aTestdouble1 + num1), (float)((double)Y - (double)radius + num2), (float)aTestdouble1, radius);
             }
             aTestbgOut2.Render(aTestGraphics);
+            // Only the bitmap is handed back; the buffer it was drawn with goes now.
+            aTestbgOut2.Dispose();
+            aTestBufferedGraphicsContext.Dispose();
+            aTestGraphics.Dispose();
             Application.DoEvents();
             IntPtr aTestIntPtr = this.Handle;
             NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
@@ -1036,12 +1061,16 @@ namespace fenroVan
             int aTestint2 = (int)((uint)(this.Height * (int)this.m_dwMovingQuality) / 100U);
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
             Image aTestImage1 = this.FixedSize(imageOrg1, this.Width, this.Height);
+            imageOrg1.Dispose();
             Image imageOrg2 = Image.FromFile(new string(pJpgFileName2));
             Image aTestImage2 = this.FixedSize(imageOrg2, this.Width, this.Height);
+            imageOrg2.Dispose();
             Image imageOrg3 = Image.FromFile(new string(pJpgFileName1));
             Image aTestImage3 = this.FixedSize(imageOrg3, aTestint1, aTestint2);
+            imageOrg3.Dispose();
             Image imageOrg4 = Image.FromFile(new string(pJpgFileName2));
             Image aTestImage4 = this.FixedSize(imageOrg4, aTestint1, aTestint2);
+            imageOrg4.Dispose();
             Rectangle clientRectangle = this.ClientRectangle;
             float width1 = (float)clientRectangle.Width;
             float height1 = (float)clientRectangle.Height;
@@ -1080,7 +1109,11 @@ namespace fenroVan
                             bgIn.Render(aTestGraphics1);
                             aTestImage6 = aTestBitmap1;
                         }
+                        Image aTestImageShown = this.pictureBox.Image;
                         this.pictureBox.Image = aTestImage6;
+                        // Each frame is a new bitmap: the one shown before it goes.
+                        if (aTestImageShown != null && aTestImageShown != aTestImage6)
+                            aTestImageShown.Dispose();
                         Application.DoEvents();
                         IntPtr aTestIntPtr = this.Handle;
                         NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
@@ -1100,7 +1133,10 @@ namespace fenroVan
                         bgIn.Render(aTestGraphics1);
                         aTestImage6 = aTestBitmap1;
                     }
+                    Image aTestImageShown = this.pictureBox.Image;
                     this.pictureBox.Image = aTestImage6;
+                    if (aTestImageShown != null && aTestImageShown != aTestImage6)
+                        aTestImageShown.Dispose();
                     Application.DoEvents();
                     IntPtr aTestIntPtr = this.Handle;
                     NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
@@ -1128,7 +1164,10 @@ namespace fenroVan
                         bgIn.Render(aTestGraphics1);
                         aTestImage6 = aTestBitmap1;
                     }
+                    Image aTestImageShown = this.pictureBox.Image;
                     this.pictureBox.Image = aTestImage6;
+                    if (aTestImageShown != null && aTestImageShown != aTestImage6)
+                        aTestImageShown.Dispose();
                     Application.DoEvents();
                     IntPtr aTestIntPtr = this.Handle;
                     NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
@@ -1156,7 +1195,10 @@ namespace fenroVan
                         bgIn.Render(aTestGraphics1);
                         aTestImage6 = aTestBitmap1;
                     }
+                    Image aTestImageShown = this.pictureBox.Image;
                     this.pictureBox.Image = aTestImage6;
+                    if (aTestImageShown != null && aTestImageShown != aTestImage6)
+                        aTestImageShown.Dispose();
                     Application.DoEvents();
                     IntPtr aTestIntPtr = this.Handle;
                     NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
@@ -1167,6 +1209,7 @@ namespace fenroVan
                 }
             }
             // Only mode 9 ends on the second file; the other modes end on the first.
+            Image aTestImageLast = this.pictureBox.Image;
             if (this.m_dwRotateMode == 9U)
             {
                 this.pictureBox.Image = aTestImage2;
@@ -1215,6 +1258,19 @@ namespace fenroVan
                 this.m_dwRotateMode = 1U;
             if (aTestBufferedGraphicsContext != null)
                 aTestBufferedGraphicsContext.Dispose();
+            // The last frame, the copies and the outgoing picture are no longer shown.
+            if (aTestImageLast != null)
+                aTestImageLast.Dispose();
+            aTestGraphics1.Dispose();
+            aTestBitmap1.Dispose();
+            if (this.pictureBox.Image != aTestImage1)
+                aTestImage1.Dispose();
+            else
+                aTestImage2.Dispose();
+            aTestImage3.Dispose();
+            aTestImage4.Dispose();
+            aTestImage5.Dispose();
+            image1.Dispose();
             GC.KeepAlive(this);
             return true;
         }
@@ -1320,8 +1376,10 @@ namespace fenroVan
         {
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
             Image aTestImage1 = this.FixedSize(imageOrg1, this.Width, this.Height);
+            imageOrg1.Dispose();
             Image imageOrg2 = Image.FromFile(new string(pJpgFileName2));
             Image aTestImage2 = this.FixedSize(imageOrg2, this.Width, this.Height);
+            imageOrg2.Dispose();
             Image image1;
             if (this.pictureBox.Image != null)
                 image1 = this.pictureBox.Image;
@@ -1443,6 +1501,11 @@ namespace fenroVan
                 this.m_dwZoomMode = 1U;
             if (aTestBufferedGraphicsContext != null)
                 aTestBufferedGraphicsContext.Dispose();
+            // The frame, the second file's copy and the outgoing picture are no longer shown.
+            aTestGraphics1.Dispose();
+            aTestBitmap1.Dispose();
+            aTestImage2.Dispose();
+            image1.Dispose();
             GC.KeepAlive(this);
             return true;
         }
@@ -1585,10 +1648,13 @@ namespace fenroVan
             int aTestint2 = (int)((uint)(this.Height * (int)this.m_dwMovingQuality) / 100U);
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
             Image aTestImage1 = this.FixedSize(imageOrg1, this.Width, this.Height);
+            imageOrg1.Dispose();
             Image imageOrg2 = Image.FromFile(new string(pJpgFileName1));
             Image aTestImage2 = this.FixedSize(imageOrg2, aTestint1, aTestint2);
+            imageOrg2.Dispose();
             Image imageOrg3 = Image.FromFile(new string(pJpgFileName2));
             Image aTestImage3 = this.FixedSize(imageOrg3, aTestint1, aTestint2);
+            imageOrg3.Dispose();
             Image image;
             if (this.pictureBox.Image != null)
                 image = this.pictureBox.Image;
@@ -1729,6 +1795,13 @@ namespace fenroVan
                 this.m_dwExpandMode = 1U;
             if (aTestBufferedGraphicsContext != null)
                 aTestBufferedGraphicsContext.Dispose();
+            // The frame, the reduced copies and the outgoing picture are no longer shown.
+            aTestGraphics1.Dispose();
+            aTestBitmap1.Dispose();
+            aTestImage2.Dispose();
+            aTestImage3.Dispose();
+            aTestImage4.Dispose();
+            image.Dispose();
             GC.KeepAlive(this);
             return true;
         }
@@ -1830,10 +1903,13 @@ namespace fenroVan
             int num = aTestRectangle.Height;
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
             Image aTestImage1 = this.FixedSize(imageOrg1, this.Width, this.Height);
+            imageOrg1.Dispose();
             Image imageOrg2 = Image.FromFile(new string(pJpgFileName1));
             Image aTestImage2 = this.FixedSize(imageOrg2, width, num);
+            imageOrg2.Dispose();
             Image imageOrg3 = Image.FromFile(new string(pJpgFileName2));
-            this.FixedSize(imageOrg3, width, num);
+            this.FixedSize(imageOrg3, width, num).Dispose();
+            imageOrg3.Dispose();
             Image image;
             if (this.pictureBox.Image != null)
                 image = this.pictureBox.Image;
@@ -1899,6 +1975,12 @@ namespace fenroVan
             NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
             if (aTestBufferedGraphicsContext != null)
                 aTestBufferedGraphicsContext.Dispose();
+            // The frame, the copies and the outgoing picture are no longer shown.
+            aTestGraphics.Dispose();
+            aTestBitmap1.Dispose();
+            aTestImage2.Dispose();
+            aTestImage4.Dispose();
+            image.Dispose();
             GC.KeepAlive(this);
             return true;
         }
@@ -1974,6 +2056,8 @@ namespace fenroVan
                 // The unlocks are in finally so the bitmaps are released even when a copy throws.
                 aTestBitmap2.UnlockBits(aTestBitmapData1);
                 aTestBitmap1.UnlockBits(aTestBitmapData2);
+                // Only the copy of image2 is handed back.
+                aTestBitmap2.Dispose();
             }
             Application.DoEvents();
             IntPtr aTestIntPtr = this.Handle;
@@ -1990,10 +2074,13 @@ namespace fenroVan
             int height = this.Height;
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
             Image aTestImage1 = this.FixedSize(imageOrg1, this.Width, this.Height);
+            imageOrg1.Dispose();
             Image imageOrg2 = Image.FromFile(new string(pJpgFileName1));
             Image aTestImage2 = this.FixedSize(imageOrg2, width, height);
+            imageOrg2.Dispose();
             Image imageOrg3 = Image.FromFile(new string(pJpgFileName2));
             Image aTestImage3 = this.FixedSize(imageOrg3, width, height);
+            imageOrg3.Dispose();
             Image image;
             if (this.pictureBox.Image != null)
                 image = this.pictureBox.Image;
@@ -2035,7 +2122,11 @@ namespace fenroVan
                             // In mode 1 the rows 0..step1 come from the new picture over the old
                             // one, so the new picture grows down from the top in 12-row steps.
                             Image aTestImage5 = this.PaintOverImage(aTestImage2, aTestImage4, step1);
+                            Image aTestImageShown = this.pictureBox.Image;
                             this.pictureBox.Image = aTestImage5;
+                            // Each frame is a new bitmap: the one shown before it goes.
+                            if (aTestImageShown != null)
+                                aTestImageShown.Dispose();
                             this.pictureBox.Update();
                             step1 += 12;
                         }
@@ -2059,7 +2150,10 @@ namespace fenroVan
                             // In mode 2 the images are swapped and step counts down: rows 0..step2
                             // stay old, and the new picture shows from the bottom upward.
                             Image aTestImage5 = this.PaintOverImage(aTestImage4, aTestImage2, step2);
+                            Image aTestImageShown = this.pictureBox.Image;
                             this.pictureBox.Image = aTestImage5;
+                            if (aTestImageShown != null)
+                                aTestImageShown.Dispose();
                             this.pictureBox.Update();
                             step2 -= 12;
                         }
@@ -2084,7 +2178,10 @@ namespace fenroVan
                             // rows. They are only reached if the mode can be 3 or more, and the
                             // wrap below keeps it in 1..2.
                             Image aTestImage5 = this.PaintOverImage(aTestImage2, aTestImage4, step3);
+                            Image aTestImageShown = this.pictureBox.Image;
                             this.pictureBox.Image = aTestImage5;
+                            if (aTestImageShown != null)
+                                aTestImageShown.Dispose();
                             this.pictureBox.Update();
                             step3 += 12;
                         }
@@ -2104,7 +2201,10 @@ namespace fenroVan
                             if (step >= aTestImage2.Width - 1)
                                 step = aTestImage2.Width - 1;
                             Image aTestImage5 = this.PaintOverImage(aTestImage4, aTestImage2, step);
+                            Image aTestImageShown = this.pictureBox.Image;
                             this.pictureBox.Image = aTestImage5;
+                            if (aTestImageShown != null)
+                                aTestImageShown.Dispose();
                             this.pictureBox.Update();
                             step -= 12;
                             if (step < 0)
@@ -2113,11 +2213,19 @@ namespace fenroVan
                     }
                     break;
             }
+            Image aTestImageLast = this.pictureBox.Image;
             this.pictureBox.Image = aTestImage1;
             Application.DoEvents();
             IntPtr aTestIntPtr = this.Handle;
             NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
             NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+            // The last frame, the copies and the outgoing picture are no longer shown.
+            if (aTestImageLast != null)
+                aTestImageLast.Dispose();
+            aTestImage2.Dispose();
+            aTestImage3.Dispose();
+            aTestImage4.Dispose();
+            image.Dispose();
             uint aTestuint1 = this.m_dwPaintOverMode + 1U;
             this.m_dwPaintOverMode = aTestuint1;
             // The mode alternates between 1 and 2 on each call.
@@ -2176,6 +2284,9 @@ namespace fenroVan
             }
             Rectangle rectangle = new Rectangle(0, 0, aTestBitmap.Width, aTestBitmap.Height);
             aTestGraphics.DrawImage(aTestBitmap1, rectangle);
+            // Only the blurred bitmap is handed back.
+            aTestGraphics.Dispose();
+            aTestBitmap.Dispose();
             Application.DoEvents();
             IntPtr aTestIntPtr2 = this.Handle;
             NativeMethods.PeekMessage((HWND__*)aTestIntPtr2.ToPointer(), 0U, 0U);
@@ -2191,10 +2302,13 @@ namespace fenroVan
             int height1 = this.Height;
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
             Image aTestImage1 = this.FixedSize(imageOrg1, this.Width, this.Height);
+            imageOrg1.Dispose();
             Image imageOrg2 = Image.FromFile(new string(pJpgFileName1));
             Image aTestImage2 = this.FixedSize(imageOrg2, width, height1);
+            imageOrg2.Dispose();
             Image imageOrg3 = Image.FromFile(new string(pJpgFileName2));
             Image aTestImage3 = this.FixedSize(imageOrg3, width, height1);
+            imageOrg3.Dispose();
             Image image;
             if (this.pictureBox.Image != null)
                 image = this.pictureBox.Image;
@@ -2223,11 +2337,18 @@ namespace fenroVan
             IntPtr aTestIntPtr1 = this.Handle;
             NativeMethods.PeekMessage((HWND__*)aTestIntPtr1.ToPointer(), 0U, 0U);
             NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+            Image aTestImageLast = this.pictureBox.Image;
             this.pictureBox.Image = aTestImage1;
             Application.DoEvents();
             IntPtr aTestIntPtr2 = this.Handle;
             NativeMethods.PeekMessage((HWND__*)aTestIntPtr2.ToPointer(), 0U, 0U);
             NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+            // The blurred frame, the copies and the outgoing picture are no longer shown.
+            aTestImageLast.Dispose();
+            aTestImage2.Dispose();
+            aTestImage3.Dispose();
+            aTestImage4.Dispose();
+            image.Dispose();
             uint aTestuint1 = this.m_dwPaintBlurMode + 1U;
             this.m_dwPaintBlurMode = aTestuint1;
             // The blur mode is always reset to 1.
@@ -2471,6 +2592,7 @@ namespace fenroVan
             // The names are swapped in meaning: "from" is the destination rectangle and "to" is
             // the whole source.
             grPhoto.DrawImage(imgPhoto, from, to, GraphicsUnit.Pixel);
+            grPhoto.Dispose();
             return bmPhoto;
         }
 

@@ -169,8 +169,20 @@ namespace fenroVan.Tests
             return aForm;
         }
 
+        private static bool IsDisposed(Image aImage)
+        {
+            try
+            {
+                return aImage.Width == 0;
+            }
+            catch (ArgumentException)
+            {
+                return true;
+            }
+        }
+
         [Test]
-        public void EveryEffect_EndsOnTheNewPicture()
+        public void EveryEffect_EndsOnTheNewPicture_AndReleasesWhatItShowedBefore()
         {
             this.MakePicture("pics/a.png", Color.Red, 300, 200);
             string[] aFiles = { this.MakePicture("pics/b.jpg", Color.Lime, 300, 200), this.MakePicture("pics/c.png", Color.Blue, 200, 300) };
@@ -179,22 +191,60 @@ namespace fenroVan.Tests
             TfenroVan* pfenroVan = Module1.LSCreateApp();
             frmScrSafer aForm = this.ShowSmallSaver(pfenroVan);
             string[] aEffects = { "ShowMoveImageOver", "ShowThisPicRotate", "ShowBackgroundImage", "ShowThisPicPaintOverImage", "ShowThisPicZoomImage", "ShowThisPicExpandImage", "ShowThisPicFadeImage", "ShowThisPicBlurImage" };
-            List<string> aWrong = new List<string>();
+            List<string> aWrong = new List<string>(), aKept = new List<string>();
+            PictureBox aPictureBox = Field<PictureBox>(aForm, "pictureBox");
+            HashSet<Image> aShown = new HashSet<Image>();
+            aPictureBox.Paint += (sender, e) => aShown.Add(aPictureBox.Image);
 
             for (int i = 0; i < aEffects.Length; ++i)
             {
                 ShowEffect show = (ShowEffect)Delegate.CreateDelegate(typeof(ShowEffect), aForm, aEffects[i]);
                 IntPtr pFile = Marshal.StringToHGlobalAnsi(aFiles[i % 2]);
+                aShown.Clear();
+                aShown.Add(aPictureBox.Image);
                 show((sbyte*)pFile, (sbyte*)pFile);
                 Marshal.FreeHGlobal(pFile);
-                Color aColor = CenterColor(Field<PictureBox>(aForm, "pictureBox").Image);
+                Color aColor = CenterColor(aPictureBox.Image);
                 if (!IsNear(aColor, aColors[i % 2]))
                     aWrong.Add(aEffects[i] + ": " + aColor);
+                // The outgoing picture and the frames are gone once the new picture stands.
+                if (aShown.Any(aImage => aImage != aPictureBox.Image && !IsDisposed(aImage)))
+                    aKept.Add(aEffects[i]);
             }
 
             aForm.Close();
             Module1.LSFreeApp(pfenroVan);
             Assert.That(aWrong, Is.Empty);
+            Assert.That(aKept, Is.Empty, "effects that left a picture or frame they showed undisposed");
+        }
+
+        [Test]
+        public void Wall_WipesTheOldPictureAwayTwelvePixelsAFrame()
+        {
+            this.MakePicture("pics/a.png", Color.Red, 300, 200);
+            string pFile = this.MakePicture("pics/b.png", Color.Blue, 300, 200);
+            this.WriteSettings("Folder=" + Path.Combine(this.m_Dir, "pics"), "Interval=3600", "RandomMode=0");
+            TfenroVan* pfenroVan = Module1.LSCreateApp();
+            frmScrSafer aForm = this.ShowSmallSaver(pfenroVan);
+            PictureBox aPictureBox = Field<PictureBox>(aForm, "pictureBox");
+            // Wall mode 1 slides the old picture out to the right: where it starts is how far it went.
+            List<int> aEdges = new List<int>();
+            aPictureBox.Paint += (sender, e) =>
+            {
+                Bitmap aFrame = (Bitmap)aPictureBox.Image;
+                int x = 0;
+                while (x < aForm.ClientSize.Width && !IsNear(aFrame.GetPixel(x, aForm.ClientSize.Height / 2), Color.Red))
+                    ++x;
+                if (x < aForm.ClientSize.Width && (aEdges.Count == 0 || aEdges.Last() != x))
+                    aEdges.Add(x);
+            };
+
+            IntPtr pName = Marshal.StringToHGlobalAnsi(pFile);
+            ((ShowEffect)Delegate.CreateDelegate(typeof(ShowEffect), aForm, "ShowBackgroundImage"))((sbyte*)pName, (sbyte*)pName);
+            Marshal.FreeHGlobal(pName);
+            aForm.Close();
+            Module1.LSFreeApp(pfenroVan);
+            Assert.That(aEdges, Is.EqualTo(Enumerable.Range(0, 14).Select(i => 12 * i)), "the old picture's left edge, frame by frame");
         }
 
         [Test]
