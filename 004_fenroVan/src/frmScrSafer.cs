@@ -196,7 +196,7 @@ public partial class frmScrSafer : Form {
 				NativeMethods.SelectObject(dC2, (void*)val2);
 				var labelLocation = lblInfo.Location;
 				var labelSize = lblInfo.Size;
-				NativeMethods.BitBlt(dC2, 0, 0, labelSize.Width, labelSize.Height, dC, labelLocation.X + x, labelLocation.Y + labelLocation.Y + y, 13369376u);
+				NativeMethods.BitBlt(dC2, 0, 0, labelSize.Width, labelSize.Height, dC, labelLocation.X + x, labelLocation.Y + y, 13369376u);
 				var pixel = NativeMethods.GetPixel(dC2, 10, 10);
 				var num5 = NativeMethods.GetContrastColor(pixel, 186);
 				var color = ColorTranslator.FromWin32((int)num5);
@@ -204,18 +204,18 @@ public partial class frmScrSafer : Form {
 					NativeMethods.DeleteObject((void*)val2);
 				}
 				if (dC2 != null) {
-					NativeMethods.DeleteDC(dC2);
+					NativeMethods.ReleaseDC((HWND__*)lblInfo.Handle.ToPointer(), dC2);
 				}
 				lblInfo.ForeColor = color;
 				NativeMethods.DeleteObject((void*)intPtr);
-				NativeMethods.ReleaseDC(null, dC);
+				NativeMethods.ReleaseDC(hwnd, dC);
 			}
 		}
 	}
 
 	/// <summary>
-	/// Samples the pixel at (10,10) and picks a contrasting colour for the info text using a
-	/// threshold of 186.
+	/// Copies the picture box into a memory bitmap, samples the pixel at (10,10) and picks a
+	/// contrasting colour for the info text using a threshold of 186.
 	/// </summary>
 	public unsafe void SetInfoTextContrastColor()
 	{
@@ -225,12 +225,14 @@ public partial class frmScrSafer : Form {
 			if (val != null) {
 				var val2 = NativeMethods.CreateCompatibleBitmap(dC, pictureBox.Size.Width, pictureBox.Size.Height);
 				NativeMethods.SelectObject(val, (void*)val2);
+				NativeMethods.BitBlt(val, 0, 0, pictureBox.Size.Width, pictureBox.Size.Height, dC, 0, 0, 13369376u);
 				var pixel = NativeMethods.GetPixel(val, 10, 10);
 				var num = NativeMethods.GetContrastColor(pixel, 186);
 				var color = ColorTranslator.FromWin32((int)num);
 				NativeMethods.DeleteDC(val);
+				NativeMethods.DeleteObject((void*)val2);
 				lblInfo.ForeColor = color;
-				NativeMethods.ReleaseDC(null, dC);
+				NativeMethods.ReleaseDC((HWND__*)pictureBox.Handle.ToPointer(), dC);
 			}
 		}
 	}
@@ -631,6 +633,7 @@ public partial class frmScrSafer : Form {
 					break;
 			}
 			pen?.Dispose();
+			graphics.Dispose();
 		}
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
@@ -708,8 +711,10 @@ public partial class frmScrSafer : Form {
 		var bounds = ClientRectangle;
 		Image value = Image.FromFile(new string(pJpgFileName1));
 		var image = FixedSize(value, Width, Height);
+		value.Dispose();
 		Image value2 = Image.FromFile(new string(pJpgFileName2));
 		var image2 = FixedSize(value2, Width, Height);
+		value2.Dispose();
 		if (pictureBox.Image == null) {
 			pictureBox.Image = image;
 		}
@@ -736,9 +741,9 @@ public partial class frmScrSafer : Form {
 		var num = 0f;
 		if (0.0 <= (float)(image3.Width + 10)) {
 			while (!m_bCancelAction) {
-				// The argument order is image2 first, then the picture currently shown. With a
+				// The argument order is image2 first, then the picture shown before the wall. With a
 				// buffer the returned value is null, so the rendered bitmap is what gets shown.
-				Image image4 = WallBackgroundImage(buffered, image2, pictureBox.Image, num, true);
+				Image image4 = WallBackgroundImage(buffered, image2, image3, num, true);
 				if (buffered != null) {
 					buffered.Render(graphics);
 					image4 = bitmap;
@@ -765,6 +770,11 @@ public partial class frmScrSafer : Form {
 			m_dwWallBackgroundMode = 1u;
 		}
 		context?.Dispose();
+		// The frame, the first file's copy and the outgoing picture are no longer shown.
+		graphics.Dispose();
+		bitmap.Dispose();
+		image.Dispose();
+		image3.Dispose();
 		return true;
 	}
 
@@ -789,7 +799,8 @@ public partial class frmScrSafer : Form {
 		var bitmap = new Bitmap((int)width, (int)height);
 		bitmap.SetResolution(image1.HorizontalResolution, image1.VerticalResolution);
 		var graphics = Graphics.FromImage(bitmap);
-		var buffered = new BufferedGraphicsContext().Allocate(graphics, bounds);
+		var context = new BufferedGraphicsContext();
+		var buffered = context.Allocate(graphics, bounds);
 		buffered.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
 		var bAppend = false;
 		bool bDrawBackground;
@@ -833,6 +844,10 @@ public partial class frmScrSafer : Form {
 			buffered.Graphics.DrawImage(image1, (float)(X - num + num * 0.5), (float)((double)Y - (double)radius + (double)radius * 0.5), (float)num, radius);
 		}
 		buffered.Render(graphics);
+		// Only the bitmap is handed back; the buffer it was drawn with goes now.
+		buffered.Dispose();
+		context.Dispose();
+		graphics.Dispose();
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 		NativeMethods.ProcessMessages(null, 0u, 0u);
@@ -1195,8 +1210,8 @@ public partial class frmScrSafer : Form {
 	}
 
 	/// <summary>
-	/// Adds R, G and B down each column as it goes. Color.FromArgb throws ArgumentException once a
-	/// running sum passes 255. The edge columns and rows are left as drawn at the start.
+	/// Sets each pixel to the mean of R, G and B of itself and its left, right, upper and lower
+	/// neighbours, a 5-point box blur. The edge columns and rows are left as drawn at the start.
 	/// </summary>
 	public unsafe Bitmap ShowBlur(Image image1, Image image2, int blurSize)
 	{
@@ -1211,10 +1226,14 @@ public partial class frmScrSafer : Form {
 			var num4 = 0;
 			for (var num5 = 1; num5 < val.Height - 1 && !m_bCancelAction; num5++) {
 				var pixel = val.GetPixel(num, num5);
-				num2 += pixel.R;
-				num3 += pixel.G;
-				num4 += pixel.B;
-				var color = Color.FromArgb(num2, num3, num4);
+				var left = val.GetPixel(num - 1, num5);
+				var right = val.GetPixel(num + 1, num5);
+				var up = val.GetPixel(num, num5 - 1);
+				var down = val.GetPixel(num, num5 + 1);
+				num2 = pixel.R + left.R + right.R + up.R + down.R;
+				num3 = pixel.G + left.G + right.G + up.G + down.G;
+				num4 = pixel.B + left.B + right.B + up.B + down.B;
+				var color = Color.FromArgb(num2 / 5, num3 / 5, num4 / 5);
 				val2.SetPixel(num, num5, color);
 				Application.DoEvents();
 				NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
@@ -1302,6 +1321,7 @@ public partial class frmScrSafer : Form {
 		finally {
 			val.UnlockBits(val5);
 			val2.UnlockBits(val6);
+			val.Dispose();
 		}
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
@@ -1352,7 +1372,13 @@ public partial class frmScrSafer : Form {
 		var num = 0;
 		if (0 < image.Height) {
 			while (!m_bCancelAction) {
+				var shown = pictureBox.Image;
 				pictureBox.Image = TestImage(image, image2, image.Width / 2, image.Height / 2, num);
+				// Each frame is a new bitmap: the one shown before it goes, unless it is the old
+				// picture that every frame is drawn from.
+				if (shown != null && shown != image2) {
+					shown.Dispose();
+				}
 				pictureBox.Update();
 				num += 12;
 				if (num >= image.Height) {
@@ -1360,7 +1386,11 @@ public partial class frmScrSafer : Form {
 				}
 			}
 		}
+		var last = pictureBox.Image;
 		pictureBox.Image = image;
+		if (last != null && last != image2) {
+			last.Dispose();
+		}
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 		NativeMethods.ProcessMessages(null, 0u, 0u);
@@ -1408,6 +1438,7 @@ public partial class frmScrSafer : Form {
 		var srcRect = new Rectangle(0, 0, width, height);
 		var destRect = new Rectangle(x, y, (int)((double)num2 * (double)num7), (int)((double)num5 * (double)num7));
 		val.DrawImage(imgPhoto, destRect, srcRect, GraphicsUnit.Pixel);
+		val.Dispose();
 		return bitmap;
 	}
 }
