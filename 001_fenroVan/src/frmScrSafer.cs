@@ -1109,11 +1109,7 @@ namespace fenroVan
                             bgIn.Render(aTestGraphics1);
                             aTestImage6 = aTestBitmap1;
                         }
-                        Image aTestImageShown = this.pictureBox.Image;
-                        this.pictureBox.Image = aTestImage6;
-                        // Each frame is a new bitmap: the one shown before it goes.
-                        if (aTestImageShown != null && aTestImageShown != aTestImage6)
-                            aTestImageShown.Dispose();
+                        this.ReplaceShownImage(aTestImage6);
                         Application.DoEvents();
                         IntPtr aTestIntPtr = this.Handle;
                         NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
@@ -1133,10 +1129,7 @@ namespace fenroVan
                         bgIn.Render(aTestGraphics1);
                         aTestImage6 = aTestBitmap1;
                     }
-                    Image aTestImageShown = this.pictureBox.Image;
-                    this.pictureBox.Image = aTestImage6;
-                    if (aTestImageShown != null && aTestImageShown != aTestImage6)
-                        aTestImageShown.Dispose();
+                    this.ReplaceShownImage(aTestImage6);
                     Application.DoEvents();
                     IntPtr aTestIntPtr = this.Handle;
                     NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
@@ -1164,10 +1157,7 @@ namespace fenroVan
                         bgIn.Render(aTestGraphics1);
                         aTestImage6 = aTestBitmap1;
                     }
-                    Image aTestImageShown = this.pictureBox.Image;
-                    this.pictureBox.Image = aTestImage6;
-                    if (aTestImageShown != null && aTestImageShown != aTestImage6)
-                        aTestImageShown.Dispose();
+                    this.ReplaceShownImage(aTestImage6);
                     Application.DoEvents();
                     IntPtr aTestIntPtr = this.Handle;
                     NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
@@ -1195,10 +1185,7 @@ namespace fenroVan
                         bgIn.Render(aTestGraphics1);
                         aTestImage6 = aTestBitmap1;
                     }
-                    Image aTestImageShown = this.pictureBox.Image;
-                    this.pictureBox.Image = aTestImage6;
-                    if (aTestImageShown != null && aTestImageShown != aTestImage6)
-                        aTestImageShown.Dispose();
+                    this.ReplaceShownImage(aTestImage6);
                     Application.DoEvents();
                     IntPtr aTestIntPtr = this.Handle;
                     NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
@@ -1209,10 +1196,10 @@ namespace fenroVan
                 }
             }
             // Only mode 9 ends on the second file; the other modes end on the first.
-            Image aTestImageLast = this.pictureBox.Image;
             if (this.m_dwRotateMode == 9U)
             {
-                this.pictureBox.Image = aTestImage2;
+                this.ReplaceShownImage(aTestImage2);
+                aTestImage1.Dispose();
                 sbyte* m2 = this.m_pCurPicFile;
                 if ((void*)m2 != null)
                 {
@@ -1230,7 +1217,8 @@ namespace fenroVan
             }
             else
             {
-                this.pictureBox.Image = aTestImage1;
+                this.ReplaceShownImage(aTestImage1);
+                aTestImage2.Dispose();
                 sbyte* m1 = this.m_pCurPicFile;
                 if ((void*)m1 != null)
                 {
@@ -1258,19 +1246,13 @@ namespace fenroVan
                 this.m_dwRotateMode = 1U;
             if (aTestBufferedGraphicsContext != null)
                 aTestBufferedGraphicsContext.Dispose();
-            // The last frame, the copies and the outgoing picture are no longer shown.
-            if (aTestImageLast != null)
-                aTestImageLast.Dispose();
+            // The unused frame and the copies are no longer needed; ReplaceShownImage took the
+            // outgoing picture and the frames.
             aTestGraphics1.Dispose();
             aTestBitmap1.Dispose();
-            if (this.pictureBox.Image != aTestImage1)
-                aTestImage1.Dispose();
-            else
-                aTestImage2.Dispose();
             aTestImage3.Dispose();
             aTestImage4.Dispose();
             aTestImage5.Dispose();
-            image1.Dispose();
             GC.KeepAlive(this);
             return true;
         }
@@ -2122,11 +2104,7 @@ namespace fenroVan
                             // In mode 1 the rows 0..step1 come from the new picture over the old
                             // one, so the new picture grows down from the top in 12-row steps.
                             Image aTestImage5 = this.PaintOverImage(aTestImage2, aTestImage4, step1);
-                            Image aTestImageShown = this.pictureBox.Image;
-                            this.pictureBox.Image = aTestImage5;
-                            // Each frame is a new bitmap: the one shown before it goes.
-                            if (aTestImageShown != null)
-                                aTestImageShown.Dispose();
+                            this.ReplaceShownImage(aTestImage5);
                             this.pictureBox.Update();
                             step1 += 12;
                         }
@@ -2150,10 +2128,7 @@ namespace fenroVan
                             // In mode 2 the images are swapped and step counts down: rows 0..step2
                             // stay old, and the new picture shows from the bottom upward.
                             Image aTestImage5 = this.PaintOverImage(aTestImage4, aTestImage2, step2);
-                            Image aTestImageShown = this.pictureBox.Image;
-                            this.pictureBox.Image = aTestImage5;
-                            if (aTestImageShown != null)
-                                aTestImageShown.Dispose();
+                            this.ReplaceShownImage(aTestImage5);
                             this.pictureBox.Update();
                             step2 -= 12;
                         }
@@ -2178,10 +2153,7 @@ namespace fenroVan
                             // rows. They are only reached if the mode can be 3 or more, and the
                             // wrap below keeps it in 1..2.
                             Image aTestImage5 = this.PaintOverImage(aTestImage2, aTestImage4, step3);
-                            Image aTestImageShown = this.pictureBox.Image;
-                            this.pictureBox.Image = aTestImage5;
-                            if (aTestImageShown != null)
-                                aTestImageShown.Dispose();
+                            this.ReplaceShownImage(aTestImage5);
                             this.pictureBox.Update();
                             step3 += 12;
                         }
@@ -2201,10 +2173,7 @@ namespace fenroVan
                             if (step >= aTestImage2.Width - 1)
                                 step = aTestImage2.Width - 1;
                             Image aTestImage5 = this.PaintOverImage(aTestImage4, aTestImage2, step);
-                            Image aTestImageShown = this.pictureBox.Image;
-                            this.pictureBox.Image = aTestImage5;
-                            if (aTestImageShown != null)
-                                aTestImageShown.Dispose();
+                            this.ReplaceShownImage(aTestImage5);
                             this.pictureBox.Update();
                             step -= 12;
                             if (step < 0)
@@ -2213,19 +2182,16 @@ namespace fenroVan
                     }
                     break;
             }
-            Image aTestImageLast = this.pictureBox.Image;
-            this.pictureBox.Image = aTestImage1;
+            this.ReplaceShownImage(aTestImage1);
             Application.DoEvents();
             IntPtr aTestIntPtr = this.Handle;
             NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
             NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
-            // The last frame, the copies and the outgoing picture are no longer shown.
-            if (aTestImageLast != null)
-                aTestImageLast.Dispose();
+            // The copies are no longer needed; ReplaceShownImage took the outgoing picture and the
+            // frames.
             aTestImage2.Dispose();
             aTestImage3.Dispose();
             aTestImage4.Dispose();
-            image.Dispose();
             uint aTestuint1 = this.m_dwPaintOverMode + 1U;
             this.m_dwPaintOverMode = aTestuint1;
             // The mode alternates between 1 and 2 on each call.
@@ -2330,25 +2296,23 @@ namespace fenroVan
                 while ((int)num1 != 0);
             }
             // blurSize and the second image are passed in, but ShowBlur blurs only the first one.
-            this.pictureBox.Image = this.ShowBlur(aTestImage2, aTestImage4, 10);
+            this.ReplaceShownImage(this.ShowBlur(aTestImage2, aTestImage4, 10));
             this.pictureBox.Update();
             this.Invalidate();
             Application.DoEvents();
             IntPtr aTestIntPtr1 = this.Handle;
             NativeMethods.PeekMessage((HWND__*)aTestIntPtr1.ToPointer(), 0U, 0U);
             NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
-            Image aTestImageLast = this.pictureBox.Image;
-            this.pictureBox.Image = aTestImage1;
+            this.ReplaceShownImage(aTestImage1);
             Application.DoEvents();
             IntPtr aTestIntPtr2 = this.Handle;
             NativeMethods.PeekMessage((HWND__*)aTestIntPtr2.ToPointer(), 0U, 0U);
             NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
-            // The blurred frame, the copies and the outgoing picture are no longer shown.
-            aTestImageLast.Dispose();
+            // The copies are no longer needed; ReplaceShownImage took the outgoing picture and the
+            // frames.
             aTestImage2.Dispose();
             aTestImage3.Dispose();
             aTestImage4.Dispose();
-            image.Dispose();
             uint aTestuint1 = this.m_dwPaintBlurMode + 1U;
             this.m_dwPaintBlurMode = aTestuint1;
             // The blur mode is always reset to 1.
@@ -2525,6 +2489,18 @@ namespace fenroVan
                 flag = false;
             }
             return flag;
+        }
+
+        /// <summary>
+        /// Shows aImage in the picture box and disposes the frame or picture shown before it, which
+        /// the effects that show a new bitmap every frame no longer need.
+        /// </summary>
+        private void ReplaceShownImage(Image aImage)
+        {
+            Image aShown = this.pictureBox.Image;
+            this.pictureBox.Image = aImage;
+            if (aShown != null && aShown != aImage)
+                aShown.Dispose();
         }
 
         /// <summary>

@@ -540,10 +540,10 @@ namespace fenroVan
 
         /// <summary>
         /// Saves the source picture as a JPEG at the target path. While the file is at or above
-        /// iMaxFileSize, both sides shrink by a tenth (integer division), at least by one pixel, and
-        /// the picture is saved again from the original image. Example: 1000x800 becomes 900x720, then 810x648. Returns
-        /// true only when the target exists and is smaller than the limit. It returns false on a
-        /// null or missing source or an empty target.
+        /// iMaxFileSize, both sides shrink by a tenth (integer division), at least by one pixel,
+        /// and the picture is saved again from the original image. Example: 1000x800 becomes
+        /// 900x720, then 810x648. Returns true only when the target exists and is smaller than the
+        /// limit. It returns false on a null or missing source or an empty target.
         /// </summary>
         public unsafe bool DoAutoConvert(sbyte* pSrcFile, sbyte* pTrgFile, int iMaxFileSize)
         {
