@@ -25,7 +25,7 @@ namespace fenroVan
         {
             if (m.Msg != WM_DROPFILES)
                 return false;
-            Module1.bic(this.m_pDropStringList);
+            Module1.LSFreeStringList(this.m_pDropStringList);
             this.m_pDropStringList = Module1.LSCreateStringList();
             uint dwCount = NativeMethods.DragQueryFile(m.WParam, 0xFFFFFFFFU, null, 0U);
             for (uint i = 0; i < dwCount; ++i)

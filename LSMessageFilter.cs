@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace fenroVan
@@ -11,20 +10,17 @@ public partial class LSMessageFilter : IMessageFilter, IDisposable
     private unsafe TLSOwner* m_pLSOwner;
     private unsafe void ReleaseNativeResources()
     {
-        TLSStringList* dropStringList = this.m_pDropStringList;
-        TLSOwner*      lsOwner;
-        if (dropStringList != null)
-            Module1.bic(dropStringList);
+        if (this.m_pDropStringList != null)
+            Module1.LSFreeStringList(this.m_pDropStringList);
         // Nulled after release so a second Dispose skips it.
         this.m_pDropStringList = null;
-        lsOwner = this.m_pLSOwner;
-        if (lsOwner != null)
-            Module1.bii(lsOwner);
+        if (this.m_pLSOwner != null)
+            Module1.LSFreeOwner(this.m_pLSOwner);
         this.m_pLSOwner = null;
         // Keeps this object reachable until both releases finish.
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
     }
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    protected virtual void Dispose(bool disposing)
     {
         // With disposing false, nothing is released.
         if (disposing)
@@ -33,7 +29,7 @@ public partial class LSMessageFilter : IMessageFilter, IDisposable
     public void Dispose()
     {
         this.Dispose(true);
-        GC.SuppressFinalize((object) this);
+        GC.SuppressFinalize(this);
     }
 }
 }

@@ -233,7 +233,7 @@ namespace fenroVan
         /// </summary>
         public static bool SaveSettings(TfenroVan* pfenroVan, ListView lvFolders, ListView lvOptions, sbyte* pIniFile, int iFlags, bool b1, bool b2)
         {
-            bic(pfenroVan->pFolderList);
+            LSFreeStringList(pfenroVan->pFolderList);
             pfenroVan->pFolderList = LSCreateStringList();
             List<string> aLines = new List<string>();
             foreach (ListViewItem aItem in lvFolders.Items)
@@ -296,7 +296,7 @@ namespace fenroVan
         /// <summary>
         /// Frees an owner record.
         /// </summary>
-        public static void bii(TLSOwner* pOwner)
+        public static void LSFreeOwner(TLSOwner* pOwner)
         {
             LSFree(pOwner);
         }

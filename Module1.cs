@@ -89,7 +89,7 @@ namespace fenroVan
         /// <summary>
         /// Frees a string list with its strings.
         /// </summary>
-        public static void bic(TLSStringList* pList)
+        public static void LSFreeStringList(TLSStringList* pList)
         {
             if (pList == null)
                 return;
@@ -101,8 +101,8 @@ namespace fenroVan
         }
 
         /// <summary>
-        /// The app record: update checks allowed, the settings file's path at offset 4348, and the
-        /// settings of that file read in.
+        /// The app record: update checks allowed, the settings file's path, and the settings of
+        /// that file read in.
         /// </summary>
         public static TfenroVan* LSCreateApp()
         {
@@ -117,7 +117,7 @@ namespace fenroVan
 
         public static void LSFreeApp(TfenroVan* pfenroVan)
         {
-            bic(pfenroVan->pFolderList);
+            LSFreeStringList(pfenroVan->pFolderList);
             LSFree(pfenroVan);
         }
 
@@ -128,7 +128,7 @@ namespace fenroVan
         /// </summary>
         public static bool LoadSettings(TfenroVan* pfenroVan, sbyte* pIniFile)
         {
-            bic(pfenroVan->pFolderList);
+            LSFreeStringList(pfenroVan->pFolderList);
             pfenroVan->pFolderList = LSCreateStringList();
             pfenroVan->dwTimeInterval = 10U;
             pfenroVan->dwQuality = 50U;

@@ -3,9 +3,8 @@ using System.Runtime.InteropServices;
 namespace fenroVan
 {
     /// <summary>
-    /// The app record of the native core. It lives in native memory (Module1.LSCreateApp) and the
-    /// settings dialog reads some of its fields by raw byte offset, so each of those fields stands
-    /// at exactly that offset.
+    /// The app record of the native core. It lives in native memory (Module1.LSCreateApp); each
+    /// field stands at its offset in the native record.
     /// </summary>
     [StructLayout(LayoutKind.Explicit, Size = 5944)]
     public unsafe struct TfenroVan
@@ -60,8 +59,8 @@ namespace fenroVan
     }
 
     /// <summary>
-    /// The owner record of a window of the program. The dialog reads and writes it by raw byte
-    /// offset. On 64 bits the handles at 28, 32 and 36 overlap.
+    /// The owner record of a window of the program. Each field stands at its offset in the native
+    /// record. On 64 bits the handles at 28, 32 and 36 overlap.
     /// </summary>
     [StructLayout(LayoutKind.Explicit, Size = 112)]
     public unsafe struct TLSOwner

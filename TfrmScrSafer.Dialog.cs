@@ -43,7 +43,7 @@ namespace fenroVan
                 this.m_LSMessageFilter.Dispose();
                 this.m_LSMessageFilter = null;
             }
-            Module1.bii(this.m_pLSOwner);
+            Module1.LSFreeOwner(this.m_pLSOwner);
             this.m_pLSOwner = null;
             Module1.LSFree(this.m_pLSUserConfig);
             this.m_pLSUserConfig = null;
@@ -76,9 +76,9 @@ namespace fenroVan
             this.cmbQuality.Items.AddRange(s_Qualities);
             this.cmbQuality.SelectedIndex = Math.Max(0, Array.IndexOf(s_Qualities, pScrSafer->dwQuality + " %"));
             this.chkRandomMode.Checked = pScrSafer->bRandomMode != 0;
-            this.tbbtnRunAsAdmin.Visible = *((byte*)pScrSafer + 4335) == 0 && Module1.CanCallAsAdmin(this.m_pLSOwner);
+            this.tbbtnRunAsAdmin.Visible = pScrSafer->bIsAdmin == 0 && Module1.CanCallAsAdmin(this.m_pLSOwner);
             this.btnReg.Visible = !Module1.XLS_IsRegOK(this.m_pLSOwner, this.m_pProductID, true);
-            this.tbbtnChkUpdate.Visible = *((byte*)this.m_pLSOwner + 72) == 0 && *((byte*)pScrSafer + 5886) != 0;
+            this.tbbtnChkUpdate.Visible = this.m_pLSOwner->bNoUpdateCheck == 0 && pScrSafer->bCheckForUpdate != 0;
             this.m_LSMessageFilter = new LSMessageFilter(this);
             Application.AddMessageFilter(this.m_LSMessageFilter);
             this.tmrStartUp.Start();
@@ -98,7 +98,7 @@ namespace fenroVan
         public unsafe bool OnStartUpTimer()
         {
             this.tmrStartUp.Stop();
-            bool fRet = Module1.StartLSNotifyThread(this.m_pLSOwner, this.m_pFENROVAN, (uint*)((byte*)this.m_pFENROVAN + 4336));
+            bool fRet = Module1.StartLSNotifyThread(this.m_pLSOwner, this.m_pFENROVAN, &this.m_pFENROVAN->dwNotifyThreadID);
             System.GC.KeepAlive(this);
             return fRet;
         }
@@ -127,8 +127,7 @@ namespace fenroVan
             bool fRet = this.lvFolders.Items.Count > iCount;
             if (fRet)
             {
-                TfenroVan* pScrSafer = this.m_pFENROVAN;
-                Module1.SaveSettings(pScrSafer, lvFolders, lvOptions, (sbyte*)((byte*)pScrSafer + 4348), 0, false, false);
+                Module1.SaveSettings(this.m_pFENROVAN, lvFolders, lvOptions, this.m_pFENROVAN->szIniFile, 0, false, false);
             }
             System.GC.KeepAlive(this);
             return fRet;
@@ -181,7 +180,7 @@ namespace fenroVan
         public unsafe bool DoPreview()
         {
             TfenroVan* pScrSafer = this.m_pFENROVAN;
-            Module1.SaveSettings(pScrSafer, lvFolders, lvOptions, (sbyte*)((byte*)pScrSafer + 4348), 0, false, false);
+            Module1.SaveSettings(pScrSafer, lvFolders, lvOptions, pScrSafer->szIniFile, 0, false, false);
             Rectangle aScreen = Screen.FromControl(this).Bounds;
             int iScreen = Array.FindIndex(Screen.AllScreens, s => s.Bounds == aScreen);
             using (frmScrSafer aScrSafer = new frmScrSafer(pScrSafer, Math.Max(0, iScreen)))
@@ -211,7 +210,7 @@ namespace fenroVan
             pScrSafer->iWndTop = aRect.Top;
             pScrSafer->iWndWidth = aRect.Width;
             pScrSafer->iWndHeight = aRect.Height;
-            bool fRet = Module1.SaveSettings(pScrSafer, lvFolders, lvOptions, (sbyte*)((byte*)pScrSafer + 4348), 0, false, false);
+            bool fRet = Module1.SaveSettings(pScrSafer, lvFolders, lvOptions, pScrSafer->szIniFile, 0, false, false);
             System.GC.KeepAlive(this);
             return fRet;
         }

@@ -345,8 +345,8 @@ namespace fenroVan
             this.lvFolders.TileSize = new System.Drawing.Size(192, 108);
             this.lvFolders.UseCompatibleStateImageBehavior = false;
             this.lvFolders.View = System.Windows.Forms.View.Details;
-            this.lvFolders.DoubleClick += new System.EventHandler(this.lvImages_DoubleClick);
-            this.lvFolders.KeyUp += new System.Windows.Forms.KeyEventHandler(this.lvImages_KeyUp);
+            this.lvFolders.DoubleClick += new System.EventHandler(this.lvFolders_DoubleClick);
+            this.lvFolders.KeyUp += new System.Windows.Forms.KeyEventHandler(this.lvFolders_KeyUp);
             // 
             // imgListFolders
             // 
@@ -469,49 +469,37 @@ namespace fenroVan
 
         /// <summary>
         /// Shows the window and registers it as the owner's main window. In normal or maximized
-        /// state it also writes this form's handle into raw offsets of the native owner record. The
-        /// old values are saved first so OnClosedApp can write them back, so the offsets here and
-        /// there must stay the same.
+        /// state it also writes this form's handle into handles of the native owner record. The
+        /// old values are saved first so OnClosedApp can write them back.
         /// </summary>
         public unsafe bool DoShowNormal()
         {
-            TLSOwner* pOwner;
-            TLSUserConfig* pConfig;
-            IntPtr ptrHandle;
-            ptrHandle = Handle;
-            Module1.ShowWindow((HWND__*)ptrHandle.ToPointer(), 1);
-            ptrHandle = Handle;
-            Module1.SetMainWindow(this.m_pLSOwner, (HWND__*)ptrHandle.ToPointer(), true);
+            TLSOwner* pOwner = this.m_pLSOwner;
+            Module1.ShowWindow((HWND__*)this.Handle.ToPointer(), 1);
+            Module1.SetMainWindow(pOwner, (HWND__*)this.Handle.ToPointer(), true);
             if (this.WindowState == FormWindowState.Normal || this.WindowState == FormWindowState.Maximized)
             {
-                pConfig = this.m_pLSUserConfig;
-                // Byte 730 of the user config is a flag that gates the handle swap at offsets 32
-                // and 36.
-                if (pConfig != null && *((byte*)pConfig + 730) != 0)
+                // The user config's bAltGauge gates the swap of hWndAltGauge and hWndAltGauge2.
+                if (this.m_pLSUserConfig != null && this.m_pLSUserConfig->bAltGauge != 0)
                 {
-                    pOwner = this.m_pLSOwner;
                     if (pOwner != null)
                     {
                         // Save the old handles before they are overwritten. OnClosedApp restores
                         // them from m_hWndOldAltGauge and m_hWndOldAltGauge2.
-                        this.m_hWndOldAltGauge = *(HWND__**)((byte*)pOwner + 36);
-                        this.m_hWndOldAltGauge2 = *(HWND__**)((byte*)pOwner + 32);
+                        this.m_hWndOldAltGauge = pOwner->hWndAltGauge;
+                        this.m_hWndOldAltGauge2 = pOwner->hWndAltGauge2;
                         this.m_bAltGaugeSaved = true;
-                        ptrHandle = Handle;
-                        *(HWND__**)((byte*)this.m_pLSOwner + 36) = (HWND__*)ptrHandle.ToPointer();
-                        pOwner = this.m_pLSOwner;
-                        *(HWND__**)((byte*)pOwner + 32) = *(HWND__**)((byte*)pOwner + 36);
+                        pOwner->hWndAltGauge = (HWND__*)this.Handle.ToPointer();
+                        pOwner->hWndAltGauge2 = pOwner->hWndAltGauge;
                     }
                 }
-                pOwner = this.m_pLSOwner;
                 if (pOwner != null)
                 {
-                    // Kept in m_hWndParent so OnClosedApp can restore offset 28 when the window
+                    // Kept in m_hWndParent so OnClosedApp can restore hWndParent when the window
                     // closes.
-                    this.m_hWndParent = *(HWND__**)((byte*)pOwner + 28);
+                    this.m_hWndParent = pOwner->hWndParent;
                     this.m_bParentSaved = true;
-                    ptrHandle = Handle;
-                    *(HWND__**)((byte*)this.m_pLSOwner + 28) = (HWND__*)ptrHandle.ToPointer();
+                    pOwner->hWndParent = (HWND__*)this.Handle.ToPointer();
                 }
             }
             // Keeps the form from being collected while native code still uses its fields.
@@ -554,17 +542,14 @@ namespace fenroVan
             System.Drawing.Bitmap bitmap;
             string filePath;
             System.Drawing.Bitmap objNewBitmap;
-            PictureBox pbx = new PictureBox();
             if (pSrcFile != null && Module1.FileExists(this.m_pLSOwner, pSrcFile) && pTrgFile != null && *pTrgFile != 0)
             {
                 string srcPath = new string(pSrcFile);
                 objImage = System.Drawing.Image.FromFile(srcPath);
                 try
                 {
-                    System.Drawing.Size imageSize = objImage.Size;
-                    Width = imageSize.Width;
-                    imageSize = objImage.Size;
-                    Height = imageSize.Height;
+                    Width = objImage.Size.Width;
+                    Height = objImage.Size.Height;
                     objNewBitmap = new System.Drawing.Bitmap(objImage, Width, Height);
                     // The target is deleted before each save so the size check only ever sees the
                     // newest file.
@@ -639,10 +624,6 @@ namespace fenroVan
 			{
 				fRet = false;
 			}
-			if (pbx != null)
-			{
-				pbx.Dispose();
-			}
 			System.GC.KeepAlive(this);
 			return fRet;
 		}
@@ -667,9 +648,9 @@ namespace fenroVan
 		public unsafe bool OnHomepage()
 		{
 			bool fRet = true;
-			// The link opens only when bit 0 of the config word at offset 72 is set. Otherwise the
+			// The link opens only when bit 0 of the config's dwFlags is set. Otherwise the
 			// method still reports success.
-			if ((*(int*)((byte*)this.m_pLSUserConfig + 72) & 1) != 0)
+			if ((this.m_pLSUserConfig->dwFlags & 1) != 0)
 			{
 				fRet = Module1.OpenLink(this.m_pLSOwner, null, true);
 			}
@@ -684,11 +665,11 @@ namespace fenroVan
         public unsafe bool OnReg()
         {
             bool fRet = Module1.ShowRegistration(this.m_pLSOwner, null, true);
-            this.tbbtnRunAsAdmin.Visible = *((byte*)this.m_pFENROVAN + 4335) == 0 && Module1.CanCallAsAdmin(this.m_pLSOwner);
+            this.tbbtnRunAsAdmin.Visible = this.m_pFENROVAN->bIsAdmin == 0 && Module1.CanCallAsAdmin(this.m_pLSOwner);
             this.btnReg.Visible = !Module1.XLS_IsRegOK(this.m_pLSOwner, this.m_pProductID, true);
             if (this.m_pLSOwner != null)
             {
-                this.tbbtnChkUpdate.Visible = *((byte*)this.m_pLSOwner + 72) == 0 && *((byte*)this.m_pFENROVAN + 5886) != 0;
+                this.tbbtnChkUpdate.Visible = this.m_pLSOwner->bNoUpdateCheck == 0 && this.m_pFENROVAN->bCheckForUpdate != 0;
             }
             else
             {
@@ -717,9 +698,8 @@ namespace fenroVan
 
 		public unsafe bool OnUpdate()
 		{
-			TfenroVan* pScrSafer = this.m_pFENROVAN;
 			// Settings are saved before the update runs so the folder list and options survive it.
-			Module1.SaveSettings(pScrSafer, lvFolders, lvOptions, (sbyte*)((byte*)pScrSafer + 4348), 0, false, false);
+			Module1.SaveSettings(this.m_pFENROVAN, lvFolders, lvOptions, this.m_pFENROVAN->szIniFile, 0, false, false);
 			bool fRet = DoLSUpdate();
 			System.GC.KeepAlive(this);
 			return fRet;
@@ -747,41 +727,35 @@ namespace fenroVan
             progressBar.Minimum = 0;
             progressBar.Step = 10;
             progressBar.Value = 30;
-            TfenroVan* pScrSafer = this.m_pFENROVAN;
             // Settings are saved before the closing flags are set and the notify thread is
             // stopped.
-            Module1.SaveSettings(pScrSafer, lvFolders, lvOptions, (sbyte*)((byte*)pScrSafer + 4348), 0, false, false);
-			*((sbyte*)this.m_pFENROVAN + 5940) = 1;
+            Module1.SaveSettings(this.m_pFENROVAN, lvFolders, lvOptions, this.m_pFENROVAN->szIniFile, 0, false, false);
+			this.m_pFENROVAN->bClosing = 1;
 			TLSOwner* pOwner = this.m_pLSOwner;
 			if (pOwner != null)
 			{
-				*((sbyte*)pOwner + 109) = 1;
+				pOwner->bClosing = 1;
 			}
-			// The thread id or handle is kept at offset 4336 of the app record.
-			Module1.DoCloseLSNotifyThread(this.m_pLSOwner, (uint*)((byte*)this.m_pFENROVAN + 4336));
+			Module1.DoCloseLSNotifyThread(pOwner, &this.m_pFENROVAN->dwNotifyThreadID);
 			progressBar.Value = 60;
 			APMSaveWindowRect();
 			progressBar.Value = progressBar.Maximum;
-			pOwner = this.m_pLSOwner;
 			if (pOwner != null)
 			{
-				*((sbyte*)pOwner + 13) = 0;
+				pOwner->bRunning = 0;
 			}
-			pOwner = this.m_pLSOwner;
 			if (pOwner != null && this.m_bAltGaugeSaved)
 			{
-				*(HWND__**)((byte*)pOwner + 36) = this.m_hWndOldAltGauge;
+				pOwner->hWndAltGauge = this.m_hWndOldAltGauge;
 			}
-			pOwner = this.m_pLSOwner;
 			if (pOwner != null && this.m_bParentSaved)
 			{
-				*(HWND__**)((byte*)pOwner + 28) = this.m_hWndParent;
+				pOwner->hWndParent = this.m_hWndParent;
 			}
-			// Offset 32 comes last: on 64 bits it overlaps the handles at 28 and 36.
-			pOwner = this.m_pLSOwner;
+			// hWndAltGauge2 comes last: on 64 bits it overlaps hWndParent and hWndAltGauge.
 			if (pOwner != null && this.m_bAltGaugeSaved)
 			{
-				*(HWND__**)((byte*)pOwner + 32) = this.m_hWndOldAltGauge2;
+				pOwner->hWndAltGauge2 = this.m_hWndOldAltGauge2;
 			}
             btnClose.Enabled = true;
             System.GC.KeepAlive(this);
@@ -813,8 +787,7 @@ namespace fenroVan
 				// Settings are saved only when the last handled item was not null.
 				if (fRet)
 				{
-					TfenroVan* pScrSafer = this.m_pFENROVAN;
-					Module1.SaveSettings(pScrSafer, lvFolders, lvOptions, (sbyte*)((byte*)pScrSafer + 4348), 0, false, false);
+					Module1.SaveSettings(this.m_pFENROVAN, lvFolders, lvOptions, this.m_pFENROVAN->szIniFile, 0, false, false);
 				}
 			}
 			else
@@ -953,12 +926,12 @@ namespace fenroVan
 			System.GC.KeepAlive(this);
 		}
 
-		private void lvImages_DoubleClick(object sender, System.EventArgs e)
+		private void lvFolders_DoubleClick(object sender, System.EventArgs e)
 		{
 			OnOpenFolder();
 		}
 
-		private void lvImages_KeyUp(object sender, KeyEventArgs e)
+		private void lvFolders_KeyUp(object sender, KeyEventArgs e)
 		{
 			if (e.KeyCode == Keys.Delete)
 			{
@@ -1010,8 +983,7 @@ namespace fenroVan
 		{
 			if (e != null && e.Button == MouseButtons.Left)
 			{
-				System.Drawing.Point LocPoint = e.Location;
-				this.m_LocPoint = LocPoint;
+				this.m_LocPoint = e.Location;
 				this.m_bLocPointValid = true;
 			}
 		}
@@ -1024,12 +996,10 @@ namespace fenroVan
 		{
 			if (this.m_bLocPointValid && (e != null && e.Button == MouseButtons.Left))
 			{
-				System.Drawing.Point location = e.Location;
 				int offsetX = this.Left - this.m_LocPoint.X;
-				this.Left = location.X + offsetX;
-				location = e.Location;
+				this.Left = e.Location.X + offsetX;
 				int offsetY = this.Top - this.m_LocPoint.Y;
-				this.Top = location.Y + offsetY;
+				this.Top = e.Location.Y + offsetY;
 			}
 		}
 
@@ -1175,8 +1145,7 @@ namespace fenroVan
         private System.Windows.Forms.Panel pnlMain;
 
         /// <summary>
-        /// Native records shared with Module1. Their fields are read and written by raw byte
-        /// offset, so the layout of these structs must not change.
+        /// Native records shared with Module1.
         /// </summary>
         public unsafe TfenroVan* m_pFENROVAN;
         public unsafe TLSDragFiles* m_pLSDragFiles;

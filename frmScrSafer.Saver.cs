@@ -201,13 +201,13 @@ namespace fenroVan
 
         private unsafe void ReleaseResources()
         {
-            Module1.bic(this.m_pLSImagePictureList);
+            Module1.LSFreeStringList(this.m_pLSImagePictureList);
             this.m_pLSImagePictureList = null;
-            Module1.bic(this.m_pLSImagePictureLast);
+            Module1.LSFreeStringList(this.m_pLSImagePictureLast);
             this.m_pLSImagePictureLast = null;
-            Module1.bic(this.m_pLSImagePictureFav1);
+            Module1.LSFreeStringList(this.m_pLSImagePictureFav1);
             this.m_pLSImagePictureFav1 = null;
-            Module1.bic(this.m_pLSImagePictureFav1Shown);
+            Module1.LSFreeStringList(this.m_pLSImagePictureFav1Shown);
             this.m_pLSImagePictureFav1Shown = null;
             Module1.LSFree(this.m_pCurPicFile);
             this.m_pCurPicFile = null;

@@ -3,8 +3,8 @@ using System.Runtime.InteropServices;
 namespace ABYLSMARTLIB
 {
     /// <summary>
-    /// The user's configuration record of the native core. The dialog reads it by raw byte offset,
-    /// so each of those fields stands at exactly that offset.
+    /// The user's configuration record of the native core. Each field stands at its offset in the
+    /// native record.
     /// </summary>
     [StructLayout(LayoutKind.Explicit, Size = 732)]
     public struct TLSUserConfig

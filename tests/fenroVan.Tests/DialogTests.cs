@@ -53,7 +53,7 @@ namespace fenroVan.Tests
                     bRandom = Control<CheckBox>(d, "chkRandomMode").Checked;
                     bRegVisible = Control<ToolStripButton>(d, "btnReg").Visible;
                 }),
-                Until(d => (dwNotifyThread = *(uint*)((byte*)d.m_pFENROVAN + 4336)) != 0U));
+                Until(d => (dwNotifyThread = d.m_pFENROVAN->dwNotifyThreadID) != 0U));
 
             Assert.That(iResult, Is.EqualTo(0));
             Assert.That(aFolders, Is.EquivalentTo(new[] { pFolder + " 0 True", pMissing + " 1 False" }));
@@ -273,7 +273,7 @@ namespace fenroVan.Tests
             RunDialog(new[] { "/c" },
                 Do(d => this.OfferVersion("99.0")), Click("tbbtnChkUpdate"), AnswerMessageBox(aTexts),
                 Do(d => this.OfferVersion("1.0.0.0")), Click("tbbtnChkUpdate"), AnswerMessageBox(aTexts),
-                Do(d => *((byte*)d.m_pFENROVAN + 5886) = 0), Click("tbbtnChkUpdate"));
+                Do(d => d.m_pFENROVAN->bCheckForUpdate = 0), Click("tbbtnChkUpdate"));
 
             Assert.That(aTexts[0], Does.Contain("99.0 is available"));
             Assert.That(aTexts[1], Does.Contain("is the newest version"));
@@ -285,7 +285,7 @@ namespace fenroVan.Tests
         {
             List<string> aTexts = new List<string>();
             RunDialog(new[] { "/c" },
-                Until(d => *(uint*)((byte*)d.m_pFENROVAN + 4336) != 0U),
+                Until(d => d.m_pFENROVAN->dwNotifyThreadID != 0U),
                 Click("tbbtnUpdate"), AnswerMessageBox(aTexts),
                 Do(d => this.OfferVersion("99.0")),
                 Click("tbbtnUpdate"), AnswerMessageBox(aTexts, DialogResult.No),
@@ -332,7 +332,7 @@ namespace fenroVan.Tests
                 {
                     aDialog = d;
                     bVisible = Control<ToolStripButton>(d, "tbbtnRunAsAdmin").Visible;
-                    bElevated = *((byte*)d.m_pFENROVAN + 4335);
+                    bElevated = d.m_pFENROVAN->bIsAdmin;
                 }),
                 Post(d => Raise(Control<ToolStripButton>(d, "tbbtnRunAsAdmin"), "OnClick", EventArgs.Empty)));
 

@@ -282,7 +282,7 @@ namespace fenroVan.Tests
             Module1.LSAddString(pList, "c.jpg");
             Assert.That(repeat(1, 1), Is.True);
             Assert.That(repeat(1, 2), Is.False);
-            Module1.bic(pList);
+            Module1.LSFreeStringList(pList);
             aForm.Dispose();
         }
 
