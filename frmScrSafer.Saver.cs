@@ -36,8 +36,7 @@ namespace fenroVan
             this.m_RedLineWidth = 3f;
             this.m_dwDefaultTime = (int)this.m_pfenroVan->dwTimeInterval * 1000;
             this.m_bFirstPic = true;
-            IntPtr aTestIntPtr = this.Handle;
-            this.m_hWnd = (HWND__*)aTestIntPtr.ToPointer();
+            this.m_hWnd = (HWND__*)this.Handle.ToPointer();
             this.SetWindows10Style(this.m_hWnd);
             this.m_bTrialOK = Module1.XLS_IsRegOK((TLSOwner*)null, (sbyte*)null, true);
             this.lblNotRegistrated.Visible = !this.m_bTrialOK;
@@ -178,8 +177,8 @@ namespace fenroVan
                 this.m_bInitMousePoint = true;
                 return;
             }
-            Point aTestPoint = (Point)this.m_MouseXY;
-            if (e.Button != MouseButtons.None || Math.Abs(e.X - aTestPoint.X) > 5 || Math.Abs(e.Y - aTestPoint.Y) > 5)
+            Point mouseXY = (Point)this.m_MouseXY;
+            if (e.Button != MouseButtons.None || Math.Abs(e.X - mouseXY.X) > 5 || Math.Abs(e.Y - mouseXY.Y) > 5)
                 this.DoEndScrSaver();
         }
 

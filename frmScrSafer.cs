@@ -163,8 +163,7 @@ namespace fenroVan
         {
             get
             {
-                CreateParams aTestCreateParams = base.CreateParams;
-                return aTestCreateParams;
+                return base.CreateParams;
             }
         }
 
@@ -175,29 +174,25 @@ namespace fenroVan
         /// </summary>
         public unsafe void SetWindows10Style(HWND__* hwnd)
         {
-            double aTestdouble = NativeMethods.LSGetWindowsScalingFactorEX(hwnd);
-            if (aTestdouble < 1.0)
-                aTestdouble = NativeMethods.LSGetWindowsScalingFactorEX((HWND__*)null);
-            Size aTestSize = this.Size;
-            int width1 = aTestSize.Width;
-            aTestSize = this.Size;
-            int height1 = aTestSize.Height;
-            Point location = this.Location;
-            int x1 = location.X;
-            location = this.Location;
-            int y1 = location.Y;
-            int aTestInt1 = (int)((double)width1 * aTestdouble);
-            int aTestInt2 = (int)((double)height1 * aTestdouble);
-            int aTestInt3 = (int)((double)x1 * aTestdouble);
-            int aTestInt4 = (int)((double)y1 * aTestdouble);
-            HDC__* aTestHDC1 = NativeMethods.GetDC(hwnd);
+            double dScalingFactor = NativeMethods.LSGetWindowsScalingFactorEX(hwnd);
+            if (dScalingFactor < 1.0)
+                dScalingFactor = NativeMethods.LSGetWindowsScalingFactorEX(null);
+            int width1 = this.Size.Width;
+            int height1 = this.Size.Height;
+            int x1 = this.Location.X;
+            int y1 = this.Location.Y;
+            int iScaledWidth = (int)((double)width1 * dScalingFactor);
+            int iScaledHeight = (int)((double)height1 * dScalingFactor);
+            int iScaledX = (int)((double)x1 * dScalingFactor);
+            int iScaledY = (int)((double)y1 * dScalingFactor);
+            HDC__* hdcWindow = NativeMethods.GetDC(hwnd);
             // When GetDC fails nothing is changed and the method returns.
-            if ((void*)aTestHDC1 != null)
+            if (hdcWindow != null)
             {
-                HDC__* aTestHDC2 = NativeMethods.CreateCompatibleDC(aTestHDC1);
-                HBITMAP__* aTestHBITMAP1 = NativeMethods.CreateCompatibleBitmap(aTestHDC1, aTestInt1, aTestInt2);
+                HDC__* hdcMem = NativeMethods.CreateCompatibleDC(hdcWindow);
+                HBITMAP__* hbmWindow = NativeMethods.CreateCompatibleBitmap(hdcWindow, iScaledWidth, iScaledHeight);
                 // Both the memory DC and the bitmap must exist before the style is applied.
-                if ((void*)aTestHDC2 != null && (void*)aTestHBITMAP1 != null)
+                if (hdcMem != null && hbmWindow != null)
                 {
                     if (!this.m_bWin10StyleActive)
                         this.m_bWin10StyleActive = true;
@@ -207,39 +202,33 @@ namespace fenroVan
                     this.MaximizeBox = false;
                     this.MinimizeBox = false;
                     IntPtr handle = this.lblInfo.Handle;
-                    HDC__* hdcDest = NativeMethods.GetDC((HWND__*)handle.ToPointer());
+                    HDC__* hdcLabel = NativeMethods.GetDC((HWND__*)handle.ToPointer());
                     // The compatible DC is deleted straight away; the copy goes into the label's
                     // own DC.
-                    NativeMethods.DeleteDC(aTestHDC2);
-                    Size size1 = this.lblInfo.Size;
-                    int height2 = size1.Height;
-                    size1 = this.lblInfo.Size;
-                    int width2 = size1.Width;
-                    HBITMAP__* aTestHBITMAP2 = NativeMethods.CreateCompatibleBitmap(aTestHDC1, width2, height2);
-                    NativeMethods.SelectObject(hdcDest, (void*)aTestHBITMAP2);
-                    Point aTestPoint = this.lblInfo.Location;
-                    int y2 = aTestPoint.Y;
-                    Point location1 = this.lblInfo.Location;
-                    int x2 = location1.X;
-                    Size size2 = this.lblInfo.Size;
-                    int width3 = size2.Width;
-                    size2 = this.lblInfo.Size;
-                    int height3 = size2.Height;
+                    NativeMethods.DeleteDC(hdcMem);
+                    int height2 = this.lblInfo.Size.Height;
+                    int width2 = this.lblInfo.Size.Width;
+                    HBITMAP__* hbmLabel = NativeMethods.CreateCompatibleBitmap(hdcWindow, width2, height2);
+                    NativeMethods.SelectObject(hdcLabel, (void*)hbmLabel);
+                    int y2 = this.lblInfo.Location.Y;
+                    int x2 = this.lblInfo.Location.X;
+                    int width3 = this.lblInfo.Size.Width;
+                    int height3 = this.lblInfo.Size.Height;
                     // Copies the screen area under lblInfo from the window DC into the label DC;
                     // 13369376 is SRCCOPY.
-                    NativeMethods.BitBlt(hdcDest, 0, 0, width3, height3, aTestHDC1, x2 + aTestInt3, y2 + aTestInt4, 13369376U);
+                    NativeMethods.BitBlt(hdcLabel, 0, 0, width3, height3, hdcWindow, x2 + iScaledX, y2 + iScaledY, 13369376U);
                     // Samples the pixel at (10,10) and turns it into a contrasting colour with
                     // LSGetRGBINV at threshold 186.
-                    uint aTestuint1 = NativeMethods.GetPixel(hdcDest, 10, 10);
-                    uint aRGBREV = NativeMethods.LSGetRGBINV(aTestuint1, 186);
-                    Color aTestColor2 = ColorTranslator.FromWin32((int)aRGBREV);
-                    if ((void*)aTestHBITMAP2 != null)
-                        NativeMethods.DeleteObject((void*)aTestHBITMAP2);
-                    if ((void*)hdcDest != null)
-                        NativeMethods.ReleaseDC((HWND__*)handle.ToPointer(), hdcDest);
-                    this.lblInfo.ForeColor = aTestColor2;
-                    NativeMethods.DeleteObject((void*)aTestHBITMAP1);
-                    NativeMethods.ReleaseDC(hwnd, aTestHDC1);
+                    uint dwPixel = NativeMethods.GetPixel(hdcLabel, 10, 10);
+                    uint aRGBREV = NativeMethods.LSGetRGBINV(dwPixel, 186);
+                    Color colorContrast = ColorTranslator.FromWin32((int)aRGBREV);
+                    if (hbmLabel != null)
+                        NativeMethods.DeleteObject((void*)hbmLabel);
+                    if (hdcLabel != null)
+                        NativeMethods.ReleaseDC((HWND__*)handle.ToPointer(), hdcLabel);
+                    this.lblInfo.ForeColor = colorContrast;
+                    NativeMethods.DeleteObject((void*)hbmWindow);
+                    NativeMethods.ReleaseDC(hwnd, hdcWindow);
                     GC.KeepAlive(this);
                     return;
                 }
@@ -254,27 +243,25 @@ namespace fenroVan
         public unsafe void SetInfoTextContrastColor()
         {
             IntPtr handle = this.pictureBox.Handle;
-            HDC__* aTestHDC2 = NativeMethods.GetDC((HWND__*)handle.ToPointer());
-            if ((void*)aTestHDC2 != null)
+            HDC__* hdcPicture = NativeMethods.GetDC((HWND__*)handle.ToPointer());
+            if (hdcPicture != null)
             {
-                HDC__* aTestHDC1 = NativeMethods.CreateCompatibleDC(aTestHDC2);
-                if ((void*)aTestHDC1 != null)
+                HDC__* hdcMem = NativeMethods.CreateCompatibleDC(hdcPicture);
+                if (hdcMem != null)
                 {
-                    Size size1 = this.pictureBox.Size;
-                    int height = size1.Height;
-                    size1 = this.pictureBox.Size;
-                    int width = size1.Width;
-                    HBITMAP__* aTestHBITMAP = NativeMethods.CreateCompatibleBitmap(aTestHDC2, width, height);
-                    NativeMethods.SelectObject(aTestHDC1, (void*)aTestHBITMAP);
+                    int height = this.pictureBox.Size.Height;
+                    int width = this.pictureBox.Size.Width;
+                    HBITMAP__* hbmCopy = NativeMethods.CreateCompatibleBitmap(hdcPicture, width, height);
+                    NativeMethods.SelectObject(hdcMem, (void*)hbmCopy);
                     // The new bitmap gets a copy of the picture box contents; 13369376 is SRCCOPY.
-                    NativeMethods.BitBlt(aTestHDC1, 0, 0, width, height, aTestHDC2, 0, 0, 13369376U);
-                    uint aTestuint1 = NativeMethods.GetPixel(aTestHDC1, 10, 10);
-                    uint aRGBREV = NativeMethods.LSGetRGBINV(aTestuint1, 186);
-                    Color aTestColor2 = ColorTranslator.FromWin32((int)aRGBREV);
-                    NativeMethods.DeleteDC(aTestHDC1);
-                    NativeMethods.DeleteObject((void*)aTestHBITMAP);
-                    this.lblInfo.ForeColor = aTestColor2;
-                    NativeMethods.ReleaseDC((HWND__*)handle.ToPointer(), aTestHDC2);
+                    NativeMethods.BitBlt(hdcMem, 0, 0, width, height, hdcPicture, 0, 0, 13369376U);
+                    uint dwPixel = NativeMethods.GetPixel(hdcMem, 10, 10);
+                    uint aRGBREV = NativeMethods.LSGetRGBINV(dwPixel, 186);
+                    Color colorContrast = ColorTranslator.FromWin32((int)aRGBREV);
+                    NativeMethods.DeleteDC(hdcMem);
+                    NativeMethods.DeleteObject((void*)hbmCopy);
+                    this.lblInfo.ForeColor = colorContrast;
+                    NativeMethods.ReleaseDC((HWND__*)handle.ToPointer(), hdcPicture);
                     GC.KeepAlive(this);
                     return;
                 }
@@ -332,9 +319,8 @@ namespace fenroVan
                 // Messages are pumped on every try so the loop cannot block the UI while it keeps
                 // drawing.
                 Application.DoEvents();
-                IntPtr aTestIntPtr = this.Handle;
-                NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                NativeMethods.PeekMessage(null, 0U, 0U);
             }
             while (!flag);
             GC.KeepAlive(this);
@@ -347,14 +333,14 @@ namespace fenroVan
         /// and 13-16 up. With a buffer the frame goes into bgIn and null is returned; without one a
         /// new bitmap is returned.
         /// </summary>
-        public unsafe Bitmap MoveImageOver(BufferedGraphics bgIn, Image image1, Image image2, float pos, uint dwDirection, [MarshalAs(UnmanagedType.U1)] bool bRevert, [MarshalAs(UnmanagedType.U1)] bool bFirstCall)
+        public unsafe Bitmap MoveImageOver(BufferedGraphics bgIn, Image image1, Image image2, float pos, uint dwDirection, bool bRevert, bool bFirstCall)
         {
-            RectangleF aTestRectangleF1 = this.ClientRectangle;
-            float height1 = aTestRectangleF1.Height;
-            float width = aTestRectangleF1.Width;
+            RectangleF clientRectangleF = this.ClientRectangle;
+            float height1 = clientRectangleF.Height;
+            float width = clientRectangleF.Width;
             if (bgIn != null)
             {
-                bool flag1 = false;
+                bool bBothSlide = false;
                 switch ((int)dwDirection - 1)
                 {
                     case 0:
@@ -365,7 +351,7 @@ namespace fenroVan
                     case 10:
                     case 12:
                     case 14:
-                        flag1 = true;
+                        bBothSlide = true;
                         break;
                 }
                 switch ((int)dwDirection - 1)
@@ -401,17 +387,17 @@ namespace fenroVan
                             pos = 0.0f;
                         break;
                 }
-                RectangleF aTestRectangleF2 = this.ClientRectangle;
+                RectangleF backgroundRectangle = this.ClientRectangle;
                 // When only image2 moves, image1 is first drawn full-size as the still background.
-                if (!flag1)
-                    bgIn.Graphics.DrawImage(image1, aTestRectangleF2);
+                if (!bBothSlide)
+                    bgIn.Graphics.DrawImage(image1, backgroundRectangle);
                 switch ((int)dwDirection - 1)
                 {
                     case 0:
                     case 1:
                     case 2:
                     case 3:
-                        if (flag1)
+                        if (bBothSlide)
                         {
                             bgIn.Graphics.DrawImage(image1, pos - width, 0.0f, width, height1);
                             bgIn.Graphics.DrawImage(image2, pos, 0.0f, width, height1);
@@ -423,7 +409,7 @@ namespace fenroVan
                     case 5:
                     case 6:
                     case 7:
-                        if (flag1)
+                        if (bBothSlide)
                         {
                             bgIn.Graphics.DrawImage(image1, pos, 0.0f, width, height1);
                             bgIn.Graphics.DrawImage(image2, pos - width, 0.0f, width, height1);
@@ -435,7 +421,7 @@ namespace fenroVan
                     case 9:
                     case 10:
                     case 11:
-                        if (flag1)
+                        if (bBothSlide)
                         {
                             bgIn.Graphics.DrawImage(image1, 0.0f, pos - height1, width, height1);
                             bgIn.Graphics.DrawImage(image2, 0.0f, pos, width, height1);
@@ -444,7 +430,7 @@ namespace fenroVan
                         bgIn.Graphics.DrawImage(image2, 0.0f, pos, width, height1);
                         break;
                     default:
-                        if (flag1)
+                        if (bBothSlide)
                         {
                             // Directions 13-16 swap the image order compared with the other
                             // groups.
@@ -456,20 +442,19 @@ namespace fenroVan
                         break;
                 }
                 Application.DoEvents();
-                IntPtr aTestIntPtr = this.Handle;
-                NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                NativeMethods.PeekMessage(null, 0U, 0U);
                 GC.KeepAlive(this);
                 return null;
             }
             else
             {
-                Bitmap aTestBitmap2 = new Bitmap(image1.Width, image1.Height);
-                aTestBitmap2.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
-                Graphics aTestGraphics = Graphics.FromImage(aTestBitmap2);
-                if (aTestGraphics != null)
+                Bitmap bitmapFrame = new Bitmap(image1.Width, image1.Height);
+                bitmapFrame.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
+                Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
+                if (graphicsFrame != null)
                 {
-                    bool flag2 = false;
+                    bool bBothSlide = false;
                     switch ((int)dwDirection - 1)
                     {
                         case 0:
@@ -480,7 +465,7 @@ namespace fenroVan
                         case 10:
                         case 12:
                         case 14:
-                            flag2 = true;
+                            bBothSlide = true;
                             break;
                     }
                     switch ((int)dwDirection - 1)
@@ -513,254 +498,249 @@ namespace fenroVan
                                 pos = 0.0f;
                             break;
                     }
-                    RectangleF aTestRectangleF2 = this.ClientRectangle;
-                    if (!flag2)
-                        aTestGraphics.DrawImage(image1, aTestRectangleF2);
+                    RectangleF backgroundRectangle = this.ClientRectangle;
+                    if (!bBothSlide)
+                        graphicsFrame.DrawImage(image1, backgroundRectangle);
                     // The red line is drawn only in the bitmap path and marks the seam between the
                     // sliding images.
-                    Pen aTestPen = new Pen(Color.Red, this.m_RedLineWidth);
+                    Pen penSeam = new Pen(Color.Red, this.m_RedLineWidth);
                     switch ((int)dwDirection - 1)
                     {
                         case 0:
                         case 1:
                         case 2:
                         case 3:
-                            if (flag2)
+                            if (bBothSlide)
                             {
-                                aTestGraphics.DrawImage(image1, pos - width, 0.0f, width, height1);
-                                aTestGraphics.DrawImage(image2, pos, 0.0f, width, height1);
+                                graphicsFrame.DrawImage(image1, pos - width, 0.0f, width, height1);
+                                graphicsFrame.DrawImage(image2, pos, 0.0f, width, height1);
                                 // For direction 3 the line sits to the right of the seam; for the
                                 // other odd directions it sits to the left.
                                 if (dwDirection == 3U)
                                 {
-                                    float aTestfloat1 = this.m_RedLineWidth + pos;
-                                    aTestGraphics.DrawLine(aTestPen, aTestfloat1, 0.0f, aTestfloat1, height1);
+                                    float linePosAfter = this.m_RedLineWidth + pos;
+                                    graphicsFrame.DrawLine(penSeam, linePosAfter, 0.0f, linePosAfter, height1);
                                     break;
                                 }
-                                float aTestfloat2 = pos - this.m_RedLineWidth;
-                                aTestGraphics.DrawLine(aTestPen, aTestfloat2, 0.0f, aTestfloat2, height1);
+                                float linePosBefore = pos - this.m_RedLineWidth;
+                                graphicsFrame.DrawLine(penSeam, linePosBefore, 0.0f, linePosBefore, height1);
                                 break;
                             }
-                            aTestGraphics.DrawImage(image2, pos, 0.0f, width, height1);
+                            graphicsFrame.DrawImage(image2, pos, 0.0f, width, height1);
                             break;
                         case 4:
                         case 5:
                         case 6:
                         case 7:
-                            if (flag2)
+                            if (bBothSlide)
                             {
-                                aTestGraphics.DrawImage(image1, pos, 0.0f, width, height1);
-                                aTestGraphics.DrawImage(image2, pos - width, 0.0f, width, height1);
+                                graphicsFrame.DrawImage(image1, pos, 0.0f, width, height1);
+                                graphicsFrame.DrawImage(image2, pos - width, 0.0f, width, height1);
                                 if (dwDirection == 7U)
                                 {
-                                    float aTestfloat1 = this.m_RedLineWidth + pos;
-                                    aTestGraphics.DrawLine(aTestPen, aTestfloat1, 0.0f, aTestfloat1, height1);
+                                    float linePosAfter = this.m_RedLineWidth + pos;
+                                    graphicsFrame.DrawLine(penSeam, linePosAfter, 0.0f, linePosAfter, height1);
                                     break;
                                 }
-                                float aTestfloat2 = pos - this.m_RedLineWidth;
-                                aTestGraphics.DrawLine(aTestPen, aTestfloat2, 0.0f, aTestfloat2, height1);
+                                float linePosBefore = pos - this.m_RedLineWidth;
+                                graphicsFrame.DrawLine(penSeam, linePosBefore, 0.0f, linePosBefore, height1);
                                 break;
                             }
-                            aTestGraphics.DrawImage(image2, pos - width, 0.0f, width, height1);
+                            graphicsFrame.DrawImage(image2, pos - width, 0.0f, width, height1);
                             break;
                         case 8:
                         case 9:
                         case 10:
                         case 11:
-                            if (flag2)
+                            if (bBothSlide)
                             {
-                                aTestGraphics.DrawImage(image1, 0.0f, pos - height1, width, height1);
-                                aTestGraphics.DrawImage(image2, 0.0f, pos, width, height1);
+                                graphicsFrame.DrawImage(image1, 0.0f, pos - height1, width, height1);
+                                graphicsFrame.DrawImage(image2, 0.0f, pos, width, height1);
                                 if (dwDirection == 11U)
                                 {
-                                    float aTestfloat1 = this.m_RedLineWidth + pos;
-                                    aTestGraphics.DrawLine(aTestPen, 0.0f, aTestfloat1, width, aTestfloat1);
+                                    float linePosAfter = this.m_RedLineWidth + pos;
+                                    graphicsFrame.DrawLine(penSeam, 0.0f, linePosAfter, width, linePosAfter);
                                     break;
                                 }
-                                float aTestfloat2 = pos - this.m_RedLineWidth;
-                                aTestGraphics.DrawLine(aTestPen, 0.0f, aTestfloat2, width, aTestfloat2);
+                                float linePosBefore = pos - this.m_RedLineWidth;
+                                graphicsFrame.DrawLine(penSeam, 0.0f, linePosBefore, width, linePosBefore);
                                 break;
                             }
-                            aTestGraphics.DrawImage(image2, 0.0f, pos, width, height1);
+                            graphicsFrame.DrawImage(image2, 0.0f, pos, width, height1);
                             break;
                         default:
-                            if (flag2)
+                            if (bBothSlide)
                             {
-                                aTestGraphics.DrawImage(image2, 0.0f, pos - height1, width, height1);
-                                aTestGraphics.DrawImage(image1, 0.0f, pos, width, height1);
+                                graphicsFrame.DrawImage(image2, 0.0f, pos - height1, width, height1);
+                                graphicsFrame.DrawImage(image1, 0.0f, pos, width, height1);
                                 if (dwDirection == 15U)
                                 {
-                                    float height2 = this.m_RedLineWidth;
+                                    float lineWidth = this.m_RedLineWidth;
                                     // For direction 15 the line is offset twice the pen width
                                     // below the seam.
-                                    float aTestfloat = pos + height2 + height2;
-                                    aTestGraphics.DrawLine(aTestPen, 0.0f, aTestfloat, width, aTestfloat);
+                                    float linePos = pos + lineWidth + lineWidth;
+                                    graphicsFrame.DrawLine(penSeam, 0.0f, linePos, width, linePos);
                                 }
                                 else
                                 {
-                                    float aTestfloat = pos - this.m_RedLineWidth;
-                                    aTestGraphics.DrawLine(aTestPen, 0.0f, aTestfloat, width, aTestfloat);
+                                    float linePos = pos - this.m_RedLineWidth;
+                                    graphicsFrame.DrawLine(penSeam, 0.0f, linePos, width, linePos);
                                 }
                             }
                             else
-                                aTestGraphics.DrawImage(image2, 0.0f, pos - height1, width, height1);
+                                graphicsFrame.DrawImage(image2, 0.0f, pos - height1, width, height1);
                             break;
                     }
                     // The pen and the Graphics are disposed here; the returned bitmap is owned by
                     // the caller.
-                    if (aTestPen != null)
-                        aTestPen.Dispose();
-                    aTestGraphics.Dispose();
+                    if (penSeam != null)
+                        penSeam.Dispose();
+                    graphicsFrame.Dispose();
                 }
                 Application.DoEvents();
-                IntPtr aTestIntPtr = this.Handle;
-                NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                NativeMethods.PeekMessage(null, 0U, 0U);
                 GC.KeepAlive(this);
-                return aTestBitmap2;
+                return bitmapFrame;
             }
         }
-
-        [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ShowMoveImageOver(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
             // Reduced frame size, m_dwMovingQuality percent of the form. For example, 1920 at 50
             // gives 960.
-            int aTestint1 = (int)((uint)(this.Width * (int)this.m_dwMovingQuality) / 100U);
-            int aTestint2 = (int)((uint)(this.Height * (int)this.m_dwMovingQuality) / 100U);
+            int iSmallWidth = (int)((uint)(this.Width * (int)this.m_dwMovingQuality) / 100U);
+            int iSmallHeight = (int)((uint)(this.Height * (int)this.m_dwMovingQuality) / 100U);
             uint moveMode = this.m_dwMoveMode;
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
             this.FixedSize(imageOrg1, this.Width, this.Height).Dispose();
             imageOrg1.Dispose();
             Image imageOrg2 = Image.FromFile(new string(pJpgFileName2));
-            Image aTestImage2 = this.FixedSize(imageOrg2, this.Width, this.Height);
+            Image imageFull2 = this.FixedSize(imageOrg2, this.Width, this.Height);
             imageOrg2.Dispose();
-            Image aTestImage3 = Image.FromFile(new string(pJpgFileName1));
-            Image aTestImage4 = this.FixedSize(aTestImage3, aTestint1, aTestint2);
-            aTestImage3.Dispose();
-            Image aTestImage5 = Image.FromFile(new string(pJpgFileName2));
-            Image aTestImage6 = this.FixedSize(aTestImage5, aTestint1, aTestint2);
-            aTestImage5.Dispose();
+            Image imageFile1 = Image.FromFile(new string(pJpgFileName1));
+            Image imageOld = this.FixedSize(imageFile1, iSmallWidth, iSmallHeight);
+            imageFile1.Dispose();
+            Image imageFile2 = Image.FromFile(new string(pJpgFileName2));
+            Image imageSmall2 = this.FixedSize(imageFile2, iSmallWidth, iSmallHeight);
+            imageFile2.Dispose();
             // If a picture is already shown it becomes the outgoing image instead of the freshly
             // loaded first file.
             if (this.pictureBox.Image != null)
             {
-                aTestImage4.Dispose();
-                aTestImage4 = this.pictureBox.Image;
+                imageOld.Dispose();
+                imageOld = this.pictureBox.Image;
             }
-            Image aTestImage7 = this.FixedSize(aTestImage4, aTestint1, aTestint2);
-            bool aTestbool1 = false;
-            Rectangle aTestRectangle = this.ClientRectangle;
-            float width = aTestRectangle.Width;
-            float height1 = aTestRectangle.Height;
-            float aTestfloat1;
-            Image aTestImage8 = aTestImage2;
+            Image imageSmallOld = this.FixedSize(imageOld, iSmallWidth, iSmallHeight);
+            bool bCountDown = false;
+            Rectangle clientRectangle = this.ClientRectangle;
+            float width = clientRectangle.Width;
+            float height1 = clientRectangle.Height;
+            float extent;
             Image imageFrom;
             Image imageTo;
             // Copies the new file name with its terminating zero into m_pCurPicFile, which must be
             // large enough for it.
-            sbyte* m1 = this.m_pCurPicFile;
-            if ((void*)m1 != null)
+            sbyte* pDest = this.m_pCurPicFile;
+            if (pDest != null)
             {
-                sbyte* file2 = pJpgFileName2;
-                sbyte num1;
+                sbyte* jpgFileName = pJpgFileName2;
+                sbyte cChar;
                 do
                 {
-                    num1 = *file2;
-                    *m1 = num1;
-                    ++file2;
-                    ++m1;
+                    cChar = *jpgFileName;
+                    *pDest = cChar;
+                    ++jpgFileName;
+                    ++pDest;
                 }
-                while ((int)num1 != 0);
+                while ((int)cChar != 0);
             }
-            // Modes in pairs choose the axis and which image is outgoing; aTestbool1 picks the
+            // Modes in pairs choose the axis and which image is outgoing; bCountDown picks the
             // countdown loop.
             switch ((int)moveMode - 1)
             {
                 case 0:
                 case 1:
-                    aTestbool1 = true;
-                    aTestfloat1 = width;
-                    imageFrom = aTestImage7;
-                    imageTo = aTestImage6;
+                    bCountDown = true;
+                    extent = width;
+                    imageFrom = imageSmallOld;
+                    imageTo = imageSmall2;
                     break;
                 case 2:
                 case 3:
-                    aTestfloat1 = width;
-                    imageFrom = aTestImage6;
-                    imageTo = aTestImage7;
+                    extent = width;
+                    imageFrom = imageSmall2;
+                    imageTo = imageSmallOld;
                     break;
                 case 4:
                 case 5:
-                    aTestbool1 = true;
-                    aTestfloat1 = width;
-                    imageFrom = aTestImage6;
-                    imageTo = aTestImage7;
+                    bCountDown = true;
+                    extent = width;
+                    imageFrom = imageSmall2;
+                    imageTo = imageSmallOld;
                     break;
                 case 6:
                 case 7:
-                    aTestfloat1 = width;
-                    imageFrom = aTestImage7;
-                    imageTo = aTestImage6;
+                    extent = width;
+                    imageFrom = imageSmallOld;
+                    imageTo = imageSmall2;
                     break;
                 case 8:
                 case 9:
-                    aTestbool1 = true;
-                    aTestfloat1 = height1;
-                    imageFrom = aTestImage7;
-                    imageTo = aTestImage6;
+                    bCountDown = true;
+                    extent = height1;
+                    imageFrom = imageSmallOld;
+                    imageTo = imageSmall2;
                     break;
                 case 10:
                 case 11:
-                    aTestfloat1 = height1;
-                    imageFrom = aTestImage6;
-                    imageTo = aTestImage7;
+                    extent = height1;
+                    imageFrom = imageSmall2;
+                    imageTo = imageSmallOld;
                     break;
                 case 12:
                 case 13:
-                    aTestbool1 = true;
-                    aTestfloat1 = height1;
-                    imageFrom = aTestImage6;
-                    imageTo = aTestImage7;
+                    bCountDown = true;
+                    extent = height1;
+                    imageFrom = imageSmall2;
+                    imageTo = imageSmallOld;
                     break;
                 default:
-                    aTestfloat1 = height1;
-                    imageFrom = aTestImage7;
-                    imageTo = aTestImage6;
+                    extent = height1;
+                    imageFrom = imageSmallOld;
+                    imageTo = imageSmall2;
                     break;
             }
-            Bitmap aTestBitmap1 = new Bitmap((int)width, (int)height1);
-            aTestBitmap1.SetResolution(imageFrom.HorizontalResolution, imageFrom.VerticalResolution);
-            Graphics aTestGraphics1 = Graphics.FromImage(aTestBitmap1);
-            BufferedGraphicsContext aTestBufferedGraphicsContext = new BufferedGraphicsContext();
-            BufferedGraphics bgIn = aTestBufferedGraphicsContext.Allocate(aTestGraphics1, aTestRectangle);
+            Bitmap bitmapFrame = new Bitmap((int)width, (int)height1);
+            bitmapFrame.SetResolution(imageFrom.HorizontalResolution, imageFrom.VerticalResolution);
+            Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
+            BufferedGraphicsContext bgContext = new BufferedGraphicsContext();
+            BufferedGraphics bgIn = bgContext.Allocate(graphicsFrame, clientRectangle);
             bgIn.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
             bgIn.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
             bgIn.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
-            if (aTestbool1)
+            if (bCountDown)
             {
                 bool bFirstCall = true;
-                float pos = aTestfloat1;
+                float pos = extent;
                 // The countdown runs pos from the full extent down to 0 in steps of 12 px and
                 // stops early when the action is cancelled.
                 for (; (double)pos >= 0.0; pos -= 12f)
                 {
                     if (!this.m_bCancelAction)
                     {
-                        Image aTestImage9 = this.MoveImageOver(bgIn, imageFrom, imageTo, pos, moveMode, aTestbool1, bFirstCall);
+                        Image imageFrame = this.MoveImageOver(bgIn, imageFrom, imageTo, pos, moveMode, bCountDown, bFirstCall);
                         bFirstCall = false;
                         if (bgIn != null)
                         {
-                            // After each frame the buffer is rendered into aTestBitmap1, which is
+                            // After each frame the buffer is rendered into bitmapFrame, which is
                             // shown as the picture box image.
-                            bgIn.Render(aTestGraphics1);
-                            aTestImage9 = aTestBitmap1;
+                            bgIn.Render(graphicsFrame);
+                            imageFrame = bitmapFrame;
                         }
-                        this.pictureBox.Image = aTestImage9;
+                        this.pictureBox.Image = imageFrame;
                         Application.DoEvents();
-                        IntPtr aTestIntPtr = this.Handle;
-                        NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                        NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                        NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                        NativeMethods.PeekMessage(null, 0U, 0U);
                     }
                     else
                         break;
@@ -770,23 +750,22 @@ namespace fenroVan
             {
                 bool bFirstCall = true;
                 float pos = 0.0f;
-                double num = (double)aTestfloat1;
+                double num = (double)extent;
                 if (0.0 <= num)
                 {
                     while (!this.m_bCancelAction)
                     {
-                        Image aTestImage9 = this.MoveImageOver(bgIn, imageFrom, imageTo, pos, moveMode, false, bFirstCall);
+                        Image imageFrame = this.MoveImageOver(bgIn, imageFrom, imageTo, pos, moveMode, false, bFirstCall);
                         bFirstCall = false;
                         if (bgIn != null)
                         {
-                            bgIn.Render(aTestGraphics1);
-                            aTestImage9 = aTestBitmap1;
+                            bgIn.Render(graphicsFrame);
+                            imageFrame = bitmapFrame;
                         }
-                        this.pictureBox.Image = aTestImage9;
+                        this.pictureBox.Image = imageFrame;
                         Application.DoEvents();
-                        IntPtr aTestIntPtr = this.Handle;
-                        NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                        NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                        NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                        NativeMethods.PeekMessage(null, 0U, 0U);
                         pos += 12f;
                         if ((double)pos > num)
                             break;
@@ -798,20 +777,19 @@ namespace fenroVan
             if (this.m_dwMoveMode > 16U)
                 this.m_dwMoveMode = 1U;
             // The full-size new picture is shown last, replacing the reduced animation frame.
-            if (aTestImage8 != null)
-                this.pictureBox.Image = aTestImage8;
+            if (imageFull2 != null)
+                this.pictureBox.Image = imageFull2;
             Application.DoEvents();
-            IntPtr aTestIntPtr1 = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr1.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
-            if (aTestBufferedGraphicsContext != null)
-                aTestBufferedGraphicsContext.Dispose();
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
+            if (bgContext != null)
+                bgContext.Dispose();
             // The frame, the reduced copies and the outgoing picture are no longer shown.
-            aTestGraphics1.Dispose();
-            aTestBitmap1.Dispose();
-            aTestImage4.Dispose();
-            aTestImage6.Dispose();
-            aTestImage7.Dispose();
+            graphicsFrame.Dispose();
+            bitmapFrame.Dispose();
+            imageOld.Dispose();
+            imageSmall2.Dispose();
+            imageSmallOld.Dispose();
             GC.KeepAlive(this);
             return true;
         }
@@ -821,16 +799,16 @@ namespace fenroVan
           Image image1,
           Image image2,
           float pos,
-          [MarshalAs(UnmanagedType.U1)] bool bFirstCall)
+          bool bFirstCall)
         {
             if (bgIn != null)
             {
                 Rectangle clientRectangle2 = this.ClientRectangle;
-                RectangleF aTestRectangleF = clientRectangle2;
+                RectangleF clientRectangleF = clientRectangle2;
                 float height2 = (float)clientRectangle2.Height;
                 float width = (float)clientRectangle2.Width;
                 if (bFirstCall)
-                    bgIn.Graphics.DrawImage(image1, aTestRectangleF);
+                    bgIn.Graphics.DrawImage(image1, clientRectangleF);
                 // Modes 1 and 2 slide image2 in across and down; modes 3 and 4 draw it shrinking
                 // by pos. Any other value is reset to 1 and drawn like mode 4.
                 switch ((int)this.m_dwWallBackgroundMode - 1)
@@ -853,9 +831,8 @@ namespace fenroVan
                         break;
                 }
                 Application.DoEvents();
-                IntPtr aTestIntPtr = this.Handle;
-                NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                NativeMethods.PeekMessage(null, 0U, 0U);
                 GC.KeepAlive(this);
                 return null;
             }
@@ -864,44 +841,41 @@ namespace fenroVan
                 Rectangle clientRectangle1 = this.ClientRectangle;
                 float height3 = (float)clientRectangle1.Height;
                 float width1 = (float)clientRectangle1.Width;
-                Bitmap aTestBitmap2 = new Bitmap(image1.Width, image1.Height);
-                aTestBitmap2.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
-                Graphics aTestGraphics = Graphics.FromImage(aTestBitmap2);
-                if (aTestGraphics != null)
+                Bitmap bitmapFrame = new Bitmap(image1.Width, image1.Height);
+                bitmapFrame.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
+                Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
+                if (graphicsFrame != null)
                 {
                     RectangleF clientRectangleF = clientRectangle1;
                     if (bFirstCall)
-                        aTestGraphics.DrawImage(image1, clientRectangleF);
+                        graphicsFrame.DrawImage(image1, clientRectangleF);
                     // The path without a buffer always slides horizontally, whatever the mode.
-                    aTestGraphics.DrawImage(image2, pos, 0.0f, width1, height3);
+                    graphicsFrame.DrawImage(image2, pos, 0.0f, width1, height3);
                 }
                 Application.DoEvents();
-                IntPtr aTestIntPtr = this.Handle;
-                NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                NativeMethods.PeekMessage(null, 0U, 0U);
                 GC.KeepAlive(this);
-                return aTestBitmap2;
+                return bitmapFrame;
             }
         }
-
-        [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ShowBackgroundImage(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
             Rectangle clientRectangle = this.ClientRectangle;
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
-            Image aTestImage1 = this.FixedSize(imageOrg1, this.Width, this.Height);
+            Image imageFull1 = this.FixedSize(imageOrg1, this.Width, this.Height);
             imageOrg1.Dispose();
             Image imageOrg2 = Image.FromFile(new string(pJpgFileName2));
-            Image aTestImage2 = this.FixedSize(imageOrg2, this.Width, this.Height);
+            Image imageFull2 = this.FixedSize(imageOrg2, this.Width, this.Height);
             imageOrg2.Dispose();
             if (this.pictureBox.Image == null)
-                this.pictureBox.Image = aTestImage1;
+                this.pictureBox.Image = imageFull1;
             Image image = this.pictureBox.Image;
-            Bitmap aTestBitmap1 = new Bitmap(image.Width, image.Height);
-            aTestBitmap1.SetResolution(image.HorizontalResolution, image.VerticalResolution);
-            Graphics aTestGraphics = Graphics.FromImage(aTestBitmap1);
-            BufferedGraphicsContext aTestBufferedGraphicsContext = new BufferedGraphicsContext();
-            BufferedGraphics bgIn = aTestBufferedGraphicsContext.Allocate(aTestGraphics, clientRectangle);
+            Bitmap bitmapFrame = new Bitmap(image.Width, image.Height);
+            bitmapFrame.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+            Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
+            BufferedGraphicsContext bgContext = new BufferedGraphicsContext();
+            BufferedGraphics bgIn = bgContext.Allocate(graphicsFrame, clientRectangle);
             bgIn.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
             bgIn.Graphics.InterpolationMode = InterpolationMode.Low;
             bgIn.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
@@ -915,47 +889,45 @@ namespace fenroVan
                     bgIn.Graphics.InterpolationMode = InterpolationMode.Low;
                     break;
             }
-            float aTestfloat2 = 0.0f;
+            float pos = 0.0f;
             // pos runs 0..width+10 in steps of 12, so the last frame is fully past the edge.
-            while ((double)aTestfloat2 <= (double)(float)(image.Width + 10))
+            while ((double)pos <= (double)(float)(image.Width + 10))
             {
                 if (!this.m_bCancelAction)
                 {
                     // The picture shown before the wipe is passed as the moving one, so the old
                     // picture wipes away over the new one.
-                    Image aTestImage3 = this.WallBackgroundImage(bgIn, aTestImage2, image, aTestfloat2, true);
+                    Image imageFrame = this.WallBackgroundImage(bgIn, imageFull2, image, pos, true);
                     if (bgIn != null)
                     {
-                        bgIn.Render(aTestGraphics);
-                        aTestImage3 = aTestBitmap1;
+                        bgIn.Render(graphicsFrame);
+                        imageFrame = bitmapFrame;
                     }
-                    this.pictureBox.Image = aTestImage3;
+                    this.pictureBox.Image = imageFrame;
                     Application.DoEvents();
-                    IntPtr aTestIntPtr = this.Handle;
-                    NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                    NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
-                    aTestfloat2 += 12f;
+                    NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                    NativeMethods.PeekMessage(null, 0U, 0U);
+                    pos += 12f;
                 }
                 else
                     break;
             }
 
-            this.pictureBox.Image = aTestImage2;
+            this.pictureBox.Image = imageFull2;
             Application.DoEvents();
-            IntPtr aTestIntPtr1 = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr1.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
             // The wall mode goes round 1..4.
-            uint aTestuint1 = this.m_dwWallBackgroundMode + 1U;
-            this.m_dwWallBackgroundMode = aTestuint1;
-            if (aTestuint1 > 4U)
+            uint dwNextMode = this.m_dwWallBackgroundMode + 1U;
+            this.m_dwWallBackgroundMode = dwNextMode;
+            if (dwNextMode > 4U)
                 this.m_dwWallBackgroundMode = 1U;
-            if (aTestBufferedGraphicsContext != null)
-                aTestBufferedGraphicsContext.Dispose();
+            if (bgContext != null)
+                bgContext.Dispose();
             // The frame, the first file's copy and the outgoing picture are no longer shown.
-            aTestGraphics.Dispose();
-            aTestBitmap1.Dispose();
-            aTestImage1.Dispose();
+            graphicsFrame.Dispose();
+            bitmapFrame.Dispose();
+            imageFull1.Dispose();
             image.Dispose();
             GC.KeepAlive(this);
             return true;
@@ -969,7 +941,7 @@ namespace fenroVan
           float Y,
           float angle,
           float radius,
-          [MarshalAs(UnmanagedType.U1)] bool bFirstCall)
+          bool bFirstCall)
         {
             Rectangle clientRectangle = this.ClientRectangle;
             int width1 = clientRectangle.Width;
@@ -985,13 +957,13 @@ namespace fenroVan
             }
             float width2 = (float)width1;
             float height2 = (float)height1;
-            Bitmap aTestBitmap1 = new Bitmap((int)width2, (int)height2);
-            aTestBitmap1.SetResolution(image1.HorizontalResolution, image1.VerticalResolution);
-            Graphics aTestGraphics = Graphics.FromImage(aTestBitmap1);
-            BufferedGraphicsContext aTestBufferedGraphicsContext = new BufferedGraphicsContext();
-            BufferedGraphics aTestbgOut2 = aTestBufferedGraphicsContext.Allocate(aTestGraphics, clientRectangle);
-            aTestbgOut2.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
-            bool aTestbool1 = false;
+            Bitmap bitmapFrame = new Bitmap((int)width2, (int)height2);
+            bitmapFrame.SetResolution(image1.HorizontalResolution, image1.VerticalResolution);
+            Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
+            BufferedGraphicsContext bgContext = new BufferedGraphicsContext();
+            BufferedGraphics bgOut = bgContext.Allocate(graphicsFrame, clientRectangle);
+            bgOut.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
+            bool bDrawBackground = false;
             bool bAppendRotation = false;
             switch ((int)this.m_dwRotateMode - 1)
             {
@@ -999,95 +971,92 @@ namespace fenroVan
                 case 5:
                 case 6:
                 case 7:
-                    aTestbool1 = true;
-                    aTestbgOut2.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
+                    bDrawBackground = true;
+                    bgOut.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
                     break;
                 case 8:
                     bAppendRotation = true;
-                    aTestbool1 = false;
-                    aTestbgOut2.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
+                    bDrawBackground = false;
+                    bgOut.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
                     break;
                 default:
-                    aTestbool1 = false;
-                    aTestbgOut2.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
+                    bDrawBackground = false;
+                    bgOut.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
                     break;
             }
-            aTestbgOut2.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
-            RectangleF aTestRectangleF = clientRectangle;
-            if (aTestbool1 && bFirstCall)
-                aTestbgOut2.Graphics.DrawImage(image2, aTestRectangleF);
-            aTestbgOut2.Graphics.TranslateTransform(X, Y);
-            double aTestdouble1;
+            bgOut.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
+            RectangleF clientRectangleF = clientRectangle;
+            if (bDrawBackground && bFirstCall)
+                bgOut.Graphics.DrawImage(image2, clientRectangleF);
+            bgOut.Graphics.TranslateTransform(X, Y);
+            double boxWidth;
             if (bAppendRotation)
             {
-                aTestbgOut2.Graphics.RotateTransform(angle, MatrixOrder.Append);
+                bgOut.Graphics.RotateTransform(angle, MatrixOrder.Append);
             }
             else
             {
-                aTestbgOut2.Graphics.RotateTransform(angle);
+                bgOut.Graphics.RotateTransform(angle);
             }
-            aTestbgOut2.Graphics.TranslateTransform(-X, -Y);
+            bgOut.Graphics.TranslateTransform(-X, -Y);
             if ((double)radius == 0.0)
             {
-                aTestbgOut2.Graphics.DrawImage(image1, clientRectangle);
+                bgOut.Graphics.DrawImage(image1, clientRectangle);
             }
             else
             {
                 // With a radius, image1 is drawn centred in a box radius high and radius*X/Y wide.
                 // With X and Y at the screen centre this keeps the screen aspect ratio.
-                float aTestfloat = X / Y;
-                aTestdouble1 = (double)aTestfloat * (double)radius;
-                double num1 = aTestdouble1 * 0.5;
-                double num2 = (double)radius * 0.5;
-                aTestbgOut2.Graphics.DrawImage(image1, (float)((double)X - aTestdouble1 + num1), (float)((double)Y - (double)radius + num2), (float)aTestdouble1, radius);
+                float aspectRatio = X / Y;
+                boxWidth = (double)aspectRatio * (double)radius;
+                double halfBoxWidth = boxWidth * 0.5;
+                double halfRadius = (double)radius * 0.5;
+                bgOut.Graphics.DrawImage(image1, (float)((double)X - boxWidth + halfBoxWidth), (float)((double)Y - (double)radius + halfRadius), (float)boxWidth, radius);
             }
-            aTestbgOut2.Render(aTestGraphics);
+            bgOut.Render(graphicsFrame);
             // Only the bitmap is handed back; the buffer it was drawn with goes now.
-            aTestbgOut2.Dispose();
-            aTestBufferedGraphicsContext.Dispose();
-            aTestGraphics.Dispose();
+            bgOut.Dispose();
+            bgContext.Dispose();
+            graphicsFrame.Dispose();
             Application.DoEvents();
-            IntPtr aTestIntPtr = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
             GC.KeepAlive(this);
-            return aTestBitmap1;
+            return bitmapFrame;
         }
-
-        [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ShowThisPicRotate(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
-            int aTestint1 = (int)((uint)(this.Width * (int)this.m_dwMovingQuality) / 100U);
-            int aTestint2 = (int)((uint)(this.Height * (int)this.m_dwMovingQuality) / 100U);
+            int iSmallWidth = (int)((uint)(this.Width * (int)this.m_dwMovingQuality) / 100U);
+            int iSmallHeight = (int)((uint)(this.Height * (int)this.m_dwMovingQuality) / 100U);
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
-            Image aTestImage1 = this.FixedSize(imageOrg1, this.Width, this.Height);
+            Image imageFull1 = this.FixedSize(imageOrg1, this.Width, this.Height);
             imageOrg1.Dispose();
             Image imageOrg2 = Image.FromFile(new string(pJpgFileName2));
-            Image aTestImage2 = this.FixedSize(imageOrg2, this.Width, this.Height);
+            Image imageFull2 = this.FixedSize(imageOrg2, this.Width, this.Height);
             imageOrg2.Dispose();
             Image imageOrg3 = Image.FromFile(new string(pJpgFileName1));
-            Image aTestImage3 = this.FixedSize(imageOrg3, aTestint1, aTestint2);
+            Image imageSmall1 = this.FixedSize(imageOrg3, iSmallWidth, iSmallHeight);
             imageOrg3.Dispose();
             Image imageOrg4 = Image.FromFile(new string(pJpgFileName2));
-            Image aTestImage4 = this.FixedSize(imageOrg4, aTestint1, aTestint2);
+            Image imageSmall2 = this.FixedSize(imageOrg4, iSmallWidth, iSmallHeight);
             imageOrg4.Dispose();
             Rectangle clientRectangle = this.ClientRectangle;
             float width1 = (float)clientRectangle.Width;
             float height1 = (float)clientRectangle.Height;
-            Bitmap aTestBitmap1 = new Bitmap((int)width1, (int)height1);
-            aTestBitmap1.SetResolution(aTestImage3.HorizontalResolution, aTestImage3.VerticalResolution);
-            Graphics aTestGraphics1 = Graphics.FromImage(aTestBitmap1);
-            BufferedGraphicsContext aTestBufferedGraphicsContext = new BufferedGraphicsContext();
-            BufferedGraphics aTestbgOut = aTestBufferedGraphicsContext.Allocate(aTestGraphics1, clientRectangle);
-            aTestbgOut.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
-            aTestbgOut.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
-            aTestbgOut.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
+            Bitmap bitmapFrame = new Bitmap((int)width1, (int)height1);
+            bitmapFrame.SetResolution(imageSmall1.HorizontalResolution, imageSmall1.VerticalResolution);
+            Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
+            BufferedGraphicsContext bgContext = new BufferedGraphicsContext();
+            BufferedGraphics bgOut = bgContext.Allocate(graphicsFrame, clientRectangle);
+            bgOut.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
+            bgOut.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
+            bgOut.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
             Image image1;
             if (this.pictureBox.Image != null)
                 image1 = this.pictureBox.Image;
             else
-                image1 = aTestImage4;
-            Image aTestImage5 = this.FixedSize(image1, aTestint1, aTestint2);
+                image1 = imageSmall2;
+            Image imageSmallOld = this.FixedSize(image1, iSmallWidth, iSmallHeight);
             BufferedGraphics bgIn = null;
             switch (this.m_dwRotateMode)
             {
@@ -1097,50 +1066,46 @@ namespace fenroVan
                     // Modes 1, 5 and 9 turn 0..360 in steps of 12 degrees.
                     for (float angle = 0.0f; !this.m_bCancelAction && (double)angle <= 360.0; angle += 12f)
                     {
-                        Image aTestImage6;
+                        Image imageFrame;
                         // Mode 9 swaps images at 180 degrees, so the new picture appears for the
                         // second half turn.
                         if (this.m_dwRotateMode == 9U)
-                            aTestImage6 = angle > 180.0 ? this.RotateImage(bgIn, aTestImage4, aTestImage5, width1 * 0.5f, height1 * 0.5f, angle, 0.0f, true) : this.RotateImage(bgIn, aTestImage5, aTestImage3, width1 * 0.5f, height1 * 0.5f, angle, 0.0f, true);
+                            imageFrame = angle > 180.0 ? this.RotateImage(bgIn, imageSmall2, imageSmallOld, width1 * 0.5f, height1 * 0.5f, angle, 0.0f, true) : this.RotateImage(bgIn, imageSmallOld, imageSmall1, width1 * 0.5f, height1 * 0.5f, angle, 0.0f, true);
                         else
-                            aTestImage6 = this.RotateImage(bgIn, aTestImage3, aTestImage5, width1 * 0.5f, height1 * 0.5f, angle, 0.0f, true);
+                            imageFrame = this.RotateImage(bgIn, imageSmall1, imageSmallOld, width1 * 0.5f, height1 * 0.5f, angle, 0.0f, true);
                         if (bgIn != null)
                         {
-                            bgIn.Render(aTestGraphics1);
-                            aTestImage6 = aTestBitmap1;
+                            bgIn.Render(graphicsFrame);
+                            imageFrame = bitmapFrame;
                         }
-                        this.ReplaceShownImage(aTestImage6);
+                        this.ReplaceShownImage(imageFrame);
                         Application.DoEvents();
-                        IntPtr aTestIntPtr = this.Handle;
-                        NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                        NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                        NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                        NativeMethods.PeekMessage(null, 0U, 0U);
                     }
                     break;
             }
-            uint aTestuint1 = this.m_dwRotateMode;
-            if (aTestuint1 == 2U || aTestuint1 == 6U)
+            if (this.m_dwRotateMode == 2U || this.m_dwRotateMode == 6U)
             {
                 float angle = 360f;
                 while (!this.m_bCancelAction)
                 {
-                    Image aTestImage6 = this.RotateImage(bgIn, aTestImage3, aTestImage5, width1 * 0.5f, height1 * 0.5f, angle, 0.0f, true);
+                    Image imageFrame = this.RotateImage(bgIn, imageSmall1, imageSmallOld, width1 * 0.5f, height1 * 0.5f, angle, 0.0f, true);
                     if (bgIn != null)
                     {
-                        bgIn.Render(aTestGraphics1);
-                        aTestImage6 = aTestBitmap1;
+                        bgIn.Render(graphicsFrame);
+                        imageFrame = bitmapFrame;
                     }
-                    this.ReplaceShownImage(aTestImage6);
+                    this.ReplaceShownImage(imageFrame);
                     Application.DoEvents();
-                    IntPtr aTestIntPtr = this.Handle;
-                    NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                    NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                    NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                    NativeMethods.PeekMessage(null, 0U, 0U);
                     angle -= 12f;
                     if ((double)angle < 0.0)
                         break;
                 }
             }
-            uint aTestuint2 = this.m_dwRotateMode;
-            if (aTestuint2 == 3U || aTestuint2 == 7U)
+            if (this.m_dwRotateMode == 3U || this.m_dwRotateMode == 7U)
             {
                 float radius = 0.0f;
                 float angle2 = 0.0f;
@@ -1151,108 +1116,104 @@ namespace fenroVan
                     radius += (float)((double)clientRectangle.Height / 120.0);
                     if ((double)radius > (double)clientRectangle.Height)
                         radius = (float)clientRectangle.Height;
-                    Image aTestImage6 = this.RotateImage(bgIn, aTestImage3, aTestImage5, (float)clientRectangle.Width * 0.5f, (float)clientRectangle.Height * 0.5f, angle2, radius, true);
+                    Image imageFrame = this.RotateImage(bgIn, imageSmall1, imageSmallOld, (float)clientRectangle.Width * 0.5f, (float)clientRectangle.Height * 0.5f, angle2, radius, true);
                     if (bgIn != null)
                     {
-                        bgIn.Render(aTestGraphics1);
-                        aTestImage6 = aTestBitmap1;
+                        bgIn.Render(graphicsFrame);
+                        imageFrame = bitmapFrame;
                     }
-                    this.ReplaceShownImage(aTestImage6);
+                    this.ReplaceShownImage(imageFrame);
                     Application.DoEvents();
-                    IntPtr aTestIntPtr = this.Handle;
-                    NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                    NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                    NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                    NativeMethods.PeekMessage(null, 0U, 0U);
                     angle2 += 3f;
                     if ((double)angle2 > 360.0)
                         break;
                 }
             }
-            uint aTestuint3 = this.m_dwRotateMode;
-            if (aTestuint3 == 4U || aTestuint3 == 8U)
+            if (this.m_dwRotateMode == 4U || this.m_dwRotateMode == 8U)
             {
-                float angle1 = (float)clientRectangle.Width * 0.5f;
-                float angle2 = (float)clientRectangle.Height * 0.5f;
+                float centerX = (float)clientRectangle.Width * 0.5f;
+                float centerY = (float)clientRectangle.Height * 0.5f;
                 float radius = 0.0f;
-                float angle3 = 360f;
+                float angle = 360f;
                 while (!this.m_bCancelAction)
                 {
                     // Modes 4 and 8 do not cap the radius; 120 frames at 3 degrees each gives a
                     // radius of about the full height.
                     radius += (float)((double)clientRectangle.Height / 120.0);
-                    Image aTestImage6 = this.RotateImage(bgIn, aTestImage3, aTestImage5, angle1, angle2, angle3, radius, true);
+                    Image imageFrame = this.RotateImage(bgIn, imageSmall1, imageSmallOld, centerX, centerY, angle, radius, true);
                     if (bgIn != null)
                     {
-                        bgIn.Render(aTestGraphics1);
-                        aTestImage6 = aTestBitmap1;
+                        bgIn.Render(graphicsFrame);
+                        imageFrame = bitmapFrame;
                     }
-                    this.ReplaceShownImage(aTestImage6);
+                    this.ReplaceShownImage(imageFrame);
                     Application.DoEvents();
-                    IntPtr aTestIntPtr = this.Handle;
-                    NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                    NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
-                    angle3 -= 3f;
-                    if ((double)angle3 < 0.0)
+                    NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                    NativeMethods.PeekMessage(null, 0U, 0U);
+                    angle -= 3f;
+                    if ((double)angle < 0.0)
                         break;
                 }
             }
             // Only mode 9 ends on the second file; the other modes end on the first.
             if (this.m_dwRotateMode == 9U)
             {
-                this.ReplaceShownImage(aTestImage2);
-                aTestImage1.Dispose();
-                sbyte* m2 = this.m_pCurPicFile;
-                if ((void*)m2 != null)
+                this.ReplaceShownImage(imageFull2);
+                imageFull1.Dispose();
+                sbyte* pDest = this.m_pCurPicFile;
+                if (pDest != null)
                 {
                     sbyte* jpgFileName = pJpgFileName2;
-                    sbyte num1;
+                    sbyte cChar;
                     do
                     {
-                        num1 = *jpgFileName;
-                        *m2 = num1;
+                        cChar = *jpgFileName;
+                        *pDest = cChar;
                         ++jpgFileName;
-                        ++m2;
+                        ++pDest;
                     }
-                    while ((int)num1 != 0);
+                    while ((int)cChar != 0);
                 }
             }
             else
             {
-                this.ReplaceShownImage(aTestImage1);
-                aTestImage2.Dispose();
-                sbyte* m1 = this.m_pCurPicFile;
-                if ((void*)m1 != null)
+                this.ReplaceShownImage(imageFull1);
+                imageFull2.Dispose();
+                sbyte* pDest = this.m_pCurPicFile;
+                if (pDest != null)
                 {
                     sbyte* jpgFileName = pJpgFileName1;
-                    sbyte num1;
+                    sbyte cChar;
                     do
                     {
-                        num1 = *jpgFileName;
-                        *m1 = num1;
+                        cChar = *jpgFileName;
+                        *pDest = cChar;
                         ++jpgFileName;
-                        ++m1;
+                        ++pDest;
                     }
-                    while ((int)num1 != 0);
+                    while ((int)cChar != 0);
                 }
             }
 
             Application.DoEvents();
-            IntPtr aTestIntPtr1 = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr1.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
             // The rotate mode goes round 1..9.
-            uint aTestuint4 = this.m_dwRotateMode + 1U;
-            this.m_dwRotateMode = aTestuint4;
-            if (aTestuint4 > 9U)
+            uint dwNextMode = this.m_dwRotateMode + 1U;
+            this.m_dwRotateMode = dwNextMode;
+            if (dwNextMode > 9U)
                 this.m_dwRotateMode = 1U;
-            if (aTestBufferedGraphicsContext != null)
-                aTestBufferedGraphicsContext.Dispose();
+            if (bgContext != null)
+                bgContext.Dispose();
             // The unused frame and the copies are no longer needed; ReplaceShownImage took the
             // outgoing picture and the frames.
-            aTestGraphics1.Dispose();
-            aTestBitmap1.Dispose();
-            aTestImage3.Dispose();
-            aTestImage4.Dispose();
-            aTestImage5.Dispose();
+            graphicsFrame.Dispose();
+            bitmapFrame.Dispose();
+            imageSmall1.Dispose();
+            imageSmall2.Dispose();
+            imageSmallOld.Dispose();
             GC.KeepAlive(this);
             return true;
         }
@@ -1263,47 +1224,45 @@ namespace fenroVan
           Image image2,
           float X,
           float Y,
-          [MarshalAs(UnmanagedType.U1)] bool bFirstCall)
+          bool bFirstCall)
         {
-            Rectangle aTestRectangle = this.ClientRectangle;
-            float width = aTestRectangle.Width;
+            Rectangle clientRectangle = this.ClientRectangle;
+            float width = clientRectangle.Width;
             float height;
-            height = aTestRectangle.Height;
+            height = clientRectangle.Height;
             if (bgIn != null)
             {
-                RectangleF aTestRectangleF = aTestRectangle;
+                RectangleF clientRectangleF = clientRectangle;
                 if (bFirstCall)
-                    bgIn.Graphics.DrawImage(image2, aTestRectangleF);
-                float aTestfloat1 = X * 0.5f;
-                float aTestfloat2 = Y * 0.5f;
+                    bgIn.Graphics.DrawImage(image2, clientRectangleF);
+                float insetLeft = X * 0.5f;
+                float insetTop = Y * 0.5f;
                 // image1 is inset by X/2 and Y/2 on each side. For example, X = 960 on a 1920
                 // width gives a 960-wide image centred at 480.
-                bgIn.Graphics.DrawImage(image1, aTestfloat1, aTestfloat2, width - X, height - Y);
+                bgIn.Graphics.DrawImage(image1, insetLeft, insetTop, width - X, height - Y);
                 Application.DoEvents();
-                IntPtr aTestIntPtr = this.Handle;
-                NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                NativeMethods.PeekMessage(null, 0U, 0U);
                 GC.KeepAlive(this);
                 return null;
             }
-            Bitmap aTestBitmap = new Bitmap(image1.Width, image1.Height);
-            aTestBitmap.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
-            Graphics aTestGraphics = Graphics.FromImage(aTestBitmap);
-            if (aTestGraphics != null)
+            Bitmap bitmapFrame = new Bitmap(image1.Width, image1.Height);
+            bitmapFrame.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
+            Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
+            if (graphicsFrame != null)
             {
-                RectangleF aTestRectangleF = aTestRectangle;
+                RectangleF clientRectangleF = clientRectangle;
                 if (bFirstCall)
-                    aTestGraphics.DrawImage(image2, aTestRectangleF);
-                float aTestfloat1 = X * 0.5f;
-                float aTestfloat2 = Y * 0.5f;
-                aTestGraphics.DrawImage(image1, aTestfloat1, aTestfloat2, width - X, height - Y);
+                    graphicsFrame.DrawImage(image2, clientRectangleF);
+                float insetLeft = X * 0.5f;
+                float insetTop = Y * 0.5f;
+                graphicsFrame.DrawImage(image1, insetLeft, insetTop, width - X, height - Y);
             }
             Application.DoEvents();
-            IntPtr aTestIntPtr1 = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr1.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
             GC.KeepAlive(this);
-            return aTestBitmap;
+            return bitmapFrame;
         }
 
         public unsafe Bitmap ZoomImageOut(
@@ -1312,181 +1271,174 @@ namespace fenroVan
           Image image2,
           float X,
           float Y,
-          [MarshalAs(UnmanagedType.U1)] bool bFirstCall)
+          bool bFirstCall)
         {
-            Rectangle aTestRectangle = this.ClientRectangle;
-            float width = aTestRectangle.Width;
+            Rectangle clientRectangle = this.ClientRectangle;
+            float width = clientRectangle.Width;
             float height;
-            height = aTestRectangle.Height;
+            height = clientRectangle.Height;
             if (bgIn != null)
             {
-                RectangleF aTestRectangleF = aTestRectangle;
+                RectangleF clientRectangleF = clientRectangle;
                 // Zoom-out redraws the background on every buffered frame, unlike zoom-in.
-                bgIn.Graphics.DrawImage(image2, aTestRectangleF);
-                float aTestfloat1 = X * 0.5f;
-                float aTestfloat2 = Y * 0.5f;
-                bgIn.Graphics.DrawImage(image1, aTestfloat1, aTestfloat2, width - X, height - Y);
+                bgIn.Graphics.DrawImage(image2, clientRectangleF);
+                float insetLeft = X * 0.5f;
+                float insetTop = Y * 0.5f;
+                bgIn.Graphics.DrawImage(image1, insetLeft, insetTop, width - X, height - Y);
                 Application.DoEvents();
-                IntPtr aTestIntPtr = this.Handle;
-                NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                NativeMethods.PeekMessage(null, 0U, 0U);
                 GC.KeepAlive(this);
                 return null;
             }
-            Bitmap aTestBitmap = new Bitmap(image1.Width, image1.Height);
-            aTestBitmap.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
-            Graphics aTestGraphics = Graphics.FromImage(aTestBitmap);
-            if (aTestGraphics != null)
+            Bitmap bitmapFrame = new Bitmap(image1.Width, image1.Height);
+            bitmapFrame.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
+            Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
+            if (graphicsFrame != null)
             {
-                RectangleF aTestRectangleF = aTestRectangle;
+                RectangleF clientRectangleF = clientRectangle;
                 if (bFirstCall)
-                    aTestGraphics.DrawImage(image2, aTestRectangleF);
-                float aTestfloat1 = X * 0.5f;
-                float aTestfloat2 = Y * 0.5f;
-                aTestGraphics.DrawImage(image1, aTestfloat1, aTestfloat2, width - X, height - Y);
+                    graphicsFrame.DrawImage(image2, clientRectangleF);
+                float insetLeft = X * 0.5f;
+                float insetTop = Y * 0.5f;
+                graphicsFrame.DrawImage(image1, insetLeft, insetTop, width - X, height - Y);
             }
             Application.DoEvents();
-            IntPtr aTestIntPtr1 = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr1.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
             GC.KeepAlive(this);
-            return aTestBitmap;
+            return bitmapFrame;
         }
-
-        [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ShowThisPicZoomImage(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
-            Image aTestImage1 = this.FixedSize(imageOrg1, this.Width, this.Height);
+            Image imageFull1 = this.FixedSize(imageOrg1, this.Width, this.Height);
             imageOrg1.Dispose();
             Image imageOrg2 = Image.FromFile(new string(pJpgFileName2));
-            Image aTestImage2 = this.FixedSize(imageOrg2, this.Width, this.Height);
+            Image imageFull2 = this.FixedSize(imageOrg2, this.Width, this.Height);
             imageOrg2.Dispose();
             Image image1;
             if (this.pictureBox.Image != null)
                 image1 = this.pictureBox.Image;
             else
-                image1 = aTestImage2;
+                image1 = imageFull2;
             Rectangle clientRectangle = this.ClientRectangle;
-            float aTestfloat = (float)clientRectangle.Width;
-            float y = (float)clientRectangle.Height;
-            float aTestdivideFloat = (float)((double)aTestfloat / (double)y);
-            Bitmap aTestBitmap1 = new Bitmap(aTestImage1.Width, aTestImage1.Height);
-            aTestBitmap1.SetResolution(aTestImage1.HorizontalResolution, aTestImage1.VerticalResolution);
-            Graphics aTestGraphics1 = Graphics.FromImage(aTestBitmap1);
-            BufferedGraphicsContext aTestBufferedGraphicsContext = new BufferedGraphicsContext();
-            BufferedGraphics aTestbgOut = aTestBufferedGraphicsContext.Allocate(aTestGraphics1, clientRectangle);
-            aTestbgOut.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
-            aTestbgOut.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
-            aTestbgOut.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
+            float shrinkX = (float)clientRectangle.Width;
+            float height = (float)clientRectangle.Height;
+            float aspectRatio = (float)((double)shrinkX / (double)height);
+            Bitmap bitmapFrame = new Bitmap(imageFull1.Width, imageFull1.Height);
+            bitmapFrame.SetResolution(imageFull1.HorizontalResolution, imageFull1.VerticalResolution);
+            Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
+            BufferedGraphicsContext bgContext = new BufferedGraphicsContext();
+            BufferedGraphics bgOut = bgContext.Allocate(graphicsFrame, clientRectangle);
+            bgOut.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
+            bgOut.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
+            bgOut.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
             bool bFirstCall = true;
             switch (this.m_dwZoomMode)
             {
                 case 1U:
                     Image image2;
-                    sbyte* m2 = this.m_pCurPicFile;
-                    if ((void*)m2 != null)
+                    sbyte* pDest1 = this.m_pCurPicFile;
+                    if (pDest1 != null)
                     {
                         sbyte* jpgFileName = pJpgFileName1;
-                        sbyte num1;
+                        sbyte cChar;
                         do
                         {
-                            num1 = *jpgFileName;
-                            *m2 = num1;
+                            cChar = *jpgFileName;
+                            *pDest1 = cChar;
                             ++jpgFileName;
-                            ++m2;
+                            ++pDest1;
                         }
-                        while ((int)num1 != 0);
+                        while ((int)cChar != 0);
                     }
-                    float y1 = y;
-                    if ((double)y >= 0.0)
+                    float shrinkY = height;
+                    if ((double)height >= 0.0)
                     {
                         while (!this.m_bCancelAction)
                         {
-                            Image aTestImage3 = this.ZoomImageIn(aTestbgOut, aTestImage1, image1, aTestfloat, y1, bFirstCall);
+                            Image imageFrame = this.ZoomImageIn(bgOut, imageFull1, image1, shrinkX, shrinkY, bFirstCall);
                             bFirstCall = false;
-                            if (aTestbgOut != null)
+                            if (bgOut != null)
                             {
-                                aTestbgOut.Render(aTestGraphics1);
-                                aTestImage3 = aTestBitmap1;
+                                bgOut.Render(graphicsFrame);
+                                imageFrame = bitmapFrame;
                             }
-                            image2 = aTestImage3;
+                            image2 = imageFrame;
                             this.pictureBox.Image = image2;
                             // X shrinks by 12*width/height per frame while Y shrinks by 12,
                             // keeping the inset in screen proportion.
-                            aTestfloat = (float)((double)aTestfloat - ((double)aTestdivideFloat * 12.0));
+                            shrinkX = (float)((double)shrinkX - ((double)aspectRatio * 12.0));
                             Application.DoEvents();
-                            IntPtr aTestIntPtr = this.Handle;
-                            NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
-                            y1 -= 12f;
-                            if ((double)y1 < 0.0)
+                            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                            NativeMethods.PeekMessage(null, 0U, 0U);
+                            shrinkY -= 12f;
+                            if ((double)shrinkY < 0.0)
                                 break;
                         }
                     }
                     break;
                 case 2U:
                     Image image3;
-                    sbyte* m4 = this.m_pCurPicFile;
-                    if ((void*)m4 != null)
+                    sbyte* pDest2 = this.m_pCurPicFile;
+                    if (pDest2 != null)
                     {
                         sbyte* jpgFileName = pJpgFileName2;
-                        sbyte num1;
+                        sbyte cChar;
                         do
                         {
-                            num1 = *jpgFileName;
-                            *m4 = num1;
+                            cChar = *jpgFileName;
+                            *pDest2 = cChar;
                             ++jpgFileName;
-                            ++m4;
+                            ++pDest2;
                         }
-                        while ((int)num1 != 0);
+                        while ((int)cChar != 0);
                     }
-                    float angle1 = 0.0f;
-                    float angle2 = 0.0f;
-                    double num = (double)y;
+                    float growX = 0.0f;
+                    float growY = 0.0f;
+                    double num = (double)height;
                     if (0.0 <= num)
                     {
                         while (!this.m_bCancelAction)
                         {
-                            Image aTestImage3 = this.ZoomImageOut(aTestbgOut, image1, aTestImage1, angle1, angle2, bFirstCall);
+                            Image imageFrame = this.ZoomImageOut(bgOut, image1, imageFull1, growX, growY, bFirstCall);
                             bFirstCall = false;
-                            if (aTestbgOut != null)
+                            if (bgOut != null)
                             {
-                                aTestbgOut.Render(aTestGraphics1);
-                                aTestImage3 = aTestBitmap1;
+                                bgOut.Render(graphicsFrame);
+                                imageFrame = bitmapFrame;
                             }
-                            image3 = aTestImage3;
+                            image3 = imageFrame;
                             this.pictureBox.Image = image3;
                             // X grows by the same proportion as Y, so the old image shrinks
                             // evenly.
-                            angle1 = (float)((double)aTestdivideFloat * 12.0 + (double)angle1);
+                            growX = (float)((double)aspectRatio * 12.0 + (double)growX);
                             Application.DoEvents();
-                            IntPtr aTestIntPtr = this.Handle;
-                            NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
-                            angle2 += 12f;
-                            if ((double)angle2 > num)
+                            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                            NativeMethods.PeekMessage(null, 0U, 0U);
+                            growY += 12f;
+                            if ((double)growY > num)
                                 break;
                         }
                     }
                     break;
             }
-            this.pictureBox.Image = aTestImage1;
+            this.pictureBox.Image = imageFull1;
             Application.DoEvents();
-            IntPtr aTestIntPtr1 = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr1.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
-            uint aTestuint1 = this.m_dwZoomMode + 1U;
-            this.m_dwZoomMode = aTestuint1;
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
+            uint dwNextMode = this.m_dwZoomMode + 1U;
+            this.m_dwZoomMode = dwNextMode;
             // The zoom mode alternates between 1 and 2.
-            if (aTestuint1 > 2U)
+            if (dwNextMode > 2U)
                 this.m_dwZoomMode = 1U;
-            if (aTestBufferedGraphicsContext != null)
-                aTestBufferedGraphicsContext.Dispose();
+            if (bgContext != null)
+                bgContext.Dispose();
             // The frame, the second file's copy and the outgoing picture are no longer shown.
-            aTestGraphics1.Dispose();
-            aTestBitmap1.Dispose();
-            aTestImage2.Dispose();
+            graphicsFrame.Dispose();
+            bitmapFrame.Dispose();
+            imageFull2.Dispose();
             image1.Dispose();
             GC.KeepAlive(this);
             return true;
@@ -1498,13 +1450,13 @@ namespace fenroVan
           Image image2,
           float X,
           float Y,
-          [MarshalAs(UnmanagedType.U1)] bool bFirstCall)
+          bool bFirstCall)
         {
-            Rectangle aTestRectangle = this.ClientRectangle;
-            float width = (float)aTestRectangle.Width;
+            Rectangle clientRectangle = this.ClientRectangle;
+            float width = (float)clientRectangle.Width;
             float height;
-            height = (float)aTestRectangle.Height;
-            bool flag = false;
+            height = (float)clientRectangle.Height;
+            bool bDrawBackground = false;
             // Even modes first draw image2 as a full background on the first call.
             switch ((int)this.m_dwExpandMode - 2)
             {
@@ -1517,29 +1469,29 @@ namespace fenroVan
                 case 12:
                 case 14:
                 case 16:
-                    flag = true;
+                    bDrawBackground = true;
                     break;
             }
             if (bgIn != null)
             {
-                RectangleF aTestRectangleF = aTestRectangle;
-                if (flag && bFirstCall)
-                    bgIn.Graphics.DrawImage(image2, aTestRectangleF);
-                float aTestfloat1 = X * 0.5f;
-                float aTestfloat2 = Y * 0.5f;
+                RectangleF clientRectangleF = clientRectangle;
+                if (bDrawBackground && bFirstCall)
+                    bgIn.Graphics.DrawImage(image2, clientRectangleF);
+                float insetLeft = X * 0.5f;
+                float insetTop = Y * 0.5f;
                 switch ((int)this.m_dwExpandMode - 1)
                 {
                     case 0:
                     case 1:
-                        bgIn.Graphics.DrawImage(image1, aTestfloat1, 0.0f, width - X, height);
+                        bgIn.Graphics.DrawImage(image1, insetLeft, 0.0f, width - X, height);
                         break;
                     case 2:
                     case 3:
-                        bgIn.Graphics.DrawImage(image1, 0.0f, aTestfloat2, width, height - Y);
+                        bgIn.Graphics.DrawImage(image1, 0.0f, insetTop, width, height - Y);
                         break;
                     case 4:
                     case 5:
-                        bgIn.Graphics.DrawImage(image1, aTestfloat1, aTestfloat2, width - X, height);
+                        bgIn.Graphics.DrawImage(image1, insetLeft, insetTop, width - X, height);
                         break;
                     case 6:
                     case 7:
@@ -1547,7 +1499,7 @@ namespace fenroVan
                         break;
                     case 8:
                     case 9:
-                        bgIn.Graphics.DrawImage(image1, aTestfloat1, 0.0f, width, height - Y);
+                        bgIn.Graphics.DrawImage(image1, insetLeft, 0.0f, width, height - Y);
                         break;
                     case 10:
                     case 11:
@@ -1568,96 +1520,91 @@ namespace fenroVan
                         bgIn.Graphics.DrawImage(image1, 0.0f, 0.0f, width, Y);
                         break;
                     default:
-                        bgIn.Graphics.DrawImage(image1, aTestfloat1, 0.0f, width - X, height);
+                        bgIn.Graphics.DrawImage(image1, insetLeft, 0.0f, width - X, height);
                         break;
                 }
                 Application.DoEvents();
-                IntPtr aTestIntPtr1 = this.Handle;
-                NativeMethods.PeekMessage((HWND__*)aTestIntPtr1.ToPointer(), 0U, 0U);
-                NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                NativeMethods.PeekMessage(null, 0U, 0U);
                 GC.KeepAlive(this);
                 return null;
             }
-            Bitmap aTestBitmap1 = new Bitmap(image1.Width, image1.Height);
-            aTestBitmap1.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
-            Graphics aTestGraphics = Graphics.FromImage(aTestBitmap1);
-            if (aTestGraphics != null)
+            Bitmap bitmapFrame = new Bitmap(image1.Width, image1.Height);
+            bitmapFrame.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
+            Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
+            if (graphicsFrame != null)
             {
-                RectangleF aTestRectangleF = aTestRectangle;
-                if (flag && bFirstCall)
-                    aTestGraphics.DrawImage(image2, aTestRectangleF);
-                float aTestfloat1 = X * 0.5f;
-                float aTestfloat2 = Y * 0.5f;
+                RectangleF clientRectangleF = clientRectangle;
+                if (bDrawBackground && bFirstCall)
+                    graphicsFrame.DrawImage(image2, clientRectangleF);
+                float insetLeft = X * 0.5f;
+                float insetTop = Y * 0.5f;
                 switch ((int)this.m_dwExpandMode - 1)
                 {
                     case 0:
                     case 1:
-                        aTestGraphics.DrawImage(image1, aTestfloat1, 0.0f, width - X, height);
+                        graphicsFrame.DrawImage(image1, insetLeft, 0.0f, width - X, height);
                         break;
                     case 2:
                     case 3:
-                        aTestGraphics.DrawImage(image1, 0.0f, aTestfloat2, width, height - Y);
+                        graphicsFrame.DrawImage(image1, 0.0f, insetTop, width, height - Y);
                         break;
                     case 4:
                     case 5:
-                        aTestGraphics.DrawImage(image1, aTestfloat1, aTestfloat2, width - X, height);
+                        graphicsFrame.DrawImage(image1, insetLeft, insetTop, width - X, height);
                         break;
                     case 6:
                     case 7:
-                        aTestGraphics.DrawImage(image1, 0.0f, 0.0f, width, height - Y);
+                        graphicsFrame.DrawImage(image1, 0.0f, 0.0f, width, height - Y);
                         break;
                     case 8:
                     case 9:
-                        aTestGraphics.DrawImage(image1, aTestfloat1, 0.0f, width, height - Y);
+                        graphicsFrame.DrawImage(image1, insetLeft, 0.0f, width, height - Y);
                         break;
                     default:
-                        aTestGraphics.DrawImage(image1, aTestfloat1, 0.0f, width - X, height);
+                        graphicsFrame.DrawImage(image1, insetLeft, 0.0f, width - X, height);
                         break;
                 }
             }
             Application.DoEvents();
-            IntPtr aTestIntPtr2 = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr2.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
             GC.KeepAlive(this);
-            return aTestBitmap1;
+            return bitmapFrame;
         }
-
-        [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ShowThisPicExpandImage(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
-            int aTestint1 = (int)((uint)(this.Width * (int)this.m_dwMovingQuality) / 100U);
-            int aTestint2 = (int)((uint)(this.Height * (int)this.m_dwMovingQuality) / 100U);
+            int iSmallWidth = (int)((uint)(this.Width * (int)this.m_dwMovingQuality) / 100U);
+            int iSmallHeight = (int)((uint)(this.Height * (int)this.m_dwMovingQuality) / 100U);
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
-            Image aTestImage1 = this.FixedSize(imageOrg1, this.Width, this.Height);
+            Image imageFull1 = this.FixedSize(imageOrg1, this.Width, this.Height);
             imageOrg1.Dispose();
             Image imageOrg2 = Image.FromFile(new string(pJpgFileName1));
-            Image aTestImage2 = this.FixedSize(imageOrg2, aTestint1, aTestint2);
+            Image imageSmall1 = this.FixedSize(imageOrg2, iSmallWidth, iSmallHeight);
             imageOrg2.Dispose();
             Image imageOrg3 = Image.FromFile(new string(pJpgFileName2));
-            Image aTestImage3 = this.FixedSize(imageOrg3, aTestint1, aTestint2);
+            Image imageSmall2 = this.FixedSize(imageOrg3, iSmallWidth, iSmallHeight);
             imageOrg3.Dispose();
             Image image;
             if (this.pictureBox.Image != null)
                 image = this.pictureBox.Image;
             else
-                image = aTestImage3;
-            Image aTestImage4 = this.FixedSize(image, aTestint1, aTestint2);
+                image = imageSmall2;
+            Image imageSmallOld = this.FixedSize(image, iSmallWidth, iSmallHeight);
             Rectangle clientRectangle = this.ClientRectangle;
             float width1 = (float)clientRectangle.Width;
             float height1 = (float)clientRectangle.Height;
-            float aTestfloat1 = width1;
+            float shrinkX = width1;
             double num = (double)height1;
-            float aTestfloat2 = (float)((double)width1 / num);
-            float aTestdivideFloat = aTestfloat2;
-            Bitmap aTestBitmap1 = new Bitmap((int)width1, (int)height1);
-            aTestBitmap1.SetResolution(aTestImage2.HorizontalResolution, aTestImage2.VerticalResolution);
-            Graphics aTestGraphics1 = Graphics.FromImage(aTestBitmap1);
-            BufferedGraphicsContext aTestBufferedGraphicsContext = new BufferedGraphicsContext();
-            BufferedGraphics aTestbgOut = aTestBufferedGraphicsContext.Allocate(aTestGraphics1, clientRectangle);
-            aTestbgOut.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
-            aTestbgOut.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
-            aTestbgOut.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
+            float aspectRatio = (float)((double)width1 / num);
+            Bitmap bitmapFrame = new Bitmap((int)width1, (int)height1);
+            bitmapFrame.SetResolution(imageSmall1.HorizontalResolution, imageSmall1.VerticalResolution);
+            Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
+            BufferedGraphicsContext bgContext = new BufferedGraphicsContext();
+            BufferedGraphics bgOut = bgContext.Allocate(graphicsFrame, clientRectangle);
+            bgOut.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
+            bgOut.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
+            bgOut.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
             bool bFirstCall;
             switch ((int)this.m_dwExpandMode - 1)
             {
@@ -1669,23 +1616,23 @@ namespace fenroVan
                 case 15:
                 case 16:
                 case 17:
-                    sbyte* m2 = this.m_pCurPicFile;
-                    if ((void*)m2 != null)
+                    sbyte* pDest1 = this.m_pCurPicFile;
+                    if (pDest1 != null)
                     {
                         sbyte* jpgFileName = pJpgFileName1;
-                        sbyte num1;
+                        sbyte cChar;
                         do
                         {
-                            num1 = *jpgFileName;
-                            *m2 = num1;
+                            cChar = *jpgFileName;
+                            *pDest1 = cChar;
                             ++jpgFileName;
-                            ++m2;
+                            ++pDest1;
                         }
-                        while ((int)num1 != 0);
+                        while ((int)cChar != 0);
                     }
                     bFirstCall = true;
-                    float angle1 = 0.0f;
-                    float angle2 = 0.0f;
+                    float growX = 0.0f;
+                    float growY = 0.0f;
                     double dHeight = (double)height1;
                     if (0.0 <= dHeight)
                     {
@@ -1693,96 +1640,93 @@ namespace fenroVan
                         {
                             if (this.m_bCancelAction)
                                 break;
-                            Image aTestImage5 = this.ExpandImage(aTestbgOut, aTestImage2, aTestImage4, angle1, angle2, bFirstCall);
+                            Image imageFrame = this.ExpandImage(bgOut, imageSmall1, imageSmallOld, growX, growY, bFirstCall);
                             bFirstCall = false;
-                            if (aTestbgOut != null)
+                            if (bgOut != null)
                             {
-                                aTestbgOut.Render(aTestGraphics1);
-                                aTestImage5 = aTestBitmap1;
+                                bgOut.Render(graphicsFrame);
+                                imageFrame = bitmapFrame;
                             }
-                            this.pictureBox.Image = aTestImage5;
-                            angle1 = (float)((double)aTestdivideFloat * 12.0 + (double)angle1);
+                            this.pictureBox.Image = imageFrame;
+                            growX = (float)((double)aspectRatio * 12.0 + (double)growX);
                             // Values near the end snap to the full size so the final frame covers
                             // the screen.
-                            if ((double)angle2 > (double)height1 - 12.0)
-                                angle2 = height1;
-                            if ((double)angle1 > (double)width1 - 12.0)
-                                angle1 = width1;
-                            if ((double)angle1 >= (double)width1)
+                            if ((double)growY > (double)height1 - 12.0)
+                                growY = height1;
+                            if ((double)growX > (double)width1 - 12.0)
+                                growX = width1;
+                            if ((double)growX >= (double)width1)
                                 break;
                             Application.DoEvents();
-                            IntPtr aTestIntPtr = this.Handle;
-                            NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
-                            angle2 += 12f;
+                            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                            NativeMethods.PeekMessage(null, 0U, 0U);
+                            growY += 12f;
                         }
-                        while ((double)angle2 <= dHeight);
+                        while ((double)growY <= dHeight);
                     }
                     break;
                 default:
                     bFirstCall = true;
-                    sbyte* m1 = this.m_pCurPicFile;
-                    if ((void*)m1 != null)
+                    sbyte* pDest2 = this.m_pCurPicFile;
+                    if (pDest2 != null)
                     {
                         sbyte* jpgFileName = pJpgFileName1;
-                        sbyte num1;
+                        sbyte cChar;
                         do
                         {
-                            num1 = *jpgFileName;
-                            *m1 = num1;
+                            cChar = *jpgFileName;
+                            *pDest2 = cChar;
                             ++jpgFileName;
-                            ++m1;
+                            ++pDest2;
                         }
-                        while ((int)num1 != 0);
+                        while ((int)cChar != 0);
                     }
-                    float angle3 = height1;
+                    float shrinkY = height1;
                     if ((double)height1 >= 0.0)
                     {
                         while (!this.m_bCancelAction)
                         {
-                            Image aTestImage5 = this.ExpandImage(aTestbgOut, aTestImage2, aTestImage4, aTestfloat1, angle3, bFirstCall);
+                            Image imageFrame = this.ExpandImage(bgOut, imageSmall1, imageSmallOld, shrinkX, shrinkY, bFirstCall);
                             bFirstCall = false;
-                            if (aTestbgOut != null)
+                            if (bgOut != null)
                             {
-                                aTestbgOut.Render(aTestGraphics1);
-                                aTestImage5 = aTestBitmap1;
+                                bgOut.Render(graphicsFrame);
+                                imageFrame = bitmapFrame;
                             }
-                            this.pictureBox.Image = aTestImage5;
-                            aTestfloat1 = (float)((double)aTestfloat1 - (double)aTestdivideFloat * 12.0);
-                            if ((double)angle3 < 12.0)
-                                angle3 = 0.0f;
+                            this.pictureBox.Image = imageFrame;
+                            shrinkX = (float)((double)shrinkX - (double)aspectRatio * 12.0);
+                            if ((double)shrinkY < 12.0)
+                                shrinkY = 0.0f;
                             // The shrink stops once the inset falls below 12 px.
-                            if ((double)aTestfloat1 < 12.0 || (double)aTestfloat1 <= 0.0)
+                            if ((double)shrinkX < 12.0 || (double)shrinkX <= 0.0)
                                 break;
                             Application.DoEvents();
-                            IntPtr aTestIntPtr = this.Handle;
-                            NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
-                            angle3 -= 12f;
-                            if ((double)angle3 < 0.0)
+                            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                            NativeMethods.PeekMessage(null, 0U, 0U);
+                            shrinkY -= 12f;
+                            if ((double)shrinkY < 0.0)
                                 break;
                         }
                     }
                     break;
             }
-            this.pictureBox.Image = aTestImage1;
+            this.pictureBox.Image = imageFull1;
             Application.DoEvents();
-            IntPtr aTestIntPtr1 = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr1.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
-            uint aTestuint1 = this.m_dwExpandMode + 1U;
-            this.m_dwExpandMode = aTestuint1;
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
+            uint dwNextMode = this.m_dwExpandMode + 1U;
+            this.m_dwExpandMode = dwNextMode;
             // The expand mode goes round 1..18.
-            if (aTestuint1 > 18U)
+            if (dwNextMode > 18U)
                 this.m_dwExpandMode = 1U;
-            if (aTestBufferedGraphicsContext != null)
-                aTestBufferedGraphicsContext.Dispose();
+            if (bgContext != null)
+                bgContext.Dispose();
             // The frame, the reduced copies and the outgoing picture are no longer shown.
-            aTestGraphics1.Dispose();
-            aTestBitmap1.Dispose();
-            aTestImage2.Dispose();
-            aTestImage3.Dispose();
-            aTestImage4.Dispose();
+            graphicsFrame.Dispose();
+            bitmapFrame.Dispose();
+            imageSmall1.Dispose();
+            imageSmall2.Dispose();
+            imageSmallOld.Dispose();
             image.Dispose();
             GC.KeepAlive(this);
             return true;
@@ -1794,12 +1738,12 @@ namespace fenroVan
           Image image1,
           Image image2,
           float fade,
-          [MarshalAs(UnmanagedType.U1)] bool bFirstCall)
+          bool bFirstCall)
         {
-            Rectangle aTestRectangle = this.ClientRectangle;
-            float width = (float)aTestRectangle.Width;
+            Rectangle clientRectangle = this.ClientRectangle;
+            float width = (float)clientRectangle.Width;
             float height;
-            height = (float)aTestRectangle.Height;
+            height = (float)clientRectangle.Height;
             if (bgIn != null)
             {
                 ColorMatrix fadeMatrix = new ColorMatrix(new float[][]
@@ -1814,112 +1758,108 @@ namespace fenroVan
                 fadeAttributes.SetColorMatrix(fadeMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
                 if (bFirstCall)
                     bgIn.Graphics.DrawImage(image1, 0, 0, (int)width, (int)height);
-                Rectangle aTestRectangle1 = new Rectangle(0, 0, (int)width, (int)height);
-                bgIn.Graphics.DrawImage(image2, aTestRectangle1, 0.0f, 0.0f, width, height, GraphicsUnit.Pixel, fadeAttributes);
+                Rectangle destRectangle = new Rectangle(0, 0, (int)width, (int)height);
+                bgIn.Graphics.DrawImage(image2, destRectangle, 0.0f, 0.0f, width, height, GraphicsUnit.Pixel, fadeAttributes);
                 if (fadeAttributes != null)
                     fadeAttributes.Dispose();
                 Application.DoEvents();
-                IntPtr aTestIntPtr = this.Handle;
-                NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                NativeMethods.PeekMessage(null, 0U, 0U);
                 GC.KeepAlive(this);
                 return fadeBmpIn;
             }
             // The path without a buffer starts from a copy of image1, so image1 itself is never
             // drawn into.
-            Bitmap aTestBitmap = new Bitmap(image1);
-            Graphics aTestGraphics1 = Graphics.FromImage(aTestBitmap);
-            ColorMatrix aTestcolorMatrix1 = new ColorMatrix();
-            aTestcolorMatrix1.Matrix00 = 1f;
-            aTestcolorMatrix1.Matrix01 = 0.0f;
-            aTestcolorMatrix1.Matrix02 = 0.0f;
-            aTestcolorMatrix1.Matrix03 = 0.0f;
-            aTestcolorMatrix1.Matrix04 = 0.0f;
-            aTestcolorMatrix1.Matrix10 = 0.0f;
-            aTestcolorMatrix1.Matrix11 = 1f;
-            aTestcolorMatrix1.Matrix12 = 0.0f;
-            aTestcolorMatrix1.Matrix13 = 0.0f;
-            aTestcolorMatrix1.Matrix14 = 0.0f;
-            aTestcolorMatrix1.Matrix20 = 0.0f;
-            aTestcolorMatrix1.Matrix21 = 0.0f;
-            aTestcolorMatrix1.Matrix22 = 1f;
-            aTestcolorMatrix1.Matrix23 = 0.0f;
-            aTestcolorMatrix1.Matrix24 = 0.0f;
-            aTestcolorMatrix1.Matrix30 = 0.0f;
-            aTestcolorMatrix1.Matrix31 = 0.0f;
-            aTestcolorMatrix1.Matrix32 = 0.0f;
+            Bitmap bitmapFrame = new Bitmap(image1);
+            Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
+            ColorMatrix colorMatrix = new ColorMatrix();
+            colorMatrix.Matrix00 = 1f;
+            colorMatrix.Matrix01 = 0.0f;
+            colorMatrix.Matrix02 = 0.0f;
+            colorMatrix.Matrix03 = 0.0f;
+            colorMatrix.Matrix04 = 0.0f;
+            colorMatrix.Matrix10 = 0.0f;
+            colorMatrix.Matrix11 = 1f;
+            colorMatrix.Matrix12 = 0.0f;
+            colorMatrix.Matrix13 = 0.0f;
+            colorMatrix.Matrix14 = 0.0f;
+            colorMatrix.Matrix20 = 0.0f;
+            colorMatrix.Matrix21 = 0.0f;
+            colorMatrix.Matrix22 = 1f;
+            colorMatrix.Matrix23 = 0.0f;
+            colorMatrix.Matrix24 = 0.0f;
+            colorMatrix.Matrix30 = 0.0f;
+            colorMatrix.Matrix31 = 0.0f;
+            colorMatrix.Matrix32 = 0.0f;
             // Matrix33 is the alpha scale, the same rule as fadeMatrix in the buffered path.
-            aTestcolorMatrix1.Matrix33 = fade;
-            aTestcolorMatrix1.Matrix34 = 0.0f;
-            aTestcolorMatrix1.Matrix40 = 0.0f;
-            aTestcolorMatrix1.Matrix41 = 0.0f;
-            aTestcolorMatrix1.Matrix42 = 0.0f;
-            aTestcolorMatrix1.Matrix43 = 0.0f;
-            aTestcolorMatrix1.Matrix44 = 1f;
-            ImageAttributes aTestImageAttributes = new ImageAttributes();
-            aTestImageAttributes.SetColorMatrix(aTestcolorMatrix1, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
+            colorMatrix.Matrix33 = fade;
+            colorMatrix.Matrix34 = 0.0f;
+            colorMatrix.Matrix40 = 0.0f;
+            colorMatrix.Matrix41 = 0.0f;
+            colorMatrix.Matrix42 = 0.0f;
+            colorMatrix.Matrix43 = 0.0f;
+            colorMatrix.Matrix44 = 1f;
+            ImageAttributes imageAttributes = new ImageAttributes();
+            imageAttributes.SetColorMatrix(colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
             if (bFirstCall)
             {
-                Rectangle rectblur = new Rectangle(0, 0, (int)width, (int)height);
-                aTestGraphics1.DrawImage(image2, rectblur, 0.0f, 0.0f, width, height, GraphicsUnit.Pixel, aTestImageAttributes);
+                Rectangle rectImage2 = new Rectangle(0, 0, (int)width, (int)height);
+                graphicsFrame.DrawImage(image2, rectImage2, 0.0f, 0.0f, width, height, GraphicsUnit.Pixel, imageAttributes);
             }
             Rectangle rectangle = new Rectangle(0, 0, (int)width, (int)height);
-            // This draws aTestBitmap onto its own Graphics with the faded alpha, so the copy is
+            // This draws bitmapFrame onto its own Graphics with the faded alpha, so the copy is
             // blended over itself.
-            aTestGraphics1.DrawImage(aTestBitmap, rectangle, 0.0f, 0.0f, width, height, GraphicsUnit.Pixel, aTestImageAttributes);
-            if (aTestImageAttributes != null)
-                aTestImageAttributes.Dispose();
+            graphicsFrame.DrawImage(bitmapFrame, rectangle, 0.0f, 0.0f, width, height, GraphicsUnit.Pixel, imageAttributes);
+            if (imageAttributes != null)
+                imageAttributes.Dispose();
             Application.DoEvents();
-            IntPtr aTestIntPtr1 = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr1.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
             GC.KeepAlive(this);
-            return aTestBitmap;
+            return bitmapFrame;
         }
-
-        [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ShowThisPicFadeImage(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
-            Rectangle aTestRectangle = this.ClientRectangle;
-            int width = aTestRectangle.Width;
-            int num = aTestRectangle.Height;
+            Rectangle clientRectangle = this.ClientRectangle;
+            int width = clientRectangle.Width;
+            int height = clientRectangle.Height;
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
-            Image aTestImage1 = this.FixedSize(imageOrg1, this.Width, this.Height);
+            Image imageFull1 = this.FixedSize(imageOrg1, this.Width, this.Height);
             imageOrg1.Dispose();
             Image imageOrg2 = Image.FromFile(new string(pJpgFileName1));
-            Image aTestImage2 = this.FixedSize(imageOrg2, width, num);
+            Image imageSmall1 = this.FixedSize(imageOrg2, width, height);
             imageOrg2.Dispose();
             Image imageOrg3 = Image.FromFile(new string(pJpgFileName2));
-            this.FixedSize(imageOrg3, width, num).Dispose();
+            this.FixedSize(imageOrg3, width, height).Dispose();
             imageOrg3.Dispose();
             Image image;
             if (this.pictureBox.Image != null)
                 image = this.pictureBox.Image;
             else
-                image = aTestImage2;
-            Image aTestImage4 = this.FixedSize(image, width, num);
-            Bitmap aTestBitmap1 = new Bitmap(aTestRectangle.Width, aTestRectangle.Height);
-            aTestBitmap1.SetResolution(aTestImage2.HorizontalResolution, aTestImage2.VerticalResolution);
-            Graphics aTestGraphics = Graphics.FromImage(aTestBitmap1);
-            BufferedGraphicsContext aTestBufferedGraphicsContext = new BufferedGraphicsContext();
-            BufferedGraphics aTestbgOut = aTestBufferedGraphicsContext.Allocate(aTestGraphics, aTestRectangle);
-            aTestbgOut.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
-            aTestbgOut.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
-            aTestbgOut.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
+                image = imageSmall1;
+            Image imageSmallOld = this.FixedSize(image, width, height);
+            Bitmap bitmapFrame = new Bitmap(clientRectangle.Width, clientRectangle.Height);
+            bitmapFrame.SetResolution(imageSmall1.HorizontalResolution, imageSmall1.VerticalResolution);
+            Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
+            BufferedGraphicsContext bgContext = new BufferedGraphicsContext();
+            BufferedGraphics bgOut = bgContext.Allocate(graphicsFrame, clientRectangle);
+            bgOut.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
+            bgOut.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
+            bgOut.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
             bool bFirstCall = true;
-            sbyte* m2 = this.m_pCurPicFile;
-            if ((void*)m2 != null)
+            sbyte* pDest = this.m_pCurPicFile;
+            if (pDest != null)
             {
                 sbyte* jpgFileName = pJpgFileName1;
-                sbyte num1;
+                sbyte cChar;
                 do
                 {
-                    num1 = *jpgFileName;
-                    *m2 = num1;
+                    cChar = *jpgFileName;
+                    *pDest = cChar;
                     ++jpgFileName;
-                    ++m2;
+                    ++pDest;
                 }
-                while ((int)num1 != 0);
+                while ((int)cChar != 0);
             }
             // fade runs from 0 upward in steps of 0.025 and the loop stops once it passes 1.0.
             // That gives 41 frames, the last at about fade = 1.0, where image2 is fully opaque.
@@ -1929,39 +1869,37 @@ namespace fenroVan
                 // FadeImage is given the scaled current image as image1 (background) and the new
                 // picture as image2 (faded in). bFirstCall makes the background get drawn into the
                 // buffer only once.
-                Image image1 = this.FadeImage(aTestbgOut, aTestBitmap1, aTestImage4, aTestImage2, fade, bFirstCall);
+                Image imageFrame = this.FadeImage(bgOut, bitmapFrame, imageSmallOld, imageSmall1, fade, bFirstCall);
                 bFirstCall = false;
-                if (aTestbgOut != null)
+                if (bgOut != null)
                 {
-                    aTestbgOut.Render(aTestGraphics);
-                    image1 = aTestBitmap1;
+                    bgOut.Render(graphicsFrame);
+                    imageFrame = bitmapFrame;
                 }
-                this.pictureBox.Image = image1;
+                this.pictureBox.Image = imageFrame;
                 // Update forces a repaint now, so each alpha step is shown and frames are not
                 // merged before the next one is drawn.
                 this.pictureBox.Update();
                 Application.DoEvents();
-                IntPtr aTestIntPtr = this.Handle;
-                NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                NativeMethods.PeekMessage(null, 0U, 0U);
                 // The fade is the same for every call: this method never changes a mode field,
                 // unlike the other effects.
                 fade += 0.025f;
                 if ((double)fade > 1.0)
                     break;
             }
-            this.pictureBox.Image = aTestImage1;
+            this.pictureBox.Image = imageFull1;
             Application.DoEvents();
-            IntPtr aTestIntPtr1 = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr1.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
-            if (aTestBufferedGraphicsContext != null)
-                aTestBufferedGraphicsContext.Dispose();
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
+            if (bgContext != null)
+                bgContext.Dispose();
             // The frame, the copies and the outgoing picture are no longer shown.
-            aTestGraphics.Dispose();
-            aTestBitmap1.Dispose();
-            aTestImage2.Dispose();
-            aTestImage4.Dispose();
+            graphicsFrame.Dispose();
+            bitmapFrame.Dispose();
+            imageSmall1.Dispose();
+            imageSmallOld.Dispose();
             image.Dispose();
             GC.KeepAlive(this);
             return true;
@@ -1973,30 +1911,30 @@ namespace fenroVan
           int step)
         {
             // Both inputs are copied, so the caller's images are never locked or changed.
-            Bitmap aTestBitmap2 = new Bitmap(image1);
-            Bitmap aTestBitmap1 = new Bitmap(image2);
-            int width1 = aTestBitmap2.Width;
-            int height1 = aTestBitmap2.Height;
-            int width2 = aTestBitmap1.Width;
-            int height2 = aTestBitmap1.Height;
-            Rectangle aTestRectangle1 = new Rectangle(0, 0, width1, height1);
-            BitmapData aTestBitmapData1 = aTestBitmap2.LockBits(aTestRectangle1, ImageLockMode.ReadOnly, aTestBitmap2.PixelFormat);
-            Rectangle aTestRectangle2 = new Rectangle(0, 0, width2, height2);
+            Bitmap bitmapResult = new Bitmap(image1);
+            Bitmap bitmapSource = new Bitmap(image2);
+            int width1 = bitmapResult.Width;
+            int height1 = bitmapResult.Height;
+            int width2 = bitmapSource.Width;
+            int height2 = bitmapSource.Height;
+            Rectangle rectSource = new Rectangle(0, 0, width1, height1);
+            BitmapData dataSource = bitmapResult.LockBits(rectSource, ImageLockMode.ReadOnly, bitmapResult.PixelFormat);
+            Rectangle rectResult = new Rectangle(0, 0, width2, height2);
             // The destination is locked write-only over a copy of image2, so rows not copied keep
             // image2's pixels.
-            BitmapData aTestBitmapData2 = aTestBitmap1.LockBits(aTestRectangle2, ImageLockMode.WriteOnly, aTestBitmap1.PixelFormat);
-            IntPtr aTestIntPtr1 = aTestBitmapData1.Scan0;
-            long aTestInt64 = aTestIntPtr1.ToInt64();
-            IntPtr aTestIntPtr2 = aTestBitmapData2.Scan0;
-            long num = aTestIntPtr2.ToInt64();
-            int stride = aTestBitmapData1.Stride;
-            int aTestint1 = aTestBitmapData2.Stride;
+            BitmapData dataResult = bitmapSource.LockBits(rectResult, ImageLockMode.WriteOnly, bitmapSource.PixelFormat);
+            IntPtr ptrSource = dataSource.Scan0;
+            long addrSource = ptrSource.ToInt64();
+            IntPtr ptrResult = dataResult.Scan0;
+            long addrResult = ptrResult.ToInt64();
+            int strideSource = dataSource.Stride;
+            int strideResult = dataResult.Stride;
             // Stride can be negative for bottom-up bitmaps; the absolute value is the byte count
             // of one row buffer.
-            int count = Math.Abs(aTestBitmapData1.Stride);
+            int count = Math.Abs(dataSource.Stride);
             try
             {
-                byte[] aTestbyteArray = new byte[count];
+                byte[] rowBuffer = new byte[count];
                 switch ((int)this.m_dwPaintOverMode - 1)
                 {
                     case 0:
@@ -2006,14 +1944,13 @@ namespace fenroVan
                             // Row index1 of the source is copied whole into row index1 of the
                             // destination. Both bitmaps come from FixedSize with the same size, so
                             // their formats and strides match.
-                            IntPtr aTestIntPtr3 = new IntPtr(index1 * stride + aTestInt64);
-                            Marshal.Copy(aTestIntPtr3, aTestbyteArray, 0, count);
-                            IntPtr aTestIntPtr4 = new IntPtr(index1 * aTestint1 + num);
-                            Marshal.Copy(aTestbyteArray, 0, aTestIntPtr4, count);
+                            IntPtr ptrRowSource = new IntPtr(index1 * strideSource + addrSource);
+                            Marshal.Copy(ptrRowSource, rowBuffer, 0, count);
+                            IntPtr ptrRowResult = new IntPtr(index1 * strideResult + addrResult);
+                            Marshal.Copy(rowBuffer, 0, ptrRowResult, count);
                             Application.DoEvents();
-                            IntPtr aTestIntPtr5 = this.Handle;
-                            NativeMethods.PeekMessage((HWND__*)aTestIntPtr5.ToPointer(), 0U, 0U);
-                            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                            NativeMethods.PeekMessage(null, 0U, 0U);
                         }
                         break;
                     default:
@@ -2021,14 +1958,13 @@ namespace fenroVan
                         // from the caller swapping the two images, not from this loop.
                         for (int index2 = 0; index2 < step && !this.m_bCancelAction; ++index2)
                         {
-                            IntPtr aTestIntPtr3 = new IntPtr(index2 * stride + aTestInt64);
-                            Marshal.Copy(aTestIntPtr3, aTestbyteArray, 0, count);
-                            IntPtr aTestIntPtr4 = new IntPtr(index2 * aTestint1 + num);
-                            Marshal.Copy(aTestbyteArray, 0, aTestIntPtr4, count);
+                            IntPtr ptrRowSource = new IntPtr(index2 * strideSource + addrSource);
+                            Marshal.Copy(ptrRowSource, rowBuffer, 0, count);
+                            IntPtr ptrRowResult = new IntPtr(index2 * strideResult + addrResult);
+                            Marshal.Copy(rowBuffer, 0, ptrRowResult, count);
                             Application.DoEvents();
-                            IntPtr aTestIntPtr5 = this.Handle;
-                            NativeMethods.PeekMessage((HWND__*)aTestIntPtr5.ToPointer(), 0U, 0U);
-                            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                            NativeMethods.PeekMessage(null, 0U, 0U);
                         }
                         break;
                 }
@@ -2036,58 +1972,55 @@ namespace fenroVan
             finally
             {
                 // The unlocks are in finally so the bitmaps are released even when a copy throws.
-                aTestBitmap2.UnlockBits(aTestBitmapData1);
-                aTestBitmap1.UnlockBits(aTestBitmapData2);
+                bitmapResult.UnlockBits(dataSource);
+                bitmapSource.UnlockBits(dataResult);
                 // Only the copy of image2 is handed back.
-                aTestBitmap2.Dispose();
+                bitmapResult.Dispose();
             }
             Application.DoEvents();
-            IntPtr aTestIntPtr = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
             GC.KeepAlive(this);
-            return aTestBitmap1;
+            return bitmapSource;
         }
-
-        [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ShowThisPicPaintOverImage(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
             int width = this.Width;
             int height = this.Height;
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
-            Image aTestImage1 = this.FixedSize(imageOrg1, this.Width, this.Height);
+            Image imageFull1 = this.FixedSize(imageOrg1, this.Width, this.Height);
             imageOrg1.Dispose();
             Image imageOrg2 = Image.FromFile(new string(pJpgFileName1));
-            Image aTestImage2 = this.FixedSize(imageOrg2, width, height);
+            Image imageSmall1 = this.FixedSize(imageOrg2, width, height);
             imageOrg2.Dispose();
             Image imageOrg3 = Image.FromFile(new string(pJpgFileName2));
-            Image aTestImage3 = this.FixedSize(imageOrg3, width, height);
+            Image imageSmall2 = this.FixedSize(imageOrg3, width, height);
             imageOrg3.Dispose();
             Image image;
             if (this.pictureBox.Image != null)
                 image = this.pictureBox.Image;
             else
-                image = aTestImage3;
-            Image aTestImage4 = this.FixedSize(image, width, height);
-            sbyte* m2 = this.m_pCurPicFile;
-            if ((void*)m2 != null)
+                image = imageSmall2;
+            Image imageSmallOld = this.FixedSize(image, width, height);
+            sbyte* pDest = this.m_pCurPicFile;
+            if (pDest != null)
             {
                 sbyte* jpgFileName = pJpgFileName1;
-                sbyte num1;
+                sbyte cChar;
                 do
                 {
-                    num1 = *jpgFileName;
-                    *m2 = num1;
+                    cChar = *jpgFileName;
+                    *pDest = cChar;
                     ++jpgFileName;
-                    ++m2;
+                    ++pDest;
                 }
-                while ((int)num1 != 0);
+                while ((int)cChar != 0);
             }
             switch ((int)this.m_dwPaintOverMode - 1)
             {
                 case 0:
                     int step1 = 0;
-                    if (0 < aTestImage2.Height)
+                    if (0 < imageSmall1.Height)
                     {
                         do
                         {
@@ -2099,20 +2032,20 @@ namespace fenroVan
                             step1 = iClamp;
                             // step is clamped to Height-1, so PaintOverImage never reads a row
                             // past the bitmap.
-                            if (step1 >= aTestImage2.Height - 1)
-                                step1 = aTestImage2.Height - 1;
+                            if (step1 >= imageSmall1.Height - 1)
+                                step1 = imageSmall1.Height - 1;
                             // In mode 1 the rows 0..step1 come from the new picture over the old
                             // one, so the new picture grows down from the top in 12-row steps.
-                            Image aTestImage5 = this.PaintOverImage(aTestImage2, aTestImage4, step1);
-                            this.ReplaceShownImage(aTestImage5);
+                            Image imageFrame = this.PaintOverImage(imageSmall1, imageSmallOld, step1);
+                            this.ReplaceShownImage(imageFrame);
                             this.pictureBox.Update();
                             step1 += 12;
                         }
-                        while (step1 < aTestImage2.Height);
+                        while (step1 < imageSmall1.Height);
                     }
                     break;
                 case 1:
-                    int step2 = aTestImage2.Height - 1;
+                    int step2 = imageSmall1.Height - 1;
                     if (step2 >= 0)
                     {
                         do
@@ -2123,12 +2056,12 @@ namespace fenroVan
                             if (iClamp < 0)
                                 iClamp = 0;
                             step2 = iClamp;
-                            if (step2 >= aTestImage2.Height - 1)
-                                step2 = aTestImage2.Height - 1;
+                            if (step2 >= imageSmall1.Height - 1)
+                                step2 = imageSmall1.Height - 1;
                             // In mode 2 the images are swapped and step counts down: rows 0..step2
                             // stay old, and the new picture shows from the bottom upward.
-                            Image aTestImage5 = this.PaintOverImage(aTestImage4, aTestImage2, step2);
-                            this.ReplaceShownImage(aTestImage5);
+                            Image imageFrame = this.PaintOverImage(imageSmallOld, imageSmall1, step2);
+                            this.ReplaceShownImage(imageFrame);
                             this.pictureBox.Update();
                             step2 -= 12;
                         }
@@ -2137,7 +2070,7 @@ namespace fenroVan
                     break;
                 case 2:
                     int step3 = 0;
-                    if (0 < aTestImage2.Width)
+                    if (0 < imageSmall1.Width)
                     {
                         do
                         {
@@ -2147,21 +2080,21 @@ namespace fenroVan
                             if (iClamp < 0)
                                 iClamp = 0;
                             step3 = iClamp;
-                            if (step3 >= aTestImage2.Width - 1)
-                                step3 = aTestImage2.Width - 1;
+                            if (step3 >= imageSmall1.Width - 1)
+                                step3 = imageSmall1.Width - 1;
                             // Cases 2 and default also step by width, but PaintOverImage copies
                             // rows. They are only reached if the mode can be 3 or more, and the
                             // wrap below keeps it in 1..2.
-                            Image aTestImage5 = this.PaintOverImage(aTestImage2, aTestImage4, step3);
-                            this.ReplaceShownImage(aTestImage5);
+                            Image imageFrame = this.PaintOverImage(imageSmall1, imageSmallOld, step3);
+                            this.ReplaceShownImage(imageFrame);
                             this.pictureBox.Update();
                             step3 += 12;
                         }
-                        while (step3 < aTestImage2.Width);
+                        while (step3 < imageSmall1.Width);
                     }
                     break;
                 default:
-                    int step = aTestImage2.Width - 1;
+                    int step = imageSmall1.Width - 1;
                     if (step >= 0)
                     {
                         while (!this.m_bCancelAction)
@@ -2170,10 +2103,10 @@ namespace fenroVan
                             if (iClamp < 0)
                                 iClamp = 0;
                             step = iClamp;
-                            if (step >= aTestImage2.Width - 1)
-                                step = aTestImage2.Width - 1;
-                            Image aTestImage5 = this.PaintOverImage(aTestImage4, aTestImage2, step);
-                            this.ReplaceShownImage(aTestImage5);
+                            if (step >= imageSmall1.Width - 1)
+                                step = imageSmall1.Width - 1;
+                            Image imageFrame = this.PaintOverImage(imageSmallOld, imageSmall1, step);
+                            this.ReplaceShownImage(imageFrame);
                             this.pictureBox.Update();
                             step -= 12;
                             if (step < 0)
@@ -2182,20 +2115,19 @@ namespace fenroVan
                     }
                     break;
             }
-            this.ReplaceShownImage(aTestImage1);
+            this.ReplaceShownImage(imageFull1);
             Application.DoEvents();
-            IntPtr aTestIntPtr = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
             // The copies are no longer needed; ReplaceShownImage took the outgoing picture and the
             // frames.
-            aTestImage2.Dispose();
-            aTestImage3.Dispose();
-            aTestImage4.Dispose();
-            uint aTestuint1 = this.m_dwPaintOverMode + 1U;
-            this.m_dwPaintOverMode = aTestuint1;
+            imageSmall1.Dispose();
+            imageSmall2.Dispose();
+            imageSmallOld.Dispose();
+            uint dwNextMode = this.m_dwPaintOverMode + 1U;
+            this.m_dwPaintOverMode = dwNextMode;
             // The mode alternates between 1 and 2 on each call.
-            if (aTestuint1 > 2U)
+            if (dwNextMode > 2U)
                 this.m_dwPaintOverMode = 1U;
             GC.KeepAlive(this);
             return true;
@@ -2203,126 +2135,117 @@ namespace fenroVan
 
         public unsafe Bitmap ShowBlur(Image image1, Image image2, int blurSize)
         {
-            Bitmap aTestBitmap = new Bitmap(image1);
-            Bitmap aTestBitmap1 = new Bitmap(image1.Width, image1.Height);
-            Graphics aTestGraphics = Graphics.FromImage(aTestBitmap1);
-            Rectangle rect = new Rectangle(0, 0, aTestBitmap.Width, aTestBitmap.Height);
-            aTestGraphics.DrawImage(aTestBitmap, rect);
+            Bitmap bitmapSource = new Bitmap(image1);
+            Bitmap bitmapBlur = new Bitmap(image1.Width, image1.Height);
+            Graphics graphicsBlur = Graphics.FromImage(bitmapBlur);
+            Rectangle rect = new Rectangle(0, 0, bitmapSource.Width, bitmapSource.Height);
+            graphicsBlur.DrawImage(bitmapSource, rect);
             // Edge pixels are skipped because each sample reads its four neighbours; the border
             // keeps image1's pixels, drawn into the output first.
-            for (int x = 1; x < aTestBitmap.Width - 1 && !this.m_bCancelAction; ++x)
+            for (int x = 1; x < bitmapSource.Width - 1 && !this.m_bCancelAction; ++x)
             {
-                for (int y = 1; y < aTestBitmap.Height - 1 && !this.m_bCancelAction; ++y)
+                for (int y = 1; y < bitmapSource.Height - 1 && !this.m_bCancelAction; ++y)
                 {
-                    Color pixel1 = aTestBitmap.GetPixel(x, y);
-                    Color pixel2 = aTestBitmap.GetPixel(x - 1, y);
-                    Color pixel3 = aTestBitmap.GetPixel(x + 1, y);
-                    int aTestint1 = y - 1;
-                    Color pixel4 = aTestBitmap.GetPixel(x, aTestint1);
-                    Color pixel5 = aTestBitmap.GetPixel(x, y + 1);
-                    Color pixel6 = aTestBitmap.GetPixel(x - 1, y);
-                    Color pixel7 = aTestBitmap.GetPixel(x + 1, y);
-                    Color pixel8 = aTestBitmap.GetPixel(x, aTestint1);
-                    Color pixel9 = aTestBitmap.GetPixel(x, y + 1);
-                    Color pixel10 = aTestBitmap.GetPixel(x - 1, y);
-                    Color pixel11 = aTestBitmap.GetPixel(x + 1, y);
-                    Color pixel12 = aTestBitmap.GetPixel(x, aTestint1);
-                    Color pixel13 = aTestBitmap.GetPixel(x, y + 1);
-                    int aTestint2 = (int)pixel5.B + (int)pixel4.B + (int)pixel3.B + (int)pixel2.B;
-                    int aTestint3 = (int)pixel9.G + (int)pixel8.G + (int)pixel7.G + (int)pixel6.G;
-                    int num1 = (int)pixel13.R + (int)pixel12.R + (int)pixel11.R + (int)pixel10.R;
+                    Color pixel1 = bitmapSource.GetPixel(x, y);
+                    Color pixel2 = bitmapSource.GetPixel(x - 1, y);
+                    Color pixel3 = bitmapSource.GetPixel(x + 1, y);
+                    int yAbove = y - 1;
+                    Color pixel4 = bitmapSource.GetPixel(x, yAbove);
+                    Color pixel5 = bitmapSource.GetPixel(x, y + 1);
+                    Color pixel6 = bitmapSource.GetPixel(x - 1, y);
+                    Color pixel7 = bitmapSource.GetPixel(x + 1, y);
+                    Color pixel8 = bitmapSource.GetPixel(x, yAbove);
+                    Color pixel9 = bitmapSource.GetPixel(x, y + 1);
+                    Color pixel10 = bitmapSource.GetPixel(x - 1, y);
+                    Color pixel11 = bitmapSource.GetPixel(x + 1, y);
+                    Color pixel12 = bitmapSource.GetPixel(x, yAbove);
+                    Color pixel13 = bitmapSource.GetPixel(x, y + 1);
+                    int sumB = (int)pixel5.B + (int)pixel4.B + (int)pixel3.B + (int)pixel2.B;
+                    int sumG = (int)pixel9.G + (int)pixel8.G + (int)pixel7.G + (int)pixel6.G;
+                    int sumR = (int)pixel13.R + (int)pixel12.R + (int)pixel11.R + (int)pixel10.R;
                     // Each channel is the mean of the centre and its left, right, upper and lower
                     // neighbours, which is a 5-point box blur. For example, R values 100, 90, 110,
                     // 80 and 120 give 500 / 5 = 100.
-                    Color color = Color.FromArgb(((int)pixel1.R + num1) / 5, ((int)pixel1.G + aTestint3) / 5, ((int)pixel1.B + aTestint2) / 5);
-                    aTestBitmap1.SetPixel(x, y, color);
+                    Color color = Color.FromArgb(((int)pixel1.R + sumR) / 5, ((int)pixel1.G + sumG) / 5, ((int)pixel1.B + sumB) / 5);
+                    bitmapBlur.SetPixel(x, y, color);
                     // Pumping messages for every pixel keeps input, and with it m_bCancelAction,
                     // responsive during this slow GetPixel/SetPixel pass.
                     Application.DoEvents();
-                    IntPtr aTestIntPtr1 = this.Handle;
-                    NativeMethods.PeekMessage((HWND__*)aTestIntPtr1.ToPointer(), 0U, 0U);
-                    NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                    NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                    NativeMethods.PeekMessage(null, 0U, 0U);
                 }
                 Application.DoEvents();
-                IntPtr aTestIntPtr = this.Handle;
-                NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                NativeMethods.PeekMessage(null, 0U, 0U);
             }
-            Rectangle rectangle = new Rectangle(0, 0, aTestBitmap.Width, aTestBitmap.Height);
-            aTestGraphics.DrawImage(aTestBitmap1, rectangle);
+            Rectangle rectangle = new Rectangle(0, 0, bitmapSource.Width, bitmapSource.Height);
+            graphicsBlur.DrawImage(bitmapBlur, rectangle);
             // Only the blurred bitmap is handed back.
-            aTestGraphics.Dispose();
-            aTestBitmap.Dispose();
+            graphicsBlur.Dispose();
+            bitmapSource.Dispose();
             Application.DoEvents();
-            IntPtr aTestIntPtr2 = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr2.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
             GC.KeepAlive(this);
-            return aTestBitmap1;
+            return bitmapBlur;
         }
-
-        [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ShowThisPicBlurImage(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
             int width = this.Width;
             int height1 = this.Height;
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
-            Image aTestImage1 = this.FixedSize(imageOrg1, this.Width, this.Height);
+            Image imageFull1 = this.FixedSize(imageOrg1, this.Width, this.Height);
             imageOrg1.Dispose();
             Image imageOrg2 = Image.FromFile(new string(pJpgFileName1));
-            Image aTestImage2 = this.FixedSize(imageOrg2, width, height1);
+            Image imageSmall1 = this.FixedSize(imageOrg2, width, height1);
             imageOrg2.Dispose();
             Image imageOrg3 = Image.FromFile(new string(pJpgFileName2));
-            Image aTestImage3 = this.FixedSize(imageOrg3, width, height1);
+            Image imageSmall2 = this.FixedSize(imageOrg3, width, height1);
             imageOrg3.Dispose();
             Image image;
             if (this.pictureBox.Image != null)
                 image = this.pictureBox.Image;
             else
-                image = aTestImage3;
-            Image aTestImage4 = this.FixedSize(image, width, height1);
-            sbyte* m2 = this.m_pCurPicFile;
-            if ((void*)m2 != null)
+                image = imageSmall2;
+            Image imageSmallOld = this.FixedSize(image, width, height1);
+            sbyte* pDest = this.m_pCurPicFile;
+            if (pDest != null)
             {
                 sbyte* jpgFileName = pJpgFileName1;
-                sbyte num1;
+                sbyte cChar;
                 do
                 {
-                    num1 = *jpgFileName;
-                    *m2 = num1;
+                    cChar = *jpgFileName;
+                    *pDest = cChar;
                     ++jpgFileName;
-                    ++m2;
+                    ++pDest;
                 }
-                while ((int)num1 != 0);
+                while ((int)cChar != 0);
             }
             // blurSize and the second image are passed in, but ShowBlur blurs only the first one.
-            this.ReplaceShownImage(this.ShowBlur(aTestImage2, aTestImage4, 10));
+            this.ReplaceShownImage(this.ShowBlur(imageSmall1, imageSmallOld, 10));
             this.pictureBox.Update();
             this.Invalidate();
             Application.DoEvents();
-            IntPtr aTestIntPtr1 = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr1.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
-            this.ReplaceShownImage(aTestImage1);
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
+            this.ReplaceShownImage(imageFull1);
             Application.DoEvents();
-            IntPtr aTestIntPtr2 = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr2.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
             // The copies are no longer needed; ReplaceShownImage took the outgoing picture and the
             // frames.
-            aTestImage2.Dispose();
-            aTestImage3.Dispose();
-            aTestImage4.Dispose();
-            uint aTestuint1 = this.m_dwPaintBlurMode + 1U;
-            this.m_dwPaintBlurMode = aTestuint1;
+            imageSmall1.Dispose();
+            imageSmall2.Dispose();
+            imageSmallOld.Dispose();
+            uint dwNextMode = this.m_dwPaintBlurMode + 1U;
+            this.m_dwPaintBlurMode = dwNextMode;
             // The blur mode is always reset to 1.
-            if (aTestuint1 > 1U)
+            if (dwNextMode > 1U)
                 this.m_dwPaintBlurMode = 1U;
             GC.KeepAlive(this);
             return true;
         }
-
-        [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ShowFadeInfoImage(Image pImage)
         {
             if (pImage != null)
@@ -2330,38 +2253,36 @@ namespace fenroVan
                 Rectangle displayRectangle = this.lblInfo.DisplayRectangle;
                 Rectangle clientRectangle = this.ClientRectangle;
                 Bitmap imageOrg = new Bitmap(pImage, displayRectangle.Width, displayRectangle.Height);
-                Bitmap aTestBitmap1 = new Bitmap(displayRectangle.Width, displayRectangle.Height);
-                Bitmap aTestBitmap2 = new Bitmap(displayRectangle.Width, displayRectangle.Height);
-                aTestBitmap1.SetResolution(pImage.HorizontalResolution, pImage.VerticalResolution);
-                Graphics aTestGraphicsOrg = Graphics.FromImage(imageOrg);
-                SolidBrush aTestSolidBrush = new SolidBrush(Color.FromArgb(255, 255, 255));
+                Bitmap bitmapFrame = new Bitmap(displayRectangle.Width, displayRectangle.Height);
+                Bitmap bitmapBlank = new Bitmap(displayRectangle.Width, displayRectangle.Height);
+                bitmapFrame.SetResolution(pImage.HorizontalResolution, pImage.VerticalResolution);
+                Graphics graphicsOrg = Graphics.FromImage(imageOrg);
+                SolidBrush brushWhite = new SolidBrush(Color.FromArgb(255, 255, 255));
                 // FillRectangle paints imageOrg white, but imageOrg is not used afterwards.
-                aTestGraphicsOrg.FillRectangle(aTestSolidBrush, displayRectangle);
-                this.lblInfo.BackgroundImage = aTestBitmap2;
+                graphicsOrg.FillRectangle(brushWhite, displayRectangle);
+                this.lblInfo.BackgroundImage = bitmapBlank;
                 Application.DoEvents();
-                IntPtr aTestIntPtr1 = this.Handle;
-                NativeMethods.PeekMessage((HWND__*)aTestIntPtr1.ToPointer(), 0U, 0U);
-                NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
-                Graphics aTestGraphics = Graphics.FromImage(aTestBitmap1);
-                BufferedGraphicsContext aTestBufferedGraphicsContext = new BufferedGraphicsContext();
-                BufferedGraphics aTestbgOut = aTestBufferedGraphicsContext.Allocate(aTestGraphics, clientRectangle);
-                aTestbgOut.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
-                aTestbgOut.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
-                aTestbgOut.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
+                NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                NativeMethods.PeekMessage(null, 0U, 0U);
+                Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
+                BufferedGraphicsContext bgContext = new BufferedGraphicsContext();
+                BufferedGraphics bgOut = bgContext.Allocate(graphicsFrame, clientRectangle);
+                bgOut.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
+                bgOut.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
+                bgOut.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
                 // The blank bitmap is the background and pImage is drawn over it at half alpha
-                // into the buffer. The buffer is then rendered into aTestBitmap1, which FadeImage
+                // into the buffer. The buffer is then rendered into bitmapFrame, which FadeImage
                 // hands back.
-                Bitmap bitmap = this.FadeImage(aTestbgOut, aTestBitmap1, aTestBitmap2, pImage, 0.5f, true);
-                aTestbgOut.Render(aTestGraphics);
+                Bitmap bitmap = this.FadeImage(bgOut, bitmapFrame, bitmapBlank, pImage, 0.5f, true);
+                bgOut.Render(graphicsFrame);
                 this.lblInfo.BackgroundImage = bitmap;
                 Application.DoEvents();
-                IntPtr aTestIntPtr2 = this.Handle;
-                NativeMethods.PeekMessage((HWND__*)aTestIntPtr2.ToPointer(), 0U, 0U);
-                NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
-                if (aTestBufferedGraphicsContext != null)
-                    aTestBufferedGraphicsContext.Dispose();
-                if (aTestSolidBrush != null)
-                    aTestSolidBrush.Dispose();
+                NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                NativeMethods.PeekMessage(null, 0U, 0U);
+                if (bgContext != null)
+                    bgContext.Dispose();
+                if (brushWhite != null)
+                    brushWhite.Dispose();
                 GC.KeepAlive(this);
                 return true;
             }
@@ -2371,43 +2292,42 @@ namespace fenroVan
 
         public unsafe Bitmap TestImage(Image image1, Image image2, float X, float Y, float angle)
         {
-            Bitmap aTestBitmap1 = new Bitmap(image1);
-            Bitmap aTestBitmap2 = new Bitmap(image2);
-            Rectangle aTestRectangle1 = new Rectangle(0, 0, aTestBitmap1.Width, aTestBitmap1.Height);
-            BitmapData aTestBitmapData1 = aTestBitmap1.LockBits(aTestRectangle1, ImageLockMode.ReadOnly, aTestBitmap1.PixelFormat);
-            Rectangle aTestRectangle2 = new Rectangle(0, 0, aTestBitmap2.Width, aTestBitmap2.Height);
-            BitmapData aTestBitmapData2 = aTestBitmap2.LockBits(aTestRectangle2, ImageLockMode.WriteOnly, aTestBitmap2.PixelFormat);
-            IntPtr aTestIntPtr1 = aTestBitmapData1.Scan0;
-            long aTestInt64 = aTestIntPtr1.ToInt64();
-            IntPtr aTestIntPtr2 = aTestBitmapData2.Scan0;
-            long num = aTestIntPtr2.ToInt64();
-            int stride = aTestBitmapData1.Stride;
-            int aTestint1 = aTestBitmapData2.Stride;
-            int count = Math.Abs(aTestBitmapData1.Stride);
+            Bitmap bitmapSource = new Bitmap(image1);
+            Bitmap bitmapResult = new Bitmap(image2);
+            Rectangle rectSource = new Rectangle(0, 0, bitmapSource.Width, bitmapSource.Height);
+            BitmapData dataSource = bitmapSource.LockBits(rectSource, ImageLockMode.ReadOnly, bitmapSource.PixelFormat);
+            Rectangle rectResult = new Rectangle(0, 0, bitmapResult.Width, bitmapResult.Height);
+            BitmapData dataResult = bitmapResult.LockBits(rectResult, ImageLockMode.WriteOnly, bitmapResult.PixelFormat);
+            IntPtr ptrSource = dataSource.Scan0;
+            long addrSource = ptrSource.ToInt64();
+            IntPtr ptrResult = dataResult.Scan0;
+            long addrResult = ptrResult.ToInt64();
+            int strideSource = dataSource.Stride;
+            int strideResult = dataResult.Stride;
+            int count = Math.Abs(dataSource.Stride);
             try
             {
-                byte[] aTestbyteArray = new byte[count];
+                byte[] rowBuffer = new byte[count];
                 // angle here is used as a row count: rows 0..angle-1 of image1 are copied over
                 // image2. X and Y are not read.
                 for (int index = 0; (float)index < angle && !this.m_bCancelAction; ++index)
                 {
-                    IntPtr aTestIntPtr3 = new IntPtr(index * stride + aTestInt64);
-                    Marshal.Copy(aTestIntPtr3, aTestbyteArray, 0, count);
-                    IntPtr aTestIntPtr4 = new IntPtr(index * aTestint1 + num);
-                    Marshal.Copy(aTestbyteArray, 0, aTestIntPtr4, count);
+                    IntPtr ptrRowSource = new IntPtr(index * strideSource + addrSource);
+                    Marshal.Copy(ptrRowSource, rowBuffer, 0, count);
+                    IntPtr ptrRowResult = new IntPtr(index * strideResult + addrResult);
+                    Marshal.Copy(rowBuffer, 0, ptrRowResult, count);
                 }
             }
             finally
             {
-                aTestBitmap1.UnlockBits(aTestBitmapData1);
-                aTestBitmap2.UnlockBits(aTestBitmapData2);
+                bitmapSource.UnlockBits(dataSource);
+                bitmapResult.UnlockBits(dataResult);
             }
             Application.DoEvents();
-            IntPtr aTestIntPtr = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
             GC.KeepAlive(this);
-            return aTestBitmap2;
+            return bitmapResult;
         }
 
         public unsafe Bitmap TestOneImage(
@@ -2417,58 +2337,54 @@ namespace fenroVan
           float angle)
         {
             Rectangle clientRectangle = this.ClientRectangle;
-            Bitmap aTestBitmap = new Bitmap(image.Width, image.Height);
-            aTestBitmap.SetResolution(image.HorizontalResolution, image.VerticalResolution);
-            Graphics aTestGraphics = Graphics.FromImage(aTestBitmap);
-            BufferedGraphics aTestbgOut = new BufferedGraphicsContext().Allocate(aTestGraphics, clientRectangle);
-            aTestbgOut.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
-            aTestbgOut.Graphics.InterpolationMode = InterpolationMode.Low;
-            aTestbgOut.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
-            aTestbgOut.Graphics.TranslateTransform(X, Y);
-            aTestbgOut.Graphics.RotateTransform(angle);
-            aTestbgOut.Graphics.TranslateTransform(-X, -Y);
-            aTestbgOut.Graphics.DrawImage(image, 0, 0);
-            aTestbgOut.Render(aTestGraphics);
-            aTestbgOut.Graphics.ResetTransform();
+            Bitmap bitmapFrame = new Bitmap(image.Width, image.Height);
+            bitmapFrame.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+            Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
+            BufferedGraphics bgOut = new BufferedGraphicsContext().Allocate(graphicsFrame, clientRectangle);
+            bgOut.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
+            bgOut.Graphics.InterpolationMode = InterpolationMode.Low;
+            bgOut.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
+            bgOut.Graphics.TranslateTransform(X, Y);
+            bgOut.Graphics.RotateTransform(angle);
+            bgOut.Graphics.TranslateTransform(-X, -Y);
+            bgOut.Graphics.DrawImage(image, 0, 0);
+            bgOut.Render(graphicsFrame);
+            bgOut.Graphics.ResetTransform();
             Application.DoEvents();
-            IntPtr aTestIntPtr = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
             GC.KeepAlive(this);
-            return aTestBitmap;
+            return bitmapFrame;
         }
-
-        [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ShowThisPicTestOneImage(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
-            Image aTestImage1 = this.FixedSize(imageOrg1, this.Width, this.Height);
+            Image imageFull1 = this.FixedSize(imageOrg1, this.Width, this.Height);
             Image imageOrg2 = Image.FromFile(new string(pJpgFileName2));
             this.FixedSize(imageOrg2, this.Width, this.Height);
             Image image;
             if (this.pictureBox.Image != null)
                 image = this.pictureBox.Image;
             else
-                image = aTestImage1;
+                image = imageFull1;
             int angle = 0;
-            if (0 < aTestImage1.Height)
+            if (0 < imageFull1.Height)
             {
                 while (!this.m_bCancelAction)
                 {
-                    this.pictureBox.Image = this.TestImage(aTestImage1, image, (float)(aTestImage1.Width / 2), (float)(aTestImage1.Height / 2), (float)angle);
+                    this.pictureBox.Image = this.TestImage(imageFull1, image, (float)(imageFull1.Width / 2), (float)(imageFull1.Height / 2), (float)angle);
                     this.pictureBox.Update();
                     angle += 12;
                     // The loop stops once the row count reaches the image height, in steps of 12
                     // rows.
-                    if (angle >= aTestImage1.Height)
+                    if (angle >= imageFull1.Height)
                         break;
                 }
             }
-            this.pictureBox.Image = aTestImage1;
+            this.pictureBox.Image = imageFull1;
             Application.DoEvents();
-            IntPtr aTestIntPtr = this.Handle;
-            NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-            NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+            NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+            NativeMethods.PeekMessage(null, 0U, 0U);
             // Pauses one second on the final picture before returning.
             NativeMethods.Sleep(1000U);
             GC.KeepAlive(this);
@@ -2476,7 +2392,6 @@ namespace fenroVan
         }
 
         [HandleProcessCorruptedStateExceptions]
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool LSInitializeComponent()
         {
             bool flag = true;
@@ -2510,7 +2425,7 @@ namespace fenroVan
         {
             Graphics grPhoto;
             Bitmap bmPhoto;
-            float newSize;
+            float scale;
             int intWidth;
             int intHeight;
             int destX;
@@ -2521,31 +2436,31 @@ namespace fenroVan
             sourceHeight = imgPhoto.Height;
             destX = 0;
             destY = 0;
-            float num1 = Width;
-            float num2 = (float)sourceWidth;
-            float aTestdivideFloat = (float)((double)num1 / (double)num2);
-            float num3 = (float)Height;
-            float num4 = (float)sourceHeight;
-            float aTestdivideFloatRec = (float)((double)num3 / (double)num4);
-            if ((double)aTestdivideFloatRec < (double)aTestdivideFloat)
+            float targetWidth = Width;
+            float srcWidth = (float)sourceWidth;
+            float ratioWidth = (float)((double)targetWidth / (double)srcWidth);
+            float targetHeight = (float)Height;
+            float srcHeight = (float)sourceHeight;
+            float ratioHeight = (float)((double)targetHeight / (double)srcHeight);
+            if ((double)ratioHeight < (double)ratioWidth)
             {
-                newSize = aTestdivideFloatRec;
+                scale = ratioHeight;
                 // The height ratio is the smaller one, so the picture fills the height and is
                 // centred across. For example, a 1000x1000 photo on 1920x1080 gives scale 1.08, a
                 // drawn width of 1080 and destX = (1920 - 1080) / 2 = 420.
-                destX = Convert.ToInt16((float)(((double)num1 - (double)num2 * (double)aTestdivideFloatRec) * 0.5));
+                destX = Convert.ToInt16((float)(((double)targetWidth - (double)srcWidth * (double)ratioHeight) * 0.5));
             }
             else
             {
-                newSize = aTestdivideFloat;
+                scale = ratioWidth;
                 // The width ratio is the smaller one or equal, so the picture fills the width and
                 // is centred vertically. For example, a 4000x3000 photo on 1920x1080 gives scale
                 // 0.48 and a drawn height of 1440. destY = (1080 - 1440) / 2 = -180, so the
                 // overflow is cropped equally at top and bottom.
-                destY = Convert.ToInt16((float)(((double)num3 - (double)num4 * (double)aTestdivideFloat) * 0.5));
+                destY = Convert.ToInt16((float)(((double)targetHeight - (double)srcHeight * (double)ratioWidth) * 0.5));
             }
-            intWidth = (int)((double)num2 * (double)newSize);
-            intHeight = (int)((double)num4 * (double)newSize);
+            intWidth = (int)((double)srcWidth * (double)scale);
+            intHeight = (int)((double)srcHeight * (double)scale);
             // The result is always exactly Width x Height in 32-bit RGB, whatever the source size,
             // so every effect can treat frames as full-screen images. Mono draws no 24-bit image
             // into a double-buffered control, so the frames are not 24-bit.
@@ -2563,16 +2478,12 @@ namespace fenroVan
             grPhoto.Clear(Color.Black);
             grPhoto.InterpolationMode = InterpolationMode.HighQualityBicubic;
 
-            Rectangle to = new Rectangle(0, 0, sourceWidth, sourceHeight);
-            Rectangle from = new Rectangle(destX, destY, intWidth, intHeight);
-            // The names are swapped in meaning: "from" is the destination rectangle and "to" is
-            // the whole source.
-            grPhoto.DrawImage(imgPhoto, from, to, GraphicsUnit.Pixel);
+            Rectangle srcRect = new Rectangle(0, 0, sourceWidth, sourceHeight);
+            Rectangle destRect = new Rectangle(destX, destY, intWidth, intHeight);
+            grPhoto.DrawImage(imgPhoto, destRect, srcRect, GraphicsUnit.Pixel);
             grPhoto.Dispose();
             return bmPhoto;
         }
-
-        [return: MarshalAs(UnmanagedType.U1)]
         private unsafe bool DoWait4EffectEnd()
         {
             // Waits, pumping messages, until the effect ends or the action is cancelled. Returns
@@ -2582,9 +2493,8 @@ namespace fenroVan
                 while (!this.m_bCancelAction)
                 {
                     Application.DoEvents();
-                    IntPtr aTestIntPtr = this.Handle;
-                    NativeMethods.PeekMessage((HWND__*)aTestIntPtr.ToPointer(), 0U, 0U);
-                    NativeMethods.PeekMessage((HWND__*)null, 0U, 0U);
+                    NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
+                    NativeMethods.PeekMessage(null, 0U, 0U);
                     if (!this.m_bOnEffect)
                         break;
                 }
@@ -2592,8 +2502,6 @@ namespace fenroVan
             GC.KeepAlive(this);
             return this.m_bOnEffect;
         }
-
-        [return: MarshalAs(UnmanagedType.U1)]
         private unsafe bool DoCheckRandomNumber(
           TLSStringList* pLSStrList,
           uint dwValue1,
@@ -2602,7 +2510,7 @@ namespace fenroVan
             bool result;
             // A list with 2 or fewer entries never counts as a repeat, so short lists can show the
             // same picture again. A null list falls through to the plain compare.
-            if ((void*)pLSStrList != null && NativeMethods.LSGetCount((TLSList*)pLSStrList) <= 2U)
+            if (pLSStrList != null && NativeMethods.LSGetCount((TLSList*)pLSStrList) <= 2U)
                 result = false;
             else
                 result = dwValue1 == dwValue2;
@@ -2634,7 +2542,7 @@ namespace fenroVan
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
