@@ -59,7 +59,7 @@ public partial class frmScrSafer : Form {
 	/// still runs if the release throws.
 	/// </summary>
 	[HandleProcessCorruptedStateExceptions]
-	protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+	protected override void Dispose(bool disposing) {
 		if (disposing) {
 			try {
 				ReleaseResources();
@@ -161,26 +161,26 @@ public partial class frmScrSafer : Form {
 	/// </summary>
 	public unsafe void SetWindows10Style(HWND__* hwnd)
 	{
-		int num = Size.Width;
+		int width = Size.Width;
 		var size = Size;
 		int height = size.Height;
 		var location = Location;
 		int x = location.X;
 		location = Location;
 		int y = location.Y;
-		var num4 = NativeMethods.GetDpiScale(hwnd);
-		if (num4 < 1.0) {
-			num4 = NativeMethods.GetDpiScale(null);
+		var dScalingFactor = NativeMethods.GetDpiScale(hwnd);
+		if (dScalingFactor < 1.0) {
+			dScalingFactor = NativeMethods.GetDpiScale(null);
 		}
-		num = (int)((double)num * num4);
-		height = (int)((double)height * num4);
-		x = (int)((double)x * num4);
-		y = (int)((double)y * num4);
-		var dC = NativeMethods.GetDC(hwnd);
-		if (dC != null) {
-			var val = NativeMethods.CreateCompatibleDC(dC);
-			var intPtr = NativeMethods.CreateCompatibleBitmap(dC, num, height);
-			if (val != null && intPtr != null) {
+		width = (int)((double)width * dScalingFactor);
+		height = (int)((double)height * dScalingFactor);
+		x = (int)((double)x * dScalingFactor);
+		y = (int)((double)y * dScalingFactor);
+		var hdcWindow = NativeMethods.GetDC(hwnd);
+		if (hdcWindow != null) {
+			var hdcMem = NativeMethods.CreateCompatibleDC(hdcWindow);
+			var hbmWindow = NativeMethods.CreateCompatibleBitmap(hdcWindow, width, height);
+			if (hdcMem != null && hbmWindow != null) {
 				if (!m_bWin10StyleActive) {
 					m_bWin10StyleActive = true;
 				}
@@ -190,25 +190,25 @@ public partial class frmScrSafer : Form {
 				}
 				MaximizeBox = false;
 				MinimizeBox = false;
-				var dC2 = NativeMethods.GetDC((HWND__*)lblInfo.Handle.ToPointer());
-				NativeMethods.DeleteDC(val);
-				var val2 = NativeMethods.CreateCompatibleBitmap(dC, lblInfo.Size.Width, lblInfo.Size.Height);
-				NativeMethods.SelectObject(dC2, (void*)val2);
+				var hdcLabel = NativeMethods.GetDC((HWND__*)lblInfo.Handle.ToPointer());
+				NativeMethods.DeleteDC(hdcMem);
+				var hbmLabel = NativeMethods.CreateCompatibleBitmap(hdcWindow, lblInfo.Size.Width, lblInfo.Size.Height);
+				NativeMethods.SelectObject(hdcLabel, (void*)hbmLabel);
 				var labelLocation = lblInfo.Location;
 				var labelSize = lblInfo.Size;
-				NativeMethods.BitBlt(dC2, 0, 0, labelSize.Width, labelSize.Height, dC, labelLocation.X + x, labelLocation.Y + y, 13369376u);
-				var pixel = NativeMethods.GetPixel(dC2, 10, 10);
-				var num5 = NativeMethods.GetContrastColor(pixel, 186);
-				var color = ColorTranslator.FromWin32((int)num5);
-				if (val2 != null) {
-					NativeMethods.DeleteObject((void*)val2);
+				NativeMethods.BitBlt(hdcLabel, 0, 0, labelSize.Width, labelSize.Height, hdcWindow, labelLocation.X + x, labelLocation.Y + y, 13369376u);
+				var dwPixel = NativeMethods.GetPixel(hdcLabel, 10, 10);
+				var aRGBREV = NativeMethods.GetContrastColor(dwPixel, 186);
+				var colorContrast = ColorTranslator.FromWin32((int)aRGBREV);
+				if (hbmLabel != null) {
+					NativeMethods.DeleteObject((void*)hbmLabel);
 				}
-				if (dC2 != null) {
-					NativeMethods.ReleaseDC((HWND__*)lblInfo.Handle.ToPointer(), dC2);
+				if (hdcLabel != null) {
+					NativeMethods.ReleaseDC((HWND__*)lblInfo.Handle.ToPointer(), hdcLabel);
 				}
-				lblInfo.ForeColor = color;
-				NativeMethods.DeleteObject((void*)intPtr);
-				NativeMethods.ReleaseDC(hwnd, dC);
+				lblInfo.ForeColor = colorContrast;
+				NativeMethods.DeleteObject((void*)hbmWindow);
+				NativeMethods.ReleaseDC(hwnd, hdcWindow);
 			}
 		}
 	}
@@ -219,20 +219,20 @@ public partial class frmScrSafer : Form {
 	/// </summary>
 	public unsafe void SetInfoTextContrastColor()
 	{
-		var dC = NativeMethods.GetDC((HWND__*)pictureBox.Handle.ToPointer());
-		if (dC != null) {
-			var val = NativeMethods.CreateCompatibleDC(dC);
-			if (val != null) {
-				var val2 = NativeMethods.CreateCompatibleBitmap(dC, pictureBox.Size.Width, pictureBox.Size.Height);
-				NativeMethods.SelectObject(val, (void*)val2);
-				NativeMethods.BitBlt(val, 0, 0, pictureBox.Size.Width, pictureBox.Size.Height, dC, 0, 0, 13369376u);
-				var pixel = NativeMethods.GetPixel(val, 10, 10);
-				var num = NativeMethods.GetContrastColor(pixel, 186);
-				var color = ColorTranslator.FromWin32((int)num);
-				NativeMethods.DeleteDC(val);
-				NativeMethods.DeleteObject((void*)val2);
-				lblInfo.ForeColor = color;
-				NativeMethods.ReleaseDC((HWND__*)pictureBox.Handle.ToPointer(), dC);
+		var hdcPicture = NativeMethods.GetDC((HWND__*)pictureBox.Handle.ToPointer());
+		if (hdcPicture != null) {
+			var hdcMem = NativeMethods.CreateCompatibleDC(hdcPicture);
+			if (hdcMem != null) {
+				var hbmCopy = NativeMethods.CreateCompatibleBitmap(hdcPicture, pictureBox.Size.Width, pictureBox.Size.Height);
+				NativeMethods.SelectObject(hdcMem, (void*)hbmCopy);
+				NativeMethods.BitBlt(hdcMem, 0, 0, pictureBox.Size.Width, pictureBox.Size.Height, hdcPicture, 0, 0, 13369376u);
+				var dwPixel = NativeMethods.GetPixel(hdcMem, 10, 10);
+				var aRGBREV = NativeMethods.GetContrastColor(dwPixel, 186);
+				var colorContrast = ColorTranslator.FromWin32((int)aRGBREV);
+				NativeMethods.DeleteDC(hdcMem);
+				NativeMethods.DeleteObject((void*)hbmCopy);
+				lblInfo.ForeColor = colorContrast;
+				NativeMethods.ReleaseDC((HWND__*)pictureBox.Handle.ToPointer(), hdcPicture);
 			}
 		}
 	}
@@ -294,7 +294,6 @@ public partial class frmScrSafer : Form {
 	/// Blocks while an effect runs, pumping messages, until the effect ends or a cancel comes.
 	/// Returns true only when cancelled with the effect still running.
 	/// </summary>
-	[return: MarshalAs(UnmanagedType.U1)]
 	private unsafe bool DoWait4EffectEnd()
 	{
 		if (m_bOnEffect) {
@@ -311,7 +310,6 @@ public partial class frmScrSafer : Form {
 	}
 
 	[HandleProcessCorruptedStateExceptions]
-	[return: MarshalAs(UnmanagedType.U1)]
 	public bool LSInitializeComponent()
 	{
 		var result = true;
@@ -328,17 +326,16 @@ public partial class frmScrSafer : Form {
 	/// With a list of two or fewer entries, a repeated number is not treated as a match, since
 	/// there is no other choice to pick.
 	/// </summary>
-	[return: MarshalAs(UnmanagedType.U1)]
 	private unsafe bool DoCheckRandomNumber(TLSStringList* pLSStrList, uint dwValue1, uint dwValue2)
 	{
-		bool flag;
+		bool result;
 		if (pLSStrList != null && NativeMethods.GetListCount((TLSList*)pLSStrList) <= 2u) {
-			flag = false;
+			result = false;
 		}
 		else {
-			flag = dwValue1 == dwValue2;
+			result = dwValue1 == dwValue2;
 		}
-		return flag;
+		return result;
 	}
 
 	private void frmScrSafer_MouseDown(object sender, MouseEventArgs e)
@@ -374,7 +371,7 @@ public partial class frmScrSafer : Form {
 	/// into that buffer and returns null; otherwise it returns a new bitmap the caller must
 	/// dispose.
 	/// </summary>
-	public unsafe Bitmap MoveImageOver(BufferedGraphics bgIn, Image image1, Image image2, float pos, uint dwDirection, [MarshalAs(UnmanagedType.U1)] bool bRevert, [MarshalAs(UnmanagedType.U1)] bool bFirstCall)
+	public unsafe Bitmap MoveImageOver(BufferedGraphics bgIn, Image image1, Image image2, float pos, uint dwDirection, bool bRevert, bool bFirstCall)
 	{
 		var bounds = ClientRectangle;
 		float width = bounds.Width;
@@ -382,7 +379,7 @@ public partial class frmScrSafer : Form {
 		if (bgIn != null) {
 			// Odd directions draw both pictures side by side, so the full-screen image1 background
 			// is skipped for them.
-			var flag2 = false;
+			var bBothSlide = false;
 			switch (dwDirection) {
 				case 1u:
 				case 3u:
@@ -392,7 +389,7 @@ public partial class frmScrSafer : Form {
 				case 11u:
 				case 13u:
 				case 15u:
-					flag2 = true;
+					bBothSlide = true;
 					break;
 			}
 			switch (dwDirection) {
@@ -429,16 +426,16 @@ public partial class frmScrSafer : Form {
 
 					break;
 			}
-			RectangleF rect2 = bounds;
-			if (!flag2) {
-				bgIn.Graphics.DrawImage(image1, rect2);
+			RectangleF backgroundRectangle = bounds;
+			if (!bBothSlide) {
+				bgIn.Graphics.DrawImage(image1, backgroundRectangle);
 			}
 			switch (dwDirection) {
 				case 1u:
 				case 2u:
 				case 3u:
 				case 4u:
-					if (flag2) {
+					if (bBothSlide) {
 						bgIn.Graphics.DrawImage(image1, (float)((double)pos - (double)width), 0f, width, height);
 						bgIn.Graphics.DrawImage(image2, pos, 0f, width, height);
 					}
@@ -451,7 +448,7 @@ public partial class frmScrSafer : Form {
 				case 6u:
 				case 7u:
 				case 8u:
-					if (flag2) {
+					if (bBothSlide) {
 						bgIn.Graphics.DrawImage(image1, pos, 0f, width, height);
 						bgIn.Graphics.DrawImage(image2, (float)((double)pos - (double)width), 0f, width, height);
 					}
@@ -464,7 +461,7 @@ public partial class frmScrSafer : Form {
 				case 10u:
 				case 11u:
 				case 12u:
-					if (flag2) {
+					if (bBothSlide) {
 						bgIn.Graphics.DrawImage(image1, 0f, (float)((double)pos - (double)height), width, height);
 						bgIn.Graphics.DrawImage(image2, 0f, pos, width, height);
 					}
@@ -474,7 +471,7 @@ public partial class frmScrSafer : Form {
 
 					break;
 				default:
-					if (flag2) {
+					if (bBothSlide) {
 						bgIn.Graphics.DrawImage(image2, 0f, (float)((double)pos - (double)height), width, height);
 						bgIn.Graphics.DrawImage(image1, 0f, pos, width, height);
 					}
@@ -491,11 +488,11 @@ public partial class frmScrSafer : Form {
 			NativeMethods.ProcessMessages(null, 0u, 0u);
 			return null;
 		}
-		var bitmap = new Bitmap(image1.Width, image1.Height);
-		bitmap.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
-		var graphics = Graphics.FromImage(bitmap);
-		if (graphics != null) {
-			var flag = false;
+		var bitmapFrame = new Bitmap(image1.Width, image1.Height);
+		bitmapFrame.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
+		var graphicsFrame = Graphics.FromImage(bitmapFrame);
+		if (graphicsFrame != null) {
+			var bBothSlide = false;
 			switch (dwDirection) {
 				case 1u:
 				case 3u:
@@ -505,7 +502,7 @@ public partial class frmScrSafer : Form {
 				case 11u:
 				case 13u:
 				case 15u:
-					flag = true;
+					bBothSlide = true;
 					break;
 			}
 			switch (dwDirection) {
@@ -539,32 +536,32 @@ public partial class frmScrSafer : Form {
 
 					break;
 			}
-			RectangleF rect = bounds;
-			if (!flag) {
-				graphics.DrawImage(image1, rect);
+			RectangleF backgroundRectangle = bounds;
+			if (!bBothSlide) {
+				graphicsFrame.DrawImage(image1, backgroundRectangle);
 			}
-			var pen = new Pen(Color.Red, m_RedLineWidth);
+			var penSeam = new Pen(Color.Red, m_RedLineWidth);
 			switch (dwDirection) {
 				case 1u:
 				case 2u:
 				case 3u:
 				case 4u:
-					if (flag) {
-						graphics.DrawImage(image1, (float)((double)pos - (double)width), 0f, width, height);
-						graphics.DrawImage(image2, pos, 0f, width, height);
+					if (bBothSlide) {
+						graphicsFrame.DrawImage(image1, (float)((double)pos - (double)width), 0f, width, height);
+						graphicsFrame.DrawImage(image2, pos, 0f, width, height);
 						// Direction 3 puts the red line ahead of the edge by one line width; the
 						// other odd directions put it behind the edge.
 						if (dwDirection == 3) {
-							var num = (float)((double)m_RedLineWidth + (double)pos);
-							graphics.DrawLine(pen, num, 0f, num, height);
+							var linePosAfter = (float)((double)m_RedLineWidth + (double)pos);
+							graphicsFrame.DrawLine(penSeam, linePosAfter, 0f, linePosAfter, height);
 						}
 						else {
-							var num2 = (float)((double)pos - (double)m_RedLineWidth);
-							graphics.DrawLine(pen, num2, 0f, num2, height);
+							var linePosBefore = (float)((double)pos - (double)m_RedLineWidth);
+							graphicsFrame.DrawLine(penSeam, linePosBefore, 0f, linePosBefore, height);
 						}
 					}
 					else {
-						graphics.DrawImage(image2, pos, 0f, width, height);
+						graphicsFrame.DrawImage(image2, pos, 0f, width, height);
 					}
 
 					break;
@@ -572,20 +569,20 @@ public partial class frmScrSafer : Form {
 				case 6u:
 				case 7u:
 				case 8u:
-					if (flag) {
-						graphics.DrawImage(image1, pos, 0f, width, height);
-						graphics.DrawImage(image2, (float)((double)pos - (double)width), 0f, width, height);
+					if (bBothSlide) {
+						graphicsFrame.DrawImage(image1, pos, 0f, width, height);
+						graphicsFrame.DrawImage(image2, (float)((double)pos - (double)width), 0f, width, height);
 						if (dwDirection == 7) {
-							var num3 = (float)((double)m_RedLineWidth + (double)pos);
-							graphics.DrawLine(pen, num3, 0f, num3, height);
+							var linePosAfter = (float)((double)m_RedLineWidth + (double)pos);
+							graphicsFrame.DrawLine(penSeam, linePosAfter, 0f, linePosAfter, height);
 						}
 						else {
-							var num4 = (float)((double)pos - (double)m_RedLineWidth);
-							graphics.DrawLine(pen, num4, 0f, num4, height);
+							var linePosBefore = (float)((double)pos - (double)m_RedLineWidth);
+							graphicsFrame.DrawLine(penSeam, linePosBefore, 0f, linePosBefore, height);
 						}
 					}
 					else {
-						graphics.DrawImage(image2, (float)((double)pos - (double)width), 0f, width, height);
+						graphicsFrame.DrawImage(image2, (float)((double)pos - (double)width), 0f, width, height);
 					}
 
 					break;
@@ -593,52 +590,52 @@ public partial class frmScrSafer : Form {
 				case 10u:
 				case 11u:
 				case 12u:
-					if (flag) {
-						graphics.DrawImage(image1, 0f, (float)((double)pos - (double)height), width, height);
-						graphics.DrawImage(image2, 0f, pos, width, height);
+					if (bBothSlide) {
+						graphicsFrame.DrawImage(image1, 0f, (float)((double)pos - (double)height), width, height);
+						graphicsFrame.DrawImage(image2, 0f, pos, width, height);
 						if (dwDirection == 11) {
-							var num5 = (float)((double)m_RedLineWidth + (double)pos);
-							graphics.DrawLine(pen, 0f, num5, width, num5);
+							var linePosAfter = (float)((double)m_RedLineWidth + (double)pos);
+							graphicsFrame.DrawLine(penSeam, 0f, linePosAfter, width, linePosAfter);
 						}
 						else {
-							var num6 = (float)((double)pos - (double)m_RedLineWidth);
-							graphics.DrawLine(pen, 0f, num6, width, num6);
+							var linePosBefore = (float)((double)pos - (double)m_RedLineWidth);
+							graphicsFrame.DrawLine(penSeam, 0f, linePosBefore, width, linePosBefore);
 						}
 					}
 					else {
-						graphics.DrawImage(image2, 0f, pos, width, height);
+						graphicsFrame.DrawImage(image2, 0f, pos, width, height);
 					}
 
 					break;
 				default:
-					if (flag) {
-						graphics.DrawImage(image2, 0f, (float)((double)pos - (double)height), width, height);
-						graphics.DrawImage(image1, 0f, pos, width, height);
+					if (bBothSlide) {
+						graphicsFrame.DrawImage(image2, 0f, (float)((double)pos - (double)height), width, height);
+						graphicsFrame.DrawImage(image1, 0f, pos, width, height);
 						if (dwDirection == 15) {
-							var num11 = m_RedLineWidth;
+							var lineWidth = m_RedLineWidth;
 							// For direction 15 the line width is added twice, so this line sits
 							// two widths past pos, not one as in directions 3, 7 and 11.
-							var num12 = (float)((double)num11 + (double)pos + (double)num11);
-							graphics.DrawLine(pen, 0f, num12, width, num12);
+							var linePos = (float)((double)lineWidth + (double)pos + (double)lineWidth);
+							graphicsFrame.DrawLine(penSeam, 0f, linePos, width, linePos);
 						}
 						else {
-							var num13 = (float)((double)pos - (double)m_RedLineWidth);
-							graphics.DrawLine(pen, 0f, num13, width, num13);
+							var linePosBefore = (float)((double)pos - (double)m_RedLineWidth);
+							graphicsFrame.DrawLine(penSeam, 0f, linePosBefore, width, linePosBefore);
 						}
 					}
 					else {
-						graphics.DrawImage(image2, 0f, (float)((double)pos - (double)height), width, height);
+						graphicsFrame.DrawImage(image2, 0f, (float)((double)pos - (double)height), width, height);
 					}
 
 					break;
 			}
-			pen?.Dispose();
-			graphics.Dispose();
+			penSeam?.Dispose();
+			graphicsFrame.Dispose();
 		}
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 		NativeMethods.ProcessMessages(null, 0u, 0u);
-		return bitmap;
+		return bitmapFrame;
 	}
 
 	/// <summary>
@@ -646,7 +643,7 @@ public partial class frmScrSafer : Form {
 	/// shrink it as pos grows. Any other value is reset to 1, but this frame is still drawn the
 	/// mode-4 way.
 	/// </summary>
-	public unsafe Bitmap WallBackgroundImage(BufferedGraphics bgIn, Image image1, Image image2, float pos, [MarshalAs(UnmanagedType.U1)] bool bFirstCall)
+	public unsafe Bitmap WallBackgroundImage(BufferedGraphics bgIn, Image image1, Image image2, float pos, bool bFirstCall)
 	{
 		if (bgIn != null) {
 			var bounds2 = ClientRectangle;
@@ -684,20 +681,20 @@ public partial class frmScrSafer : Form {
 		var bounds = ClientRectangle;
 		float width = bounds.Width;
 		float height = bounds.Height;
-		var bitmap = new Bitmap(image1.Width, image1.Height);
-		bitmap.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
-		var graphics = Graphics.FromImage(bitmap);
-		if (graphics != null) {
+		var bitmapFrame = new Bitmap(image1.Width, image1.Height);
+		bitmapFrame.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
+		var graphicsFrame = Graphics.FromImage(bitmapFrame);
+		if (graphicsFrame != null) {
 			RectangleF rect = bounds;
 			if (bFirstCall) {
-				graphics.DrawImage(image1, rect);
+				graphicsFrame.DrawImage(image1, rect);
 			}
-			graphics.DrawImage(image2, pos, 0f, width, height);
+			graphicsFrame.DrawImage(image2, pos, 0f, width, height);
 		}
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 		NativeMethods.ProcessMessages(null, 0u, 0u);
-		return bitmap;
+		return bitmapFrame;
 	}
 
 	/// <summary>
@@ -705,76 +702,75 @@ public partial class frmScrSafer : Form {
 	/// 10 is passed or a cancel comes, then shows the second picture and moves on to the next wall
 	/// mode, 1 to 4 and round again.
 	/// </summary>
-	[return: MarshalAs(UnmanagedType.U1)]
 	public unsafe bool ShowBackgroundImage(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
 	{
 		var bounds = ClientRectangle;
-		Image value = Image.FromFile(new string(pJpgFileName1));
-		var image = FixedSize(value, Width, Height);
-		value.Dispose();
-		Image value2 = Image.FromFile(new string(pJpgFileName2));
-		var image2 = FixedSize(value2, Width, Height);
-		value2.Dispose();
+		Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
+		var imageFull1 = FixedSize(imageOrg1, Width, Height);
+		imageOrg1.Dispose();
+		Image imageOrg2 = Image.FromFile(new string(pJpgFileName2));
+		var imageFull2 = FixedSize(imageOrg2, Width, Height);
+		imageOrg2.Dispose();
 		if (pictureBox.Image == null) {
-			pictureBox.Image = image;
+			pictureBox.Image = imageFull1;
 		}
-		var image3 = pictureBox.Image;
-		var bitmap = new Bitmap(image3.Width, image3.Height);
-		bitmap.SetResolution(image3.HorizontalResolution, image3.VerticalResolution);
-		var graphics = Graphics.FromImage(bitmap);
-		var context = new BufferedGraphicsContext();
-		var buffered = context.Allocate(graphics, bounds);
-		buffered.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
-		buffered.Graphics.InterpolationMode = InterpolationMode.Low;
-		buffered.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
+		var image = pictureBox.Image;
+		var bitmapFrame = new Bitmap(image.Width, image.Height);
+		bitmapFrame.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+		var graphicsFrame = Graphics.FromImage(bitmapFrame);
+		var bgContext = new BufferedGraphicsContext();
+		var bgOut = bgContext.Allocate(graphicsFrame, bounds);
+		bgOut.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
+		bgOut.Graphics.InterpolationMode = InterpolationMode.Low;
+		bgOut.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
 		switch (m_dwWallBackgroundMode) {
 			case 3u:
 			case 4u:
 				// The shrinking modes 3 and 4 rescale every frame, so nearest-neighbour is used to
 				// keep each step cheap.
-				buffered.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
+				bgOut.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
 				break;
 			default:
-				buffered.Graphics.InterpolationMode = InterpolationMode.Low;
+				bgOut.Graphics.InterpolationMode = InterpolationMode.Low;
 				break;
 		}
-		var num = 0f;
-		if (0.0 <= (float)(image3.Width + 10)) {
+		var pos = 0f;
+		if (0.0 <= (float)(image.Width + 10)) {
 			while (!m_bCancelAction) {
-				// The argument order is image2 first, then the picture shown before the wall. With a
+				// The argument order is imageFull2 first, then the picture shown before the wall. With a
 				// buffer the returned value is null, so the rendered bitmap is what gets shown.
-				Image image4 = WallBackgroundImage(buffered, image2, image3, num, true);
-				if (buffered != null) {
-					buffered.Render(graphics);
-					image4 = bitmap;
+				Image imageFrame = WallBackgroundImage(bgOut, imageFull2, image, pos, true);
+				if (bgOut != null) {
+					bgOut.Render(graphicsFrame);
+					imageFrame = bitmapFrame;
 				}
-				pictureBox.Image = image4;
+				pictureBox.Image = imageFrame;
 				Application.DoEvents();
 				NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 				NativeMethods.ProcessMessages(null, 0u, 0u);
-				num += 12f;
-				if (!((double)num <= (double)(float)(image3.Width + 10))) {
+				pos += 12f;
+				if (!((double)pos <= (double)(float)(image.Width + 10))) {
 					break;
 				}
 			}
 		}
-		pictureBox.Image = image2;
+		pictureBox.Image = imageFull2;
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 		NativeMethods.ProcessMessages(null, 0u, 0u);
 		// Stepping the mode here makes the next call use a different wall direction; past 4 it
 		// wraps back to 1.
-		var dwWallBackgroundMode2 = m_dwWallBackgroundMode + 1;
-		m_dwWallBackgroundMode = dwWallBackgroundMode2;
-		if (dwWallBackgroundMode2 > 4) {
+		var dwNextMode = m_dwWallBackgroundMode + 1;
+		m_dwWallBackgroundMode = dwNextMode;
+		if (dwNextMode > 4) {
 			m_dwWallBackgroundMode = 1u;
 		}
-		context?.Dispose();
+		bgContext?.Dispose();
 		// The frame, the first file's copy and the outgoing picture are no longer shown.
-		graphics.Dispose();
-		bitmap.Dispose();
+		graphicsFrame.Dispose();
+		bitmapFrame.Dispose();
+		imageFull1.Dispose();
 		image.Dispose();
-		image3.Dispose();
 		return true;
 	}
 
@@ -784,7 +780,7 @@ public partial class frmScrSafer : Form {
 	/// stay in this order. Rotate modes 5-8 draw image2 as a background on the first call; mode 9
 	/// appends the rotation to the transform.
 	/// </summary>
-	public unsafe Bitmap RotateImage(BufferedGraphics bgIn, Image image1, Image image2, float X, float Y, float angle, float radius, [MarshalAs(UnmanagedType.U1)] bool bFirstCall)
+	public unsafe Bitmap RotateImage(BufferedGraphics bgIn, Image image1, Image image2, float X, float Y, float angle, float radius, bool bFirstCall)
 	{
 		var bounds = ClientRectangle;
 		if (bgIn != null) {
@@ -796,12 +792,12 @@ public partial class frmScrSafer : Form {
 		}
 		float width = bounds.Width;
 		float height = bounds.Height;
-		var bitmap = new Bitmap((int)width, (int)height);
-		bitmap.SetResolution(image1.HorizontalResolution, image1.VerticalResolution);
-		var graphics = Graphics.FromImage(bitmap);
-		var context = new BufferedGraphicsContext();
-		var buffered = context.Allocate(graphics, bounds);
-		buffered.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
+		var bitmapFrame = new Bitmap((int)width, (int)height);
+		bitmapFrame.SetResolution(image1.HorizontalResolution, image1.VerticalResolution);
+		var graphicsFrame = Graphics.FromImage(bitmapFrame);
+		var bgContext = new BufferedGraphicsContext();
+		var bgOut = bgContext.Allocate(graphicsFrame, bounds);
+		bgOut.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
 		var bAppend = false;
 		bool bDrawBackground;
 		switch (m_dwRotateMode) {
@@ -819,82 +815,82 @@ public partial class frmScrSafer : Form {
 				bDrawBackground = false;
 				break;
 		}
-		buffered.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
-		buffered.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
-		RectangleF rect = bounds;
+		bgOut.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
+		bgOut.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
+		RectangleF clientRectangleF = bounds;
 		if (bDrawBackground && bFirstCall) {
-			buffered.Graphics.DrawImage(image2, rect);
+			bgOut.Graphics.DrawImage(image2, clientRectangleF);
 		}
-		buffered.Graphics.TranslateTransform(X, Y);
+		bgOut.Graphics.TranslateTransform(X, Y);
 		if (bAppend) {
-			buffered.Graphics.RotateTransform(angle, MatrixOrder.Append);
+			bgOut.Graphics.RotateTransform(angle, MatrixOrder.Append);
 		}
 		else {
-			buffered.Graphics.RotateTransform(angle);
+			bgOut.Graphics.RotateTransform(angle);
 		}
-		buffered.Graphics.TranslateTransform(0f - X, 0f - Y);
+		bgOut.Graphics.TranslateTransform(0f - X, 0f - Y);
 		// A radius of 0 draws the whole client area; otherwise the picture is drawn radius high
 		// and radius*X/Y wide, centred on (X, Y). Y of 0 makes X/Y infinite or NaN.
 		if (radius == 0f) {
-			buffered.Graphics.DrawImage(image1, bounds);
+			bgOut.Graphics.DrawImage(image1, bounds);
 		}
 		else {
-			var ratio = X / Y;
-			var num = (double)ratio * (double)radius;
-			buffered.Graphics.DrawImage(image1, (float)(X - num + num * 0.5), (float)((double)Y - (double)radius + (double)radius * 0.5), (float)num, radius);
+			var aspectRatio = X / Y;
+			var boxWidth = (double)aspectRatio * (double)radius;
+			bgOut.Graphics.DrawImage(image1, (float)(X - boxWidth + boxWidth * 0.5), (float)((double)Y - (double)radius + (double)radius * 0.5), (float)boxWidth, radius);
 		}
-		buffered.Render(graphics);
+		bgOut.Render(graphicsFrame);
 		// Only the bitmap is handed back; the buffer it was drawn with goes now.
-		buffered.Dispose();
-		context.Dispose();
-		graphics.Dispose();
+		bgOut.Dispose();
+		bgContext.Dispose();
+		graphicsFrame.Dispose();
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 		NativeMethods.ProcessMessages(null, 0u, 0u);
-		return bitmap;
+		return bitmapFrame;
 	}
 
 	/// <summary>
 	/// Zoom frame: image1 is drawn inset by X/2 and Y/2 on each side, so it shrinks as X and Y
 	/// grow. Example: 1920x1080 with X=200, Y=100 draws at (100,50), size 1720x980.
 	/// </summary>
-	public unsafe Bitmap ZoomImageIn(BufferedGraphics bgIn, Image image1, Image image2, float X, float Y, [MarshalAs(UnmanagedType.U1)] bool bFirstCall)
+	public unsafe Bitmap ZoomImageIn(BufferedGraphics bgIn, Image image1, Image image2, float X, float Y, bool bFirstCall)
 	{
 		var bounds = ClientRectangle;
 		float width = bounds.Width;
 		float height = bounds.Height;
 		if (bgIn != null) {
-			RectangleF rect2 = bounds;
+			RectangleF clientRectangleF = bounds;
 			if (bFirstCall) {
-				bgIn.Graphics.DrawImage(image2, rect2);
+				bgIn.Graphics.DrawImage(image2, clientRectangleF);
 			}
-			var num3 = X * 0.5f;
-			var num4 = Y * 0.5f;
-			bgIn.Graphics.DrawImage(image1, num3, num4, (float)((double)width - (double)X), (float)((double)height - (double)Y));
+			var insetLeft = X * 0.5f;
+			var insetTop = Y * 0.5f;
+			bgIn.Graphics.DrawImage(image1, insetLeft, insetTop, (float)((double)width - (double)X), (float)((double)height - (double)Y));
 			Application.DoEvents();
 			NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 			NativeMethods.ProcessMessages(null, 0u, 0u);
 			return null;
 		}
-		var bitmap = new Bitmap(image1.Width, image1.Height);
-		bitmap.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
-		var graphics = Graphics.FromImage(bitmap);
-		if (graphics != null) {
-			RectangleF rect = bounds;
+		var bitmapFrame = new Bitmap(image1.Width, image1.Height);
+		bitmapFrame.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
+		var graphicsFrame = Graphics.FromImage(bitmapFrame);
+		if (graphicsFrame != null) {
+			RectangleF clientRectangleF = bounds;
 			if (bFirstCall) {
-				graphics.DrawImage(image2, rect);
+				graphicsFrame.DrawImage(image2, clientRectangleF);
 			}
-			var num = X * 0.5f;
-			var num2 = Y * 0.5f;
-			graphics.DrawImage(image1, num, num2, (float)((double)width - (double)X), (float)((double)height - (double)Y));
+			var insetLeft = X * 0.5f;
+			var insetTop = Y * 0.5f;
+			graphicsFrame.DrawImage(image1, insetLeft, insetTop, (float)((double)width - (double)X), (float)((double)height - (double)Y));
 		}
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 		NativeMethods.ProcessMessages(null, 0u, 0u);
-		return bitmap;
+		return bitmapFrame;
 	}
 
-	public unsafe Bitmap ZoomImageOut(BufferedGraphics bgIn, Image image1, Image image2, float X, float Y, [MarshalAs(UnmanagedType.U1)] bool bFirstCall)
+	public unsafe Bitmap ZoomImageOut(BufferedGraphics bgIn, Image image1, Image image2, float X, float Y, bool bFirstCall)
 	{
 		var bounds = ClientRectangle;
 		float width = bounds.Width;
@@ -902,32 +898,32 @@ public partial class frmScrSafer : Form {
 		// Unlike ZoomImageIn, the buffered path repaints image2 on every frame, so remnants of the
 		// larger previous frame are cleared.
 		if (bgIn != null) {
-			RectangleF rect2 = bounds;
-			bgIn.Graphics.DrawImage(image2, rect2);
-			var num3 = X * 0.5f;
-			var num4 = Y * 0.5f;
-			bgIn.Graphics.DrawImage(image1, num3, num4, (float)((double)width - (double)X), (float)((double)height - (double)Y));
+			RectangleF clientRectangleF = bounds;
+			bgIn.Graphics.DrawImage(image2, clientRectangleF);
+			var insetLeft = X * 0.5f;
+			var insetTop = Y * 0.5f;
+			bgIn.Graphics.DrawImage(image1, insetLeft, insetTop, (float)((double)width - (double)X), (float)((double)height - (double)Y));
 			Application.DoEvents();
 			NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 			NativeMethods.ProcessMessages(null, 0u, 0u);
 			return null;
 		}
-		var bitmap = new Bitmap(image1.Width, image1.Height);
-		bitmap.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
-		var graphics = Graphics.FromImage(bitmap);
-		if (graphics != null) {
-			RectangleF rect = bounds;
+		var bitmapFrame = new Bitmap(image1.Width, image1.Height);
+		bitmapFrame.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
+		var graphicsFrame = Graphics.FromImage(bitmapFrame);
+		if (graphicsFrame != null) {
+			RectangleF clientRectangleF = bounds;
 			if (bFirstCall) {
-				graphics.DrawImage(image2, rect);
+				graphicsFrame.DrawImage(image2, clientRectangleF);
 			}
-			var num = X * 0.5f;
-			var num2 = Y * 0.5f;
-			graphics.DrawImage(image1, num, num2, (float)((double)width - (double)X), (float)((double)height - (double)Y));
+			var insetLeft = X * 0.5f;
+			var insetTop = Y * 0.5f;
+			graphicsFrame.DrawImage(image1, insetLeft, insetTop, (float)((double)width - (double)X), (float)((double)height - (double)Y));
 		}
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 		NativeMethods.ProcessMessages(null, 0u, 0u);
-		return bitmap;
+		return bitmapFrame;
 	}
 
 	/// <summary>
@@ -935,12 +931,12 @@ public partial class frmScrSafer : Form {
 	/// call; each odd/even pair shares one geometry driven by X or Y. On the bitmap path, modes
 	/// 11-18 fall through to the default geometry.
 	/// </summary>
-	public unsafe Bitmap ExpandImage(BufferedGraphics bgIn, Image image1, Image image2, float X, float Y, [MarshalAs(UnmanagedType.U1)] bool bFirstCall)
+	public unsafe Bitmap ExpandImage(BufferedGraphics bgIn, Image image1, Image image2, float X, float Y, bool bFirstCall)
 	{
 		var bounds = ClientRectangle;
 		float width = bounds.Width;
 		float height = bounds.Height;
-		var flag = false;
+		var bDrawBackground = false;
 		switch (m_dwExpandMode) {
 			case 2u:
 			case 4u:
@@ -951,28 +947,28 @@ public partial class frmScrSafer : Form {
 			case 14u:
 			case 16u:
 			case 18u:
-				flag = true;
+				bDrawBackground = true;
 				break;
 		}
 		if (bgIn != null) {
-			RectangleF rect2 = bounds;
-			if (flag && bFirstCall) {
-				bgIn.Graphics.DrawImage(image2, rect2);
+			RectangleF clientRectangleF = bounds;
+			if (bDrawBackground && bFirstCall) {
+				bgIn.Graphics.DrawImage(image2, clientRectangleF);
 			}
-			var num3 = X * 0.5f;
-			var num4 = Y * 0.5f;
+			var insetLeft = X * 0.5f;
+			var insetTop = Y * 0.5f;
 			switch (m_dwExpandMode) {
 				case 1u:
 				case 2u:
-					bgIn.Graphics.DrawImage(image1, num3, 0f, (float)((double)width - (double)X), height);
+					bgIn.Graphics.DrawImage(image1, insetLeft, 0f, (float)((double)width - (double)X), height);
 					break;
 				case 3u:
 				case 4u:
-					bgIn.Graphics.DrawImage(image1, 0f, num4, width, (float)((double)height - (double)Y));
+					bgIn.Graphics.DrawImage(image1, 0f, insetTop, width, (float)((double)height - (double)Y));
 					break;
 				case 5u:
 				case 6u:
-					bgIn.Graphics.DrawImage(image1, num3, num4, (float)((double)width - (double)X), height);
+					bgIn.Graphics.DrawImage(image1, insetLeft, insetTop, (float)((double)width - (double)X), height);
 					break;
 				case 7u:
 				case 8u:
@@ -980,7 +976,7 @@ public partial class frmScrSafer : Form {
 					break;
 				case 9u:
 				case 10u:
-					bgIn.Graphics.DrawImage(image1, num3, 0f, width, (float)((double)height - (double)Y));
+					bgIn.Graphics.DrawImage(image1, insetLeft, 0f, width, (float)((double)height - (double)Y));
 					break;
 				case 11u:
 				case 12u:
@@ -999,7 +995,7 @@ public partial class frmScrSafer : Form {
 					bgIn.Graphics.DrawImage(image1, 0f, 0f, width, Y);
 					break;
 				default:
-					bgIn.Graphics.DrawImage(image1, num3, 0f, (float)((double)width - (double)X), height);
+					bgIn.Graphics.DrawImage(image1, insetLeft, 0f, (float)((double)width - (double)X), height);
 					break;
 			}
 			Application.DoEvents();
@@ -1007,46 +1003,46 @@ public partial class frmScrSafer : Form {
 			NativeMethods.ProcessMessages(null, 0u, 0u);
 			return null;
 		}
-		var bitmap2 = new Bitmap(image1.Width, image1.Height);
-		bitmap2.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
-		var val2 = Graphics.FromImage(bitmap2);
-		if (val2 != null) {
-			RectangleF rect3 = bounds;
-			if (flag && bFirstCall) {
-				val2.DrawImage(image2, rect3);
+		var bitmapFrame = new Bitmap(image1.Width, image1.Height);
+		bitmapFrame.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
+		var graphicsFrame = Graphics.FromImage(bitmapFrame);
+		if (graphicsFrame != null) {
+			RectangleF clientRectangleF = bounds;
+			if (bDrawBackground && bFirstCall) {
+				graphicsFrame.DrawImage(image2, clientRectangleF);
 			}
-			var num5 = X * 0.5f;
-			var num6 = Y * 0.5f;
+			var insetLeft = X * 0.5f;
+			var insetTop = Y * 0.5f;
 			switch (m_dwExpandMode) {
 				case 1u:
 				case 2u:
-					val2.DrawImage(image1, num5, 0f, (float)((double)width - (double)X), height);
+					graphicsFrame.DrawImage(image1, insetLeft, 0f, (float)((double)width - (double)X), height);
 					break;
 				case 3u:
 				case 4u:
-					val2.DrawImage(image1, 0f, num6, width, (float)((double)height - (double)Y));
+					graphicsFrame.DrawImage(image1, 0f, insetTop, width, (float)((double)height - (double)Y));
 					break;
 				case 5u:
 				case 6u:
-					val2.DrawImage(image1, num5, num6, (float)((double)width - (double)X), height);
+					graphicsFrame.DrawImage(image1, insetLeft, insetTop, (float)((double)width - (double)X), height);
 					break;
 				case 7u:
 				case 8u:
-					val2.DrawImage(image1, 0f, 0f, width, (float)((double)height - (double)Y));
+					graphicsFrame.DrawImage(image1, 0f, 0f, width, (float)((double)height - (double)Y));
 					break;
 				case 9u:
 				case 10u:
-					val2.DrawImage(image1, num5, 0f, width, (float)((double)height - (double)Y));
+					graphicsFrame.DrawImage(image1, insetLeft, 0f, width, (float)((double)height - (double)Y));
 					break;
 				default:
-					val2.DrawImage(image1, num5, 0f, (float)((double)width - (double)X), height);
+					graphicsFrame.DrawImage(image1, insetLeft, 0f, (float)((double)width - (double)X), height);
 					break;
 			}
 		}
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 		NativeMethods.ProcessMessages(null, 0u, 0u);
-		return bitmap2;
+		return bitmapFrame;
 	}
 
 	/// <summary>
@@ -1055,94 +1051,94 @@ public partial class frmScrSafer : Form {
 	/// returns fadeBmpIn unchanged, so the caller's bitmap holds the result once the buffer is
 	/// rendered.
 	/// </summary>
-	public unsafe Bitmap FadeImage(BufferedGraphics bgIn, Bitmap fadeBmpIn, Image image1, Image image2, float fade, [MarshalAs(UnmanagedType.U1)] bool bFirstCall)
+	public unsafe Bitmap FadeImage(BufferedGraphics bgIn, Bitmap fadeBmpIn, Image image1, Image image2, float fade, bool bFirstCall)
 	{
 		var bounds = ClientRectangle;
 		float width = bounds.Width;
 		float height = bounds.Height;
 		if (bgIn != null) {
-			var val5 = new ColorMatrix();
-			val5.Matrix00 = 1f;
-			val5.Matrix01 = 0f;
-			val5.Matrix02 = 0f;
-			val5.Matrix03 = 0f;
-			val5.Matrix04 = 0f;
-			val5.Matrix10 = 0f;
-			val5.Matrix11 = 1f;
-			val5.Matrix12 = 0f;
-			val5.Matrix13 = 0f;
-			val5.Matrix14 = 0f;
-			val5.Matrix20 = 0f;
-			val5.Matrix21 = 0f;
-			val5.Matrix22 = 1f;
-			val5.Matrix23 = 0f;
-			val5.Matrix24 = 0f;
-			val5.Matrix30 = 0f;
-			val5.Matrix31 = 0f;
-			val5.Matrix32 = 0f;
-			val5.Matrix33 = fade;
-			val5.Matrix34 = 0f;
-			val5.Matrix40 = 0f;
-			val5.Matrix41 = 0f;
-			val5.Matrix42 = 0f;
-			val5.Matrix43 = 0f;
-			val5.Matrix44 = 1f;
-			var val6 = new ImageAttributes();
-			val6.SetColorMatrix(val5, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
+			var fadeMatrix = new ColorMatrix();
+			fadeMatrix.Matrix00 = 1f;
+			fadeMatrix.Matrix01 = 0f;
+			fadeMatrix.Matrix02 = 0f;
+			fadeMatrix.Matrix03 = 0f;
+			fadeMatrix.Matrix04 = 0f;
+			fadeMatrix.Matrix10 = 0f;
+			fadeMatrix.Matrix11 = 1f;
+			fadeMatrix.Matrix12 = 0f;
+			fadeMatrix.Matrix13 = 0f;
+			fadeMatrix.Matrix14 = 0f;
+			fadeMatrix.Matrix20 = 0f;
+			fadeMatrix.Matrix21 = 0f;
+			fadeMatrix.Matrix22 = 1f;
+			fadeMatrix.Matrix23 = 0f;
+			fadeMatrix.Matrix24 = 0f;
+			fadeMatrix.Matrix30 = 0f;
+			fadeMatrix.Matrix31 = 0f;
+			fadeMatrix.Matrix32 = 0f;
+			fadeMatrix.Matrix33 = fade;
+			fadeMatrix.Matrix34 = 0f;
+			fadeMatrix.Matrix40 = 0f;
+			fadeMatrix.Matrix41 = 0f;
+			fadeMatrix.Matrix42 = 0f;
+			fadeMatrix.Matrix43 = 0f;
+			fadeMatrix.Matrix44 = 1f;
+			var fadeAttributes = new ImageAttributes();
+			fadeAttributes.SetColorMatrix(fadeMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 			if (bFirstCall) {
 				bgIn.Graphics.DrawImage(image1, 0, 0, (int)width, (int)height);
 			}
-			var destRect5 = new Rectangle(0, 0, (int)width, (int)height);
-			bgIn.Graphics.DrawImage(image2, destRect5, 0f, 0f, width, height, GraphicsUnit.Pixel, val6);
-			val6?.Dispose();
+			var destRectangle = new Rectangle(0, 0, (int)width, (int)height);
+			bgIn.Graphics.DrawImage(image2, destRectangle, 0f, 0f, width, height, GraphicsUnit.Pixel, fadeAttributes);
+			fadeAttributes?.Dispose();
 			Application.DoEvents();
 			NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 			NativeMethods.ProcessMessages(null, 0u, 0u);
 			return fadeBmpIn;
 		}
-		var val7 = new Bitmap(image1);
-		var val8 = Graphics.FromImage(val7);
-		var val9 = new ColorMatrix();
-		val9.Matrix00 = 1f;
-		val9.Matrix01 = 0f;
-		val9.Matrix02 = 0f;
-		val9.Matrix03 = 0f;
-		val9.Matrix04 = 0f;
-		val9.Matrix10 = 0f;
-		val9.Matrix11 = 1f;
-		val9.Matrix12 = 0f;
-		val9.Matrix13 = 0f;
-		val9.Matrix14 = 0f;
-		val9.Matrix20 = 0f;
-		val9.Matrix21 = 0f;
-		val9.Matrix22 = 1f;
-		val9.Matrix23 = 0f;
-		val9.Matrix24 = 0f;
-		val9.Matrix30 = 0f;
-		val9.Matrix31 = 0f;
-		val9.Matrix32 = 0f;
-		val9.Matrix33 = fade;
-		val9.Matrix34 = 0f;
-		val9.Matrix40 = 0f;
-		val9.Matrix41 = 0f;
-		val9.Matrix42 = 0f;
-		val9.Matrix43 = 0f;
-		val9.Matrix44 = 1f;
-		var val10 = new ImageAttributes();
-		val10.SetColorMatrix(val9, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
+		var bitmapFrame = new Bitmap(image1);
+		var graphicsFrame = Graphics.FromImage(bitmapFrame);
+		var colorMatrix = new ColorMatrix();
+		colorMatrix.Matrix00 = 1f;
+		colorMatrix.Matrix01 = 0f;
+		colorMatrix.Matrix02 = 0f;
+		colorMatrix.Matrix03 = 0f;
+		colorMatrix.Matrix04 = 0f;
+		colorMatrix.Matrix10 = 0f;
+		colorMatrix.Matrix11 = 1f;
+		colorMatrix.Matrix12 = 0f;
+		colorMatrix.Matrix13 = 0f;
+		colorMatrix.Matrix14 = 0f;
+		colorMatrix.Matrix20 = 0f;
+		colorMatrix.Matrix21 = 0f;
+		colorMatrix.Matrix22 = 1f;
+		colorMatrix.Matrix23 = 0f;
+		colorMatrix.Matrix24 = 0f;
+		colorMatrix.Matrix30 = 0f;
+		colorMatrix.Matrix31 = 0f;
+		colorMatrix.Matrix32 = 0f;
+		colorMatrix.Matrix33 = fade;
+		colorMatrix.Matrix34 = 0f;
+		colorMatrix.Matrix40 = 0f;
+		colorMatrix.Matrix41 = 0f;
+		colorMatrix.Matrix42 = 0f;
+		colorMatrix.Matrix43 = 0f;
+		colorMatrix.Matrix44 = 1f;
+		var imageAttributes = new ImageAttributes();
+		imageAttributes.SetColorMatrix(colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 		// On the bitmap path image1 is copied and then drawn onto itself with the alpha applied,
 		// and image2 is blended in only on the first call.
 		if (bFirstCall) {
-			var destRect6 = new Rectangle(0, 0, (int)width, (int)height);
-			val8.DrawImage(image2, destRect6, 0f, 0f, width, height, GraphicsUnit.Pixel, val10);
+			var rectImage2 = new Rectangle(0, 0, (int)width, (int)height);
+			graphicsFrame.DrawImage(image2, rectImage2, 0f, 0f, width, height, GraphicsUnit.Pixel, imageAttributes);
 		}
-		var destRect7 = new Rectangle(0, 0, (int)width, (int)height);
-		val8.DrawImage(val7, destRect7, 0f, 0f, width, height, GraphicsUnit.Pixel, val10);
-		val10?.Dispose();
+		var rectangle = new Rectangle(0, 0, (int)width, (int)height);
+		graphicsFrame.DrawImage(bitmapFrame, rectangle, 0f, 0f, width, height, GraphicsUnit.Pixel, imageAttributes);
+		imageAttributes?.Dispose();
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 		NativeMethods.ProcessMessages(null, 0u, 0u);
-		return val7;
+		return bitmapFrame;
 	}
 
 	/// <summary>
@@ -1152,33 +1148,33 @@ public partial class frmScrSafer : Form {
 	/// </summary>
 	public unsafe Bitmap PaintOverImage(Image image1, Image image2, int step)
 	{
-		var val = new Bitmap(image1);
-		var val2 = new Bitmap(image2);
-		var width = val.Width;
-		var height = val.Height;
-		var width2 = val2.Width;
-		var height2 = val2.Height;
-		var rect = new Rectangle(0, 0, width, height);
-		var val3 = val.LockBits(rect, ImageLockMode.ReadOnly, val.PixelFormat);
-		var rect2 = new Rectangle(0, 0, width2, height2);
-		var val4 = val2.LockBits(rect2, ImageLockMode.WriteOnly, val2.PixelFormat);
-		var num = val3.Scan0.ToInt64();
-		var num2 = val4.Scan0.ToInt64();
-		var stride = val3.Stride;
-		var stride2 = val4.Stride;
-		var num3 = Math.Abs(val3.Stride);
+		var bitmapSource = new Bitmap(image1);
+		var bitmapResult = new Bitmap(image2);
+		var width = bitmapSource.Width;
+		var height = bitmapSource.Height;
+		var width2 = bitmapResult.Width;
+		var height2 = bitmapResult.Height;
+		var rectSource = new Rectangle(0, 0, width, height);
+		var dataSource = bitmapSource.LockBits(rectSource, ImageLockMode.ReadOnly, bitmapSource.PixelFormat);
+		var rectResult = new Rectangle(0, 0, width2, height2);
+		var dataResult = bitmapResult.LockBits(rectResult, ImageLockMode.WriteOnly, bitmapResult.PixelFormat);
+		var addrSource = dataSource.Scan0.ToInt64();
+		var addrResult = dataResult.Scan0.ToInt64();
+		var strideSource = dataSource.Stride;
+		var strideResult = dataResult.Stride;
+		var count = Math.Abs(dataSource.Stride);
 		try {
-			var array = new byte[num3];
+			var rowBuffer = new byte[count];
 			switch (m_dwPaintOverMode) {
 				case 1u:
 				case 2u:
 					for (var i = 0; i < step && !m_bCancelAction; i++) {
 						// The row address is formed from Scan0 plus i times the signed stride, so
 						// a bottom-up bitmap with a negative stride is still walked correctly.
-						var source = new IntPtr(i * stride + num);
-						Marshal.Copy(source, array, 0, num3);
-						var destination = new IntPtr(i * stride2 + num2);
-						Marshal.Copy(array, 0, destination, num3);
+						var ptrRowSource = new IntPtr(i * strideSource + addrSource);
+						Marshal.Copy(ptrRowSource, rowBuffer, 0, count);
+						var ptrRowResult = new IntPtr(i * strideResult + addrResult);
+						Marshal.Copy(rowBuffer, 0, ptrRowResult, count);
 						Application.DoEvents();
 						NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 						NativeMethods.ProcessMessages(null, 0u, 0u);
@@ -1186,10 +1182,10 @@ public partial class frmScrSafer : Form {
 					break;
 				default:
 					for (var j = 0; j < step && !m_bCancelAction; j++) {
-						var source2 = new IntPtr(j * stride + num);
-						Marshal.Copy(source2, array, 0, num3);
-						var destination2 = new IntPtr(j * stride2 + num2);
-						Marshal.Copy(array, 0, destination2, num3);
+						var ptrRowSource = new IntPtr(j * strideSource + addrSource);
+						Marshal.Copy(ptrRowSource, rowBuffer, 0, count);
+						var ptrRowResult = new IntPtr(j * strideResult + addrResult);
+						Marshal.Copy(rowBuffer, 0, ptrRowResult, count);
 						Application.DoEvents();
 						NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 						NativeMethods.ProcessMessages(null, 0u, 0u);
@@ -1197,16 +1193,16 @@ public partial class frmScrSafer : Form {
 					break;
 			}
 
-			array = null;
+			rowBuffer = null;
 		}
 		finally {
-			val.UnlockBits(val3);
-			val2.UnlockBits(val4);
+			bitmapSource.UnlockBits(dataSource);
+			bitmapResult.UnlockBits(dataResult);
 		}
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 		NativeMethods.ProcessMessages(null, 0u, 0u);
-		return val2;
+		return bitmapResult;
 	}
 
 	/// <summary>
@@ -1215,26 +1211,26 @@ public partial class frmScrSafer : Form {
 	/// </summary>
 	public unsafe Bitmap ShowBlur(Image image1, Image image2, int blurSize)
 	{
-		var val = new Bitmap(image1);
-		var val2 = new Bitmap(image1.Width, image1.Height);
-		var val3 = Graphics.FromImage(val2);
-		var bounds2 = new Rectangle(0, 0, val.Width, val.Height);
-		val3.DrawImage(val, bounds2);
-		for (var num = 1; num < val.Width - 1 && !m_bCancelAction; num++) {
-			var num2 = 0;
-			var num3 = 0;
-			var num4 = 0;
-			for (var num5 = 1; num5 < val.Height - 1 && !m_bCancelAction; num5++) {
-				var pixel = val.GetPixel(num, num5);
-				var left = val.GetPixel(num - 1, num5);
-				var right = val.GetPixel(num + 1, num5);
-				var up = val.GetPixel(num, num5 - 1);
-				var down = val.GetPixel(num, num5 + 1);
-				num2 = pixel.R + left.R + right.R + up.R + down.R;
-				num3 = pixel.G + left.G + right.G + up.G + down.G;
-				num4 = pixel.B + left.B + right.B + up.B + down.B;
-				var color = Color.FromArgb(num2 / 5, num3 / 5, num4 / 5);
-				val2.SetPixel(num, num5, color);
+		var bitmapSource = new Bitmap(image1);
+		var bitmapBlur = new Bitmap(image1.Width, image1.Height);
+		var graphicsBlur = Graphics.FromImage(bitmapBlur);
+		var rect = new Rectangle(0, 0, bitmapSource.Width, bitmapSource.Height);
+		graphicsBlur.DrawImage(bitmapSource, rect);
+		for (var x = 1; x < bitmapSource.Width - 1 && !m_bCancelAction; x++) {
+			var sumR = 0;
+			var sumG = 0;
+			var sumB = 0;
+			for (var y = 1; y < bitmapSource.Height - 1 && !m_bCancelAction; y++) {
+				var pixel = bitmapSource.GetPixel(x, y);
+				var left = bitmapSource.GetPixel(x - 1, y);
+				var right = bitmapSource.GetPixel(x + 1, y);
+				var up = bitmapSource.GetPixel(x, y - 1);
+				var down = bitmapSource.GetPixel(x, y + 1);
+				sumR = pixel.R + left.R + right.R + up.R + down.R;
+				sumG = pixel.G + left.G + right.G + up.G + down.G;
+				sumB = pixel.B + left.B + right.B + up.B + down.B;
+				var color = Color.FromArgb(sumR / 5, sumG / 5, sumB / 5);
+				bitmapBlur.SetPixel(x, y, color);
 				Application.DoEvents();
 				NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 				NativeMethods.ProcessMessages(null, 0u, 0u);
@@ -1243,19 +1239,18 @@ public partial class frmScrSafer : Form {
 			NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 			NativeMethods.ProcessMessages(null, 0u, 0u);
 		}
-		var bounds3 = new Rectangle(0, 0, val.Width, val.Height);
-		val3.DrawImage(val2, bounds3);
+		var rectangle = new Rectangle(0, 0, bitmapSource.Width, bitmapSource.Height);
+		graphicsBlur.DrawImage(bitmapBlur, rectangle);
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 		NativeMethods.ProcessMessages(null, 0u, 0u);
-		return val2;
+		return bitmapBlur;
 	}
 
 	/// <summary>
 	/// Gives the info label a half-transparent backdrop of pImage so the text stays readable;
 	/// returns false only for a null image.
 	/// </summary>
-	[return: MarshalAs(UnmanagedType.U1)]
 	public unsafe bool ShowFadeInfoImage(Image pImage)
 	{
 		if (pImage == null) {
@@ -1263,132 +1258,131 @@ public partial class frmScrSafer : Form {
 		}
 		var displayRectangle = lblInfo.DisplayRectangle;
 		var bounds = ClientRectangle;
-		var val = new Bitmap(pImage, displayRectangle.Width, displayRectangle.Height);
-		var val2 = new Bitmap(displayRectangle.Width, displayRectangle.Height);
-		var val3 = new Bitmap(displayRectangle.Width, displayRectangle.Height);
-		val2.SetResolution(pImage.HorizontalResolution, pImage.VerticalResolution);
-		var val4 = Graphics.FromImage(val);
-		var val5 = new SolidBrush(Color.FromArgb(255, 255, 255));
-		val4.FillRectangle(val5, displayRectangle);
-		lblInfo.BackgroundImage = val3;
+		var imageOrg = new Bitmap(pImage, displayRectangle.Width, displayRectangle.Height);
+		var bitmapFrame = new Bitmap(displayRectangle.Width, displayRectangle.Height);
+		var bitmapBlank = new Bitmap(displayRectangle.Width, displayRectangle.Height);
+		bitmapFrame.SetResolution(pImage.HorizontalResolution, pImage.VerticalResolution);
+		var graphicsOrg = Graphics.FromImage(imageOrg);
+		var brushWhite = new SolidBrush(Color.FromArgb(255, 255, 255));
+		graphicsOrg.FillRectangle(brushWhite, displayRectangle);
+		lblInfo.BackgroundImage = bitmapBlank;
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 		NativeMethods.ProcessMessages(null, 0u, 0u);
-		var val6 = Graphics.FromImage(val2);
-		var val7 = new BufferedGraphicsContext();
-		var val8 = val7.Allocate(val6, bounds);
-		val8.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
-		val8.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
-		val8.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
-		// The image argument order here is image1 = val3 and image2 = pImage, so pImage is the
+		var graphicsFrame = Graphics.FromImage(bitmapFrame);
+		var bgContext = new BufferedGraphicsContext();
+		var bgOut = bgContext.Allocate(graphicsFrame, bounds);
+		bgOut.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
+		bgOut.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
+		bgOut.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
+		// The image argument order here is image1 = bitmapBlank and image2 = pImage, so pImage is the
 		// layer drawn at 50 percent alpha.
-		var source = FadeImage(val8, val2, val3, pImage, 0.5f, true);
-		val8.Render(val6);
-		lblInfo.BackgroundImage = source;
+		var bitmap = FadeImage(bgOut, bitmapFrame, bitmapBlank, pImage, 0.5f, true);
+		bgOut.Render(graphicsFrame);
+		lblInfo.BackgroundImage = bitmap;
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 		NativeMethods.ProcessMessages(null, 0u, 0u);
-		val7?.Dispose();
-		val5?.Dispose();
+		bgContext?.Dispose();
+		brushWhite?.Dispose();
 		return true;
 	}
 
 	public unsafe Bitmap TestImage(Image image1, Image image2, float X, float Y, float angle)
 	{
-		var val = new Bitmap(image1);
-		var val2 = new Bitmap(image2);
-		var rect = new Rectangle(0, 0, val.Width, val.Height);
-		var val5 = val.LockBits(rect, ImageLockMode.ReadOnly, val.PixelFormat);
-		var rect2 = new Rectangle(0, 0, val2.Width, val2.Height);
-		var val6 = val2.LockBits(rect2, ImageLockMode.WriteOnly, val2.PixelFormat);
-		var num = val5.Scan0.ToInt64();
-		var num2 = val6.Scan0.ToInt64();
-		var stride = val5.Stride;
-		var stride2 = val6.Stride;
-		var num3 = Math.Abs(val5.Stride);
+		var bitmapSource = new Bitmap(image1);
+		var bitmapResult = new Bitmap(image2);
+		var rectSource = new Rectangle(0, 0, bitmapSource.Width, bitmapSource.Height);
+		var dataSource = bitmapSource.LockBits(rectSource, ImageLockMode.ReadOnly, bitmapSource.PixelFormat);
+		var rectResult = new Rectangle(0, 0, bitmapResult.Width, bitmapResult.Height);
+		var dataResult = bitmapResult.LockBits(rectResult, ImageLockMode.WriteOnly, bitmapResult.PixelFormat);
+		var addrSource = dataSource.Scan0.ToInt64();
+		var addrResult = dataResult.Scan0.ToInt64();
+		var strideSource = dataSource.Stride;
+		var strideResult = dataResult.Stride;
+		var count = Math.Abs(dataSource.Stride);
 		try {
-			var array = new byte[num3];
-			var num4 = 0;
-			while ((float)num4 < angle && !m_bCancelAction) {
-				var source = new IntPtr(num4 * stride + num);
-				Marshal.Copy(source, array, 0, num3);
-				var destination = new IntPtr(num4 * stride2 + num2);
-				Marshal.Copy(array, 0, destination, num3);
-				num4++;
+			var rowBuffer = new byte[count];
+			var index = 0;
+			while ((float)index < angle && !m_bCancelAction) {
+				var ptrRowSource = new IntPtr(index * strideSource + addrSource);
+				Marshal.Copy(ptrRowSource, rowBuffer, 0, count);
+				var ptrRowResult = new IntPtr(index * strideResult + addrResult);
+				Marshal.Copy(rowBuffer, 0, ptrRowResult, count);
+				index++;
 			}
-			array = null;
+			rowBuffer = null;
 		}
 		finally {
-			val.UnlockBits(val5);
-			val2.UnlockBits(val6);
-			val.Dispose();
+			bitmapSource.UnlockBits(dataSource);
+			bitmapResult.UnlockBits(dataResult);
+			bitmapSource.Dispose();
 		}
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 		NativeMethods.ProcessMessages(null, 0u, 0u);
-		return val2;
+		return bitmapResult;
 	}
 
 	public unsafe Bitmap TestOneImage(Image image, float X, float Y, float angle)
 	{
 		var bounds = ClientRectangle;
-		var val = new Bitmap(image.Width, image.Height);
-		val.SetResolution(image.HorizontalResolution, image.VerticalResolution);
-		var val2 = Graphics.FromImage(val);
-		var val4 = new BufferedGraphicsContext().Allocate(val2, bounds);
-		val4.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
-		val4.Graphics.InterpolationMode = InterpolationMode.Low;
-		val4.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
-		val4.Graphics.TranslateTransform(X, Y);
-		val4.Graphics.RotateTransform(angle);
-		val4.Graphics.TranslateTransform(0f - X, 0f - Y);
-		val4.Graphics.DrawImage(image, 0, 0);
-		val4.Render(val2);
-		val4.Graphics.ResetTransform();
+		var bitmapFrame = new Bitmap(image.Width, image.Height);
+		bitmapFrame.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+		var graphicsFrame = Graphics.FromImage(bitmapFrame);
+		var bgOut = new BufferedGraphicsContext().Allocate(graphicsFrame, bounds);
+		bgOut.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
+		bgOut.Graphics.InterpolationMode = InterpolationMode.Low;
+		bgOut.Graphics.PixelOffsetMode = PixelOffsetMode.HighSpeed;
+		bgOut.Graphics.TranslateTransform(X, Y);
+		bgOut.Graphics.RotateTransform(angle);
+		bgOut.Graphics.TranslateTransform(0f - X, 0f - Y);
+		bgOut.Graphics.DrawImage(image, 0, 0);
+		bgOut.Render(graphicsFrame);
+		bgOut.Graphics.ResetTransform();
 		Application.DoEvents();
 		NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 		NativeMethods.ProcessMessages(null, 0u, 0u);
-		return val;
+		return bitmapFrame;
 	}
 
 	/// <summary>
 	/// Runs the row-copy test transition in 12-row steps, then holds the final picture for one
 	/// second. The second file is loaded and scaled, but only to be thrown away.
 	/// </summary>
-	[return: MarshalAs(UnmanagedType.U1)]
 	public unsafe bool ShowThisPicTestOneImage(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
 	{
-		Image value = Image.FromFile(new string(pJpgFileName1));
-		var image = FixedSize(value, Width, Height);
-		Image value2 = Image.FromFile(new string(pJpgFileName2));
-		FixedSize(value2, Width, Height);
-		Image image2;
+		Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
+		var imageFull1 = FixedSize(imageOrg1, Width, Height);
+		Image imageOrg2 = Image.FromFile(new string(pJpgFileName2));
+		FixedSize(imageOrg2, Width, Height);
+		Image image;
 		if (pictureBox.Image != null) {
-			image2 = pictureBox.Image;
+			image = pictureBox.Image;
 		}
 		else {
-			image2 = image;
+			image = imageFull1;
 		}
-		var num = 0;
-		if (0 < image.Height) {
+		var angle = 0;
+		if (0 < imageFull1.Height) {
 			while (!m_bCancelAction) {
 				var shown = pictureBox.Image;
-				pictureBox.Image = TestImage(image, image2, image.Width / 2, image.Height / 2, num);
+				pictureBox.Image = TestImage(imageFull1, image, imageFull1.Width / 2, imageFull1.Height / 2, angle);
 				// Each frame is a new bitmap: the one shown before it goes, unless it is the old
 				// picture that every frame is drawn from.
-				if (shown != null && shown != image2) {
+				if (shown != null && shown != image) {
 					shown.Dispose();
 				}
 				pictureBox.Update();
-				num += 12;
-				if (num >= image.Height) {
+				angle += 12;
+				if (angle >= imageFull1.Height) {
 					break;
 				}
 			}
 		}
 		var last = pictureBox.Image;
-		pictureBox.Image = image;
-		if (last != null && last != image2) {
+		pictureBox.Image = imageFull1;
+		if (last != null && last != image) {
 			last.Dispose();
 		}
 		Application.DoEvents();
@@ -1406,39 +1400,39 @@ public partial class frmScrSafer : Form {
 	/// </summary>
 	private Image FixedSize(Image imgPhoto, int Width, int Height)
 	{
-		var width = imgPhoto.Width;
-		var height = imgPhoto.Height;
-		var x = 0;
-		var y = 0;
-		var num = Width;
-		var num2 = width;
-		var num3 = (float)((double)num / (double)num2);
-		var num4 = Height;
-		var num5 = height;
-		var num6 = (float)((double)num4 / (double)num5);
-		float num7;
+		var sourceWidth = imgPhoto.Width;
+		var sourceHeight = imgPhoto.Height;
+		var destX = 0;
+		var destY = 0;
+		var targetWidth = Width;
+		var srcWidth = sourceWidth;
+		var ratioWidth = (float)((double)targetWidth / (double)srcWidth);
+		var targetHeight = Height;
+		var srcHeight = sourceHeight;
+		var ratioHeight = (float)((double)targetHeight / (double)srcHeight);
+		float scale;
 		// The tighter axis decides the scale; the other axis gets the centring offset, so only one
 		// of x or y is ever non-zero.
-		if ((double)num6 < (double)num3) {
-			num7 = num6;
+		if ((double)ratioHeight < (double)ratioWidth) {
+			scale = ratioHeight;
 			// Convert.ToInt16 throws OverflowException if the offset leaves the short range (above
 			// 32767).
-			x = Convert.ToInt16((float)((num - (double)num2 * (double)num6) * 0.5));
+			destX = Convert.ToInt16((float)((targetWidth - (double)srcWidth * (double)ratioHeight) * 0.5));
 		}
 		else {
-			num7 = num3;
-			y = Convert.ToInt16((float)((num4 - (double)num5 * (double)num3) * 0.5));
+			scale = ratioWidth;
+			destY = Convert.ToInt16((float)((targetHeight - (double)srcHeight * (double)ratioWidth) * 0.5));
 		}
-		var bitmap = new Bitmap(Width, Height, PixelFormat.Format24bppRgb);
-		bitmap.SetResolution(imgPhoto.HorizontalResolution, imgPhoto.VerticalResolution);
-		var val = Graphics.FromImage(bitmap);
+		var bmPhoto = new Bitmap(Width, Height, PixelFormat.Format24bppRgb);
+		bmPhoto.SetResolution(imgPhoto.HorizontalResolution, imgPhoto.VerticalResolution);
+		var grPhoto = Graphics.FromImage(bmPhoto);
 		var black = Color.Black;
-		val.Clear(black);
-		val.InterpolationMode = InterpolationMode.HighQualityBicubic;
-		var srcRect = new Rectangle(0, 0, width, height);
-		var destRect = new Rectangle(x, y, (int)((double)num2 * (double)num7), (int)((double)num5 * (double)num7));
-		val.DrawImage(imgPhoto, destRect, srcRect, GraphicsUnit.Pixel);
-		val.Dispose();
-		return bitmap;
+		grPhoto.Clear(black);
+		grPhoto.InterpolationMode = InterpolationMode.HighQualityBicubic;
+		var srcRect = new Rectangle(0, 0, sourceWidth, sourceHeight);
+		var destRect = new Rectangle(destX, destY, (int)((double)srcWidth * (double)scale), (int)((double)srcHeight * (double)scale));
+		grPhoto.DrawImage(imgPhoto, destRect, srcRect, GraphicsUnit.Pixel);
+		grPhoto.Dispose();
+		return bmPhoto;
 	}
 }
