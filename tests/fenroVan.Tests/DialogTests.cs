@@ -11,8 +11,8 @@ using NUnit.Framework;
 namespace fenroVan.Tests
 {
     /// <summary>
-    /// The settings dialog (/c and no argument): each of its jobs through the dialog as the start
-    /// makes it, then the rules they rest on.
+    /// The settings dialog (/c and no argument): each of its functions through the dialog as the
+    /// start makes it, then the rules they rest on.
     /// </summary>
     [TestFixture]
     public unsafe class DialogTests : TestSupport

@@ -11,7 +11,7 @@ using NUnit.Framework;
 namespace fenroVan.Tests
 {
     /// <summary>
-    /// The full-screen saver (/s): the job through the start, then the rules it rests on.
+    /// The full-screen saver (/s): a run through the start, then the rules it rests on.
     /// </summary>
     [TestFixture]
     public unsafe class SaverTests : TestSupport
