@@ -652,7 +652,7 @@ namespace fenroVan
                     ++jpgFileName;
                     ++pDest;
                 }
-                while ((int)cChar != 0);
+                while (cChar != 0);
             }
             // Modes in pairs choose the axis and which image is outgoing; bCountDown picks the
             // countdown loop.
@@ -805,8 +805,8 @@ namespace fenroVan
             {
                 Rectangle clientRectangle2 = this.ClientRectangle;
                 RectangleF clientRectangleF = clientRectangle2;
-                float height2 = (float)clientRectangle2.Height;
-                float width = (float)clientRectangle2.Width;
+                float height2 = clientRectangle2.Height;
+                float width = clientRectangle2.Width;
                 if (bFirstCall)
                     bgIn.Graphics.DrawImage(image1, clientRectangleF);
                 // Modes 1 and 2 slide image2 in across and down; modes 3 and 4 draw it shrinking
@@ -839,8 +839,8 @@ namespace fenroVan
             else
             {
                 Rectangle clientRectangle1 = this.ClientRectangle;
-                float height3 = (float)clientRectangle1.Height;
-                float width1 = (float)clientRectangle1.Width;
+                float height3 = clientRectangle1.Height;
+                float width1 = clientRectangle1.Width;
                 Bitmap bitmapFrame = new Bitmap(image1.Width, image1.Height);
                 bitmapFrame.SetResolution(image2.HorizontalResolution, image2.VerticalResolution);
                 Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
@@ -955,8 +955,8 @@ namespace fenroVan
                 bgIn.Graphics.DrawImage(image1, clientRectangle);
                 return null;
             }
-            float width2 = (float)width1;
-            float height2 = (float)height1;
+            float width2 = width1;
+            float height2 = height1;
             Bitmap bitmapFrame = new Bitmap((int)width2, (int)height2);
             bitmapFrame.SetResolution(image1.HorizontalResolution, image1.VerticalResolution);
             Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
@@ -1041,8 +1041,8 @@ namespace fenroVan
             Image imageSmall2 = this.FixedSize(imageOrg4, iSmallWidth, iSmallHeight);
             imageOrg4.Dispose();
             Rectangle clientRectangle = this.ClientRectangle;
-            float width1 = (float)clientRectangle.Width;
-            float height1 = (float)clientRectangle.Height;
+            float width1 = clientRectangle.Width;
+            float height1 = clientRectangle.Height;
             Bitmap bitmapFrame = new Bitmap((int)width1, (int)height1);
             bitmapFrame.SetResolution(imageSmall1.HorizontalResolution, imageSmall1.VerticalResolution);
             Graphics graphicsFrame = Graphics.FromImage(bitmapFrame);
@@ -1115,7 +1115,7 @@ namespace fenroVan
                     // 120 frames, capped at the height.
                     radius += (float)((double)clientRectangle.Height / 120.0);
                     if ((double)radius > (double)clientRectangle.Height)
-                        radius = (float)clientRectangle.Height;
+                        radius = clientRectangle.Height;
                     Image imageFrame = this.RotateImage(bgIn, imageSmall1, imageSmallOld, (float)clientRectangle.Width * 0.5f, (float)clientRectangle.Height * 0.5f, angle2, radius, true);
                     if (bgIn != null)
                     {
@@ -1174,7 +1174,7 @@ namespace fenroVan
                         ++jpgFileName;
                         ++pDest;
                     }
-                    while ((int)cChar != 0);
+                    while (cChar != 0);
                 }
             }
             else
@@ -1193,7 +1193,7 @@ namespace fenroVan
                         ++jpgFileName;
                         ++pDest;
                     }
-                    while ((int)cChar != 0);
+                    while (cChar != 0);
                 }
             }
 
@@ -1323,8 +1323,8 @@ namespace fenroVan
             else
                 image1 = imageFull2;
             Rectangle clientRectangle = this.ClientRectangle;
-            float shrinkX = (float)clientRectangle.Width;
-            float height = (float)clientRectangle.Height;
+            float shrinkX = clientRectangle.Width;
+            float height = clientRectangle.Height;
             float aspectRatio = (float)((double)shrinkX / (double)height);
             Bitmap bitmapFrame = new Bitmap(imageFull1.Width, imageFull1.Height);
             bitmapFrame.SetResolution(imageFull1.HorizontalResolution, imageFull1.VerticalResolution);
@@ -1351,7 +1351,7 @@ namespace fenroVan
                             ++jpgFileName;
                             ++pDest1;
                         }
-                        while ((int)cChar != 0);
+                        while (cChar != 0);
                     }
                     float shrinkY = height;
                     if ((double)height >= 0.0)
@@ -1393,7 +1393,7 @@ namespace fenroVan
                             ++jpgFileName;
                             ++pDest2;
                         }
-                        while ((int)cChar != 0);
+                        while (cChar != 0);
                     }
                     float growX = 0.0f;
                     float growY = 0.0f;
@@ -1453,9 +1453,9 @@ namespace fenroVan
           bool bFirstCall)
         {
             Rectangle clientRectangle = this.ClientRectangle;
-            float width = (float)clientRectangle.Width;
+            float width = clientRectangle.Width;
             float height;
-            height = (float)clientRectangle.Height;
+            height = clientRectangle.Height;
             bool bDrawBackground = false;
             // Even modes first draw image2 as a full background on the first call.
             switch ((int)this.m_dwExpandMode - 2)
@@ -1592,8 +1592,8 @@ namespace fenroVan
                 image = imageSmall2;
             Image imageSmallOld = this.FixedSize(image, iSmallWidth, iSmallHeight);
             Rectangle clientRectangle = this.ClientRectangle;
-            float width1 = (float)clientRectangle.Width;
-            float height1 = (float)clientRectangle.Height;
+            float width1 = clientRectangle.Width;
+            float height1 = clientRectangle.Height;
             float shrinkX = width1;
             double num = (double)height1;
             float aspectRatio = (float)((double)width1 / num);
@@ -1628,7 +1628,7 @@ namespace fenroVan
                             ++jpgFileName;
                             ++pDest1;
                         }
-                        while ((int)cChar != 0);
+                        while (cChar != 0);
                     }
                     bFirstCall = true;
                     float growX = 0.0f;
@@ -1679,7 +1679,7 @@ namespace fenroVan
                             ++jpgFileName;
                             ++pDest2;
                         }
-                        while ((int)cChar != 0);
+                        while (cChar != 0);
                     }
                     float shrinkY = height1;
                     if ((double)height1 >= 0.0)
@@ -1741,9 +1741,9 @@ namespace fenroVan
           bool bFirstCall)
         {
             Rectangle clientRectangle = this.ClientRectangle;
-            float width = (float)clientRectangle.Width;
+            float width = clientRectangle.Width;
             float height;
-            height = (float)clientRectangle.Height;
+            height = clientRectangle.Height;
             if (bgIn != null)
             {
                 ColorMatrix fadeMatrix = new ColorMatrix(new float[][]
@@ -1859,7 +1859,7 @@ namespace fenroVan
                     ++jpgFileName;
                     ++pDest;
                 }
-                while ((int)cChar != 0);
+                while (cChar != 0);
             }
             // fade runs from 0 upward in steps of 0.025 and the loop stops once it passes 1.0.
             // That gives 41 frames, the last at about fade = 1.0, where image2 is fully opaque.
@@ -2014,7 +2014,7 @@ namespace fenroVan
                     ++jpgFileName;
                     ++pDest;
                 }
-                while ((int)cChar != 0);
+                while (cChar != 0);
             }
             switch ((int)this.m_dwPaintOverMode - 1)
             {
@@ -2220,7 +2220,7 @@ namespace fenroVan
                     ++jpgFileName;
                     ++pDest;
                 }
-                while ((int)cChar != 0);
+                while (cChar != 0);
             }
             // blurSize and the second image are passed in, but ShowBlur blurs only the first one.
             this.ReplaceShownImage(this.ShowBlur(imageSmall1, imageSmallOld, 10));
@@ -2437,10 +2437,10 @@ namespace fenroVan
             destX = 0;
             destY = 0;
             float targetWidth = Width;
-            float srcWidth = (float)sourceWidth;
+            float srcWidth = sourceWidth;
             float ratioWidth = (float)((double)targetWidth / (double)srcWidth);
-            float targetHeight = (float)Height;
-            float srcHeight = (float)sourceHeight;
+            float targetHeight = Height;
+            float srcHeight = sourceHeight;
             float ratioHeight = (float)((double)targetHeight / (double)srcHeight);
             if ((double)ratioHeight < (double)ratioWidth)
             {
