@@ -243,51 +243,51 @@ public partial class frmScrSafer : Form {
 	/// </summary>
 	public unsafe uint GetShowModusActive()
 	{
-		int num;
-		bool flag;
+		int iModus;
+		bool bModusOn;
 		do {
-			num = NativeMethods.FLS_GetRandom(9, true);
-			if (num <= 0) {
-				num = 1;
+			iModus = NativeMethods.FLS_GetRandom(9, true);
+			if (iModus <= 0) {
+				iModus = 1;
 			}
-			else if (num > 16) {
-				num = 8;
+			else if (iModus > 16) {
+				iModus = 8;
 			}
 
-			switch (num) {
+			switch (iModus) {
 			case 1:
-				flag = NativeMethods.FLS_ShowModus_Scratch(m_pfenroVan, false, true);
+				bModusOn = NativeMethods.FLS_ShowModus_Scratch(m_pfenroVan, false, true);
 				break;
 			case 2:
-				flag = NativeMethods.FLS_ShowModus_SqueezeWater(m_pfenroVan, false, true);
+				bModusOn = NativeMethods.FLS_ShowModus_SqueezeWater(m_pfenroVan, false, true);
 				break;
 			case 3:
-				flag = NativeMethods.FLS_ShowModus_RemoveSide(m_pfenroVan, false, true);
+				bModusOn = NativeMethods.FLS_ShowModus_RemoveSide(m_pfenroVan, false, true);
 				break;
 			case 4:
-				flag = NativeMethods.FLS_ShowModus_SplitScreen(m_pfenroVan, false, true);
+				bModusOn = NativeMethods.FLS_ShowModus_SplitScreen(m_pfenroVan, false, true);
 				break;
 			case 5:
-				flag = NativeMethods.FLS_ShowModus_Roll(m_pfenroVan, false, true);
+				bModusOn = NativeMethods.FLS_ShowModus_Roll(m_pfenroVan, false, true);
 				break;
 			case 6:
-				flag = NativeMethods.FLS_ShowModus_SqueezeVert(m_pfenroVan, false, true);
+				bModusOn = NativeMethods.FLS_ShowModus_SqueezeVert(m_pfenroVan, false, true);
 				break;
 			case 7:
-				flag = NativeMethods.FLS_ShowModus_Flag(m_pfenroVan, false, true);
+				bModusOn = NativeMethods.FLS_ShowModus_Flag(m_pfenroVan, false, true);
 				break;
 			case 8:
-				flag = NativeMethods.FLS_ShowModus_OpenEyeClose(m_pfenroVan, false, true);
+				bModusOn = NativeMethods.FLS_ShowModus_OpenEyeClose(m_pfenroVan, false, true);
 				break;
 			default:
-				flag = false;
+				bModusOn = false;
 				break;
 			}
 			Application.DoEvents();
 			NativeMethods.ProcessMessages((HWND__*)Handle.ToPointer(), 0u, 0u);
 			NativeMethods.ProcessMessages(null, 0u, 0u);
-		} while (!flag);
-		return (uint)num;
+		} while (!bModusOn);
+		return (uint)iModus;
 	}
 
 	/// <summary>

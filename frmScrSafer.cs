@@ -275,45 +275,45 @@ namespace fenroVan
         /// </summary>
         public unsafe uint GetShowModusActive()
         {
-            int num = 0;
-            bool flag;
+            int iModus = 0;
+            bool bModusOn;
             do
             {
-                num = NativeMethods.FLS_GetRandom(9, true);
+                iModus = NativeMethods.FLS_GetRandom(9, true);
                 // Numbers below 1 become 1 and numbers above 16 become 8. Values 9..16 reach the
-                // default case, set flag false and make the loop draw again.
-                if (num <= 0)
-                    num = 1;
-                else if (num > 16)
-                    num = 8;
-                switch (num)
+                // default case, set bModusOn false and make the loop draw again.
+                if (iModus <= 0)
+                    iModus = 1;
+                else if (iModus > 16)
+                    iModus = 8;
+                switch (iModus)
                 {
                     case 1:
-                        flag = NativeMethods.LSDoDemoMove(this.m_pfenroVan, false, true);
+                        bModusOn = NativeMethods.LSDoDemoMove(this.m_pfenroVan, false, true);
                         break;
                     case 2:
-                        flag = NativeMethods.LSDoDemoRot(this.m_pfenroVan, false, true);
+                        bModusOn = NativeMethods.LSDoDemoRot(this.m_pfenroVan, false, true);
                         break;
                     case 3:
-                        flag = NativeMethods.LSDoDemoRot2(this.m_pfenroVan, false, true);
+                        bModusOn = NativeMethods.LSDoDemoRot2(this.m_pfenroVan, false, true);
                         break;
                     case 4:
-                        flag = NativeMethods.LSDoDemoPaint(this.m_pfenroVan, false, true);
+                        bModusOn = NativeMethods.LSDoDemoPaint(this.m_pfenroVan, false, true);
                         break;
                     case 5:
-                        flag = NativeMethods.LSDoDemoZoom(this.m_pfenroVan, false, true);
+                        bModusOn = NativeMethods.LSDoDemoZoom(this.m_pfenroVan, false, true);
                         break;
                     case 6:
-                        flag = NativeMethods.LSDoDemoExpand(this.m_pfenroVan, false, true);
+                        bModusOn = NativeMethods.LSDoDemoExpand(this.m_pfenroVan, false, true);
                         break;
                     case 7:
-                        flag = NativeMethods.LSDoDemoFade(this.m_pfenroVan, false, true);
+                        bModusOn = NativeMethods.LSDoDemoFade(this.m_pfenroVan, false, true);
                         break;
                     case 8:
-                        flag = NativeMethods.LSDoDemoPlus(this.m_pfenroVan, false, true);
+                        bModusOn = NativeMethods.LSDoDemoPlus(this.m_pfenroVan, false, true);
                         break;
                     default:
-                        flag = false;
+                        bModusOn = false;
                         break;
                 }
                 // Messages are pumped on every try so the loop cannot block the UI while it keeps
@@ -322,13 +322,13 @@ namespace fenroVan
                 NativeMethods.PeekMessage((HWND__*)this.Handle.ToPointer(), 0U, 0U);
                 NativeMethods.PeekMessage(null, 0U, 0U);
             }
-            while (!flag);
+            while (!bModusOn);
             GC.KeepAlive(this);
-            return (uint)num;
+            return (uint)iModus;
         }
 
         /// <summary>
-        /// Draws one frame of a slide. Odd directions (flag1) slide both images together; even
+        /// Draws one frame of a slide. Odd directions (bBothSlide) slide both images together; even
         /// directions slide only image2 over image1. Directions 1-4 move right, 5-8 left, 9-12 down
         /// and 13-16 up. With a buffer the frame goes into bgIn and null is returned; without one a
         /// new bitmap is returned.
@@ -2394,16 +2394,16 @@ namespace fenroVan
         [HandleProcessCorruptedStateExceptions]
         public bool LSInitializeComponent()
         {
-            bool flag = true;
+            bool result = true;
             try
             {
                 this.InitializeComponent();
             }
             catch
             {
-                flag = false;
+                result = false;
             }
-            return flag;
+            return result;
         }
 
         /// <summary>
