@@ -604,6 +604,7 @@ namespace fenroVan
                 return bitmapFrame;
             }
         }
+
         public unsafe bool ShowMoveImageOver(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
             // Reduced frame size, m_dwMovingQuality percent of the form. For example, 1920 at 50
@@ -859,6 +860,7 @@ namespace fenroVan
                 return bitmapFrame;
             }
         }
+
         public unsafe bool ShowBackgroundImage(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
             Rectangle clientRectangle = this.ClientRectangle;
@@ -1024,6 +1026,7 @@ namespace fenroVan
             GC.KeepAlive(this);
             return bitmapFrame;
         }
+
         public unsafe bool ShowThisPicRotate(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
             int iSmallWidth = (int)((uint)(this.Width * (int)this.m_dwMovingQuality) / 100U);
@@ -1309,6 +1312,7 @@ namespace fenroVan
             GC.KeepAlive(this);
             return bitmapFrame;
         }
+
         public unsafe bool ShowThisPicZoomImage(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
@@ -1572,6 +1576,7 @@ namespace fenroVan
             GC.KeepAlive(this);
             return bitmapFrame;
         }
+
         public unsafe bool ShowThisPicExpandImage(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
             int iSmallWidth = (int)((uint)(this.Width * (int)this.m_dwMovingQuality) / 100U);
@@ -1818,6 +1823,7 @@ namespace fenroVan
             GC.KeepAlive(this);
             return bitmapFrame;
         }
+
         public unsafe bool ShowThisPicFadeImage(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
             Rectangle clientRectangle = this.ClientRectangle;
@@ -1983,6 +1989,7 @@ namespace fenroVan
             GC.KeepAlive(this);
             return bitmapSource;
         }
+
         public unsafe bool ShowThisPicPaintOverImage(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
             int width = this.Width;
@@ -2189,6 +2196,7 @@ namespace fenroVan
             GC.KeepAlive(this);
             return bitmapBlur;
         }
+
         public unsafe bool ShowThisPicBlurImage(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
             int width = this.Width;
@@ -2246,6 +2254,7 @@ namespace fenroVan
             GC.KeepAlive(this);
             return true;
         }
+
         public unsafe bool ShowFadeInfoImage(Image pImage)
         {
             if (pImage != null)
@@ -2356,6 +2365,7 @@ namespace fenroVan
             GC.KeepAlive(this);
             return bitmapFrame;
         }
+
         public unsafe bool ShowThisPicTestOneImage(sbyte* pJpgFileName1, sbyte* pJpgFileName2)
         {
             Image imageOrg1 = Image.FromFile(new string(pJpgFileName1));
@@ -2484,6 +2494,7 @@ namespace fenroVan
             grPhoto.Dispose();
             return bmPhoto;
         }
+
         private unsafe bool DoWait4EffectEnd()
         {
             // Waits, pumping messages, until the effect ends or the action is cancelled. Returns
@@ -2502,6 +2513,7 @@ namespace fenroVan
             GC.KeepAlive(this);
             return this.m_bOnEffect;
         }
+
         private unsafe bool DoCheckRandomNumber(
           TLSStringList* pLSStrList,
           uint dwValue1,
